@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+/// <summary>
+/// Animation event ExitIdleLoop forwards to _ExitIdleLoopEvent, and is ignored without subscribers.
+/// </summary>
+public class MonkeyAttackAnimatorEvent : MonoBehaviour
+{
+    public static UnityAction _ExitIdleLoopEvent;
+
+    void ExitIdleLoop()
+    {
+        if (_ExitIdleLoopEvent != null)
+            _ExitIdleLoopEvent();
+    }
+}

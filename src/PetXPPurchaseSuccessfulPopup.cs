@@ -1,0 +1,30 @@
+using Mango;
+using UnityEngine;
+
+public class PetXPPurchaseSuccessfulPopup : GenericPopup
+{
+    void Awake()
+    {
+    }
+
+    void OnEnable()
+    {
+        // Placed last so it draws above sibling popups.
+        gameObject.transform.SetAsLastSibling();
+    }
+
+    void OnDisable()
+    {
+    }
+
+    public void CollectButtonClicked()
+    {
+        // The popup is hidden before the reward is granted.
+        PopupManager.Instance.Hide(false);
+        IAPManager.Instance.RewardPurchasedPetXP();
+    }
+
+    void Start()
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class RestaurantDishPicked : RestaurantState
+{
+	public override void OnEnter()
+	{
+		base.OnEnter();
+
+		// Entering without a picked dish sends the machine straight to the exit state.
+		if(mRestaurant.mDishPicked == null)
+		{
+			Debug.LogError(name + " going to dish picked state without any dish assigned");
+			mRestaurant.RequestState(_ExitTo);
+			return;
+		}
+	}
+}

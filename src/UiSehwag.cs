@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UiSehwag : UIScreen
+{
+    /// <summary>
+    /// Same order as the other child screens: init, register, then base.Awake.
+    /// </summary>
+    protected override void Awake()
+    {
+        Init("Sehwag", false, true, _Parent);
+        _Parent.AddScreen(this);
+        base.Awake();
+    }
+
+
+}
