@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using SQLite4Unity3d;
+using SQLite;
 
 namespace SQLite4Unity3d
 {

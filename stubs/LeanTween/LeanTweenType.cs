@@ -1,0 +1,19 @@
+// Replacement for LeanTween: the ease and loop kinds.
+public enum LeanTweenType
+{
+    notUsed,
+    linear,
+    easeInQuad,
+    easeOutQuad,
+    easeInExpo,
+    easeOutExpo,
+    easeInBack,
+    easeOutBack,
+    easeInOutBack,
+    easeOutBounce,
+    easeOutElastic,
+    punch,
+    once,
+    clamp,
+    pingPong
+}

@@ -1,0 +1,70 @@
+// Replacement for MiniJSON: JSON to Dictionary<string, object>, List<object>, string, long, double, bool or null (Newtonsoft.Json behind).
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace MiniJSON
+{
+    public static class Json
+    {
+        // Malformed JSON gives null, as MiniJSON does.
+        public static object Deserialize(string json)
+        {
+            if (json == null)
+            {
+                return null;
+            }
+            try
+            {
+                using (JsonTextReader reader = new JsonTextReader(new StringReader(json)))
+                {
+                    reader.DateParseHandling = DateParseHandling.None;
+                    reader.FloatParseHandling = FloatParseHandling.Double;
+                    return ToPlain(JToken.ReadFrom(reader));
+                }
+            }
+            catch (JsonReaderException)
+            {
+                return null;
+            }
+        }
+
+        public static string Serialize(object obj)
+        {
+            return JsonConvert.SerializeObject(obj);
+        }
+
+        private static object ToPlain(JToken token)
+        {
+            switch (token.Type)
+            {
+                case JTokenType.Object:
+                    Dictionary<string, object> dict = new Dictionary<string, object>();
+                    foreach (JProperty property in ((JObject)token).Properties())
+                    {
+                        dict[property.Name] = ToPlain(property.Value);
+                    }
+                    return dict;
+                case JTokenType.Array:
+                    List<object> list = new List<object>();
+                    foreach (JToken item in (JArray)token)
+                    {
+                        list.Add(ToPlain(item));
+                    }
+                    return list;
+                case JTokenType.Integer:
+                    return token.Value<long>();
+                case JTokenType.Float:
+                    return token.Value<double>();
+                case JTokenType.Boolean:
+                    return token.Value<bool>();
+                case JTokenType.Null:
+                case JTokenType.Undefined:
+                    return null;
+                default:
+                    return token.ToString();
+            }
+        }
+    }
+}

@@ -1,0 +1,103 @@
+// Stand-in for UnityEngine.Application: paths from the settings (environment), Android player, Quit/OpenURL logged.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static string persistentDataPath
+        {
+            get
+            {
+                string p = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
+                if (string.IsNullOrEmpty(p))
+                {
+                    p = Path.Combine(Path.GetTempPath(), "restaurant-game");
+                }
+                Directory.CreateDirectory(p);
+                return p;
+            }
+        }
+
+        public static string streamingAssetsPath
+        {
+            get
+            {
+                string p = Environment.GetEnvironmentVariable("STREAMING_ASSETS_PATH");
+                return string.IsNullOrEmpty(p) ? Path.Combine(AppContext.BaseDirectory, "StreamingAssets") : p;
+            }
+        }
+
+        public static string dataPath
+        {
+            get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); }
+        }
+
+        public static string temporaryCachePath
+        {
+            get { return Path.GetTempPath(); }
+        }
+
+        public static string version
+        {
+            get { return "1.0"; }
+        }
+
+        public static string unityVersion
+        {
+            get { return "2018.4.0f1"; }
+        }
+
+        public static string identifier
+        {
+            get { return "com.restaurant.game"; }
+        }
+
+        public static string productName
+        {
+            get { return "Restaurant"; }
+        }
+
+        public static RuntimePlatform platform
+        {
+            get { return RuntimePlatform.Android; }
+        }
+
+        public static bool isEditor
+        {
+            get { return false; }
+        }
+
+        public static bool isPlaying
+        {
+            get { return true; }
+        }
+
+        public static bool isMobilePlatform
+        {
+            get { return true; }
+        }
+
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+
+        public static SystemLanguage systemLanguage
+        {
+            get { return SystemLanguage.English; }
+        }
+
+        public static int targetFrameRate { get; set; } = 30;
+
+        public static bool runInBackground { get; set; }
+
+        public static void Quit()
+        {
+            Console.Out.WriteLine("[Application] Quit");
+        }
+
+        public static void OpenURL(string url)
+        {
+            Console.Out.WriteLine("[Application] OpenURL " + url);
+        }
+    }
+}

@@ -1,0 +1,166 @@
+// Stand-in for UnityEngine.Matrix4x4: 16 floats (column-major as Unity), identity, TRS, Ortho, Perspective, multiply.
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Matrix4x4
+    {
+        public float m00;
+        public float m10;
+        public float m20;
+        public float m30;
+        public float m01;
+        public float m11;
+        public float m21;
+        public float m31;
+        public float m02;
+        public float m12;
+        public float m22;
+        public float m32;
+        public float m03;
+        public float m13;
+        public float m23;
+        public float m33;
+
+        public float this[int index]
+        {
+            get
+            {
+                switch (index)
+                {
+                    case 0: return m00;
+                    case 1: return m10;
+                    case 2: return m20;
+                    case 3: return m30;
+                    case 4: return m01;
+                    case 5: return m11;
+                    case 6: return m21;
+                    case 7: return m31;
+                    case 8: return m02;
+                    case 9: return m12;
+                    case 10: return m22;
+                    case 11: return m32;
+                    case 12: return m03;
+                    case 13: return m13;
+                    case 14: return m23;
+                    case 15: return m33;
+                    default: throw new IndexOutOfRangeException("Invalid matrix index!");
+                }
+            }
+            set
+            {
+                switch (index)
+                {
+                    case 0: m00 = value; break;
+                    case 1: m10 = value; break;
+                    case 2: m20 = value; break;
+                    case 3: m30 = value; break;
+                    case 4: m01 = value; break;
+                    case 5: m11 = value; break;
+                    case 6: m21 = value; break;
+                    case 7: m31 = value; break;
+                    case 8: m02 = value; break;
+                    case 9: m12 = value; break;
+                    case 10: m22 = value; break;
+                    case 11: m32 = value; break;
+                    case 12: m03 = value; break;
+                    case 13: m13 = value; break;
+                    case 14: m23 = value; break;
+                    case 15: m33 = value; break;
+                    default: throw new IndexOutOfRangeException("Invalid matrix index!");
+                }
+            }
+        }
+
+        public float this[int row, int column]
+        {
+            get { return this[row + column * 4]; }
+            set { this[row + column * 4] = value; }
+        }
+
+        public static Matrix4x4 zero
+        {
+            get { return new Matrix4x4(); }
+        }
+
+        public static Matrix4x4 identity
+        {
+            get
+            {
+                Matrix4x4 m = new Matrix4x4();
+                m[0, 0] = 1f;
+                m[1, 1] = 1f;
+                m[2, 2] = 1f;
+                m[3, 3] = 1f;
+                return m;
+            }
+        }
+
+        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
+        {
+            Matrix4x4 m = new Matrix4x4();
+            for (int r = 0; r < 4; r++)
+            {
+                for (int c = 0; c < 4; c++)
+                {
+                    float s = 0f;
+                    for (int k = 0; k < 4; k++)
+                    {
+                        s += a[r, k] * b[k, c];
+                    }
+                    m[r, c] = s;
+                }
+            }
+            return m;
+        }
+
+        public Vector3 MultiplyPoint3x4(Vector3 p)
+        {
+            return new Vector3(
+                this[0, 0] * p.x + this[0, 1] * p.y + this[0, 2] * p.z + this[0, 3],
+                this[1, 0] * p.x + this[1, 1] * p.y + this[1, 2] * p.z + this[1, 3],
+                this[2, 0] * p.x + this[2, 1] * p.y + this[2, 2] * p.z + this[2, 3]);
+        }
+
+        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
+        {
+            Matrix4x4 m = identity;
+            Vector3 x = q * new Vector3(s.x, 0f, 0f);
+            Vector3 y = q * new Vector3(0f, s.y, 0f);
+            Vector3 z = q * new Vector3(0f, 0f, s.z);
+            for (int r = 0; r < 3; r++)
+            {
+                m[r, 0] = x[r];
+                m[r, 1] = y[r];
+                m[r, 2] = z[r];
+                m[r, 3] = pos[r];
+            }
+            return m;
+        }
+
+        public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
+        {
+            Matrix4x4 m = identity;
+            m[0, 0] = 2f / (right - left);
+            m[1, 1] = 2f / (top - bottom);
+            m[2, 2] = -2f / (zFar - zNear);
+            m[0, 3] = -(right + left) / (right - left);
+            m[1, 3] = -(top + bottom) / (top - bottom);
+            m[2, 3] = -(zFar + zNear) / (zFar - zNear);
+            return m;
+        }
+
+        public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
+        {
+            float f = 1f / (float)Math.Tan(fov * Mathf.Deg2Rad / 2f);
+            Matrix4x4 m = new Matrix4x4();
+            m[0, 0] = f / aspect;
+            m[1, 1] = f;
+            m[2, 2] = (zFar + zNear) / (zNear - zFar);
+            m[2, 3] = 2f * zFar * zNear / (zNear - zFar);
+            m[3, 2] = -1f;
+            return m;
+        }
+    }
+}
