@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
-using Data;
 using UnityEngine.Events;
 using GameSparks.Core;
 

@@ -5,7 +5,6 @@ using UnityEngine.Events;
 using Firebase.RemoteConfig;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using FoodMatchyPackage;
 using UnityEngine.UI;
 
 public class FirebaseRemoteConfigHandler : MonoBehaviour

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using MilestoneSpace;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

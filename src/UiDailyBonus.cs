@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 using UnityEngine.EventSystems;
-using UnityStandardAssets.ImageEffects;
 
 /// <summary>
 /// Daily bonus screen registered with its parent gameplay screen under "DAILYBONUS".

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 using UnityEngine.EventSystems;
-using UnityStandardAssets.ImageEffects;
 
 
 /// <summary>

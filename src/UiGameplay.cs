@@ -21,7 +21,7 @@ public class UiGameplay : UIScreen {
 	/// Clouds start hidden. UiEnemyRaid turns them on when closing.
 	/// </summary>
 	protected override void Awake() {
-		Init("Gameplay");
+		Init("Gameplay", true, false);
 		AddScreen(this);
 		base.Awake();
 		_RefAnimationClouds.gameObject.SetActive(false);

@@ -10,7 +10,7 @@ public class UiHomeScreen : UIScreen
 	/// </summary>
 	void OnEnable ()
 	{
-		Init("HomeScreen");		
+		Init("HomeScreen", true, false);		
 		AddScreen(this);
 		
 		if (RestaurantManager.Instance != null)

@@ -2,14 +2,11 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Mango;
-using com.adjust.sdk;
 using I2.Loc;
 using UnityEngine.Events;
 using TMPro;
-using PixelCrushers;
 using UnityEngine.UI;
 using System;
-using Shimmer;
 
 public class UpgradeManager : MonoBehaviour
 {
@@ -139,7 +136,7 @@ public class UpgradeManager : MonoBehaviour
         {
             // The ad popup is shown only if an ad is ready for the placement tied to the player's
             // level; otherwise nothing further happens.
-            bool IsAvailable = AdsManager.Instance.IsAdAvailable(IronSourceVideoAdsWrapper.Instance.GetCoinPlacementName(ProfileManager.Instance._UserProfile._UserScriptData._PlayerLevel), true, IsAdAvailableResponse);
+            bool IsAvailable = AdsManager.Instance.IsAdAvailable(IronSourceVideoAdsWrapper.Instance.GetCoinPlacementName(ProfileManager.Instance._UserProfile._UserScriptData._PlayerLevel, true), true, IsAdAvailableResponse);
 
             if (IsAvailable)
             {
@@ -201,7 +198,7 @@ public class UpgradeManager : MonoBehaviour
 
         Dictionary<string, string> dict3 = FireBaseAnalytics.Instance.DefaultParams();
         dict3.Add("requested/served", "requested");
-        dict3.Add("placement_name", IronSourceVideoAdsWrapper.Instance.GetCoinPlacementName(ProfileManager.Instance._UserProfile._UserScriptData._PlayerLevel));
+        dict3.Add("placement_name", IronSourceVideoAdsWrapper.Instance.GetCoinPlacementName(ProfileManager.Instance._UserProfile._UserScriptData._PlayerLevel, true));
         dict3.Add("currency_name", "Coins");
         dict3.Add("quantity", IronSourceVideoAdsWrapper.Instance.iCoinReward.ToString());
         FireBaseAnalytics.Instance.SendEvent("ad_watch", dict3);

@@ -10,6 +10,16 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return PlayerPrefs.HasKey(key);
         }
 
+        public static void DeleteKey(string key)
+        {
+            PlayerPrefs.DeleteKey(key);
+        }
+
+        public static void SetString(string key, string value)
+        {
+            PlayerPrefs.SetString(key, value);
+        }
+
         public static string GetString(string key, string defaultValue = "")
         {
             return PlayerPrefs.GetString(key, defaultValue);

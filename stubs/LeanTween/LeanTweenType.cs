@@ -1,7 +1,6 @@
 // Replacement for LeanTween: the ease and loop kinds.
 public enum LeanTweenType
 {
-    notUsed,
     linear,
     easeInQuad,
     easeOutQuad,
@@ -14,6 +13,5 @@ public enum LeanTweenType
     easeOutElastic,
     punch,
     once,
-    clamp,
     pingPong
 }

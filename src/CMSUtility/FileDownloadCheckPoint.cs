@@ -1,0 +1,8 @@
+namespace CMSUtility
+{
+    public enum FileDownloadCheckPoint
+    {
+        eGameLaunchCheckPoint = 0,
+        ePetScreenCheckPoint = 1
+    }
+}

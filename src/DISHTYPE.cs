@@ -1,0 +1,6 @@
+public enum DISHTYPE
+{
+    NOTHING,
+    FOOD,
+    DRINK
+}

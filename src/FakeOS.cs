@@ -1,0 +1,4 @@
+// Device OS to fake in GSHelper; src names no member.
+public enum FakeOS
+{
+}

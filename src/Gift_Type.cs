@@ -1,0 +1,6 @@
+public enum Gift_Type
+{
+    SPIN,
+    COIN,
+    CARD
+}

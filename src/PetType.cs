@@ -1,0 +1,7 @@
+public enum PetType
+{
+    None,
+    Attack,
+    Raid,
+    Shield
+}

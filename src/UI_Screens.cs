@@ -1,0 +1,4 @@
+public enum UI_Screens
+{
+    SLOTMACHINE
+}
