@@ -1,4 +1,5 @@
-// The example that does Unity's part: loads the launch scene, runs frames, then reads commands.
+// The example that does Unity's part: loads the launch scene, runs frames until the game settles,
+// then reads the player's commands from standard input (DESIGN.md, "The host").
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -9,9 +10,7 @@ namespace Host
     {
         public static int Main(string[] args)
         {
-            StubRuntime.SceneBuilder = Scenes.Build;
-            SceneManager.LoadScene(Scenes.Launch);
-            RunUntilIdle();
+            Start();
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -30,10 +29,21 @@ namespace Host
             return 0;
         }
 
-        // Frames run until the game has had time to settle.
-        public static void RunUntilIdle()
+        // Loads the launch scene and runs the start-up.
+        public static void Start()
         {
-            StubRuntime.RunSeconds(5f);
+            StubRuntime.SceneBuilder = Scenes.Build;
+            CameraController._AfterCameraSuccessfullyMoved += screen => Console.WriteLine("[Screen] " + screen);
+            SceneManager.LoadScene(Scenes.Launch);
+            RunUntilIdle(StartSeconds);
         }
+
+        // Frames run until the game has settled: a few seconds of game time.
+        public static void RunUntilIdle(float seconds = 2f)
+        {
+            StubRuntime.RunSeconds(seconds);
+        }
+
+        const float StartSeconds = 6f;
     }
 }

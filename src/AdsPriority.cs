@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using JsonFx.Json;
 
 /// <summary>
 /// One ad network's priority, RAM and OS settings.

@@ -72,6 +72,7 @@ public class FireBaseAnalytics : MonoBehaviour
         }
         isFirebaseInitialized = true;
         Debug.Log("Firebase initialized, fetching remote config");
+        FirebaseRemoteConfigHandler.Instance.onComplete = OnRemoteConfigFetched;
         FirebaseRemoteConfigHandler.Instance.FetchDataAsync();
     }
 

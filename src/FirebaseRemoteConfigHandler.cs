@@ -13,7 +13,7 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
     public GameObject gsObj;
     public GameObject instantiatedGSObject;
 
-    private UnityAction<bool> onComplete;
+    public UnityAction<bool> onComplete;
 
     private string _CurrVersionValue;
     private string _LastForceUpdateVersion;

@@ -3,29 +3,12 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// Ids of the popup prefabs, as the scene lists them in PopupManager._ListPopupPrefabs.
+/// Ids of the popup prefabs that callers name through an enum; the scene lists the prefabs by id in
+/// PopupManager._ListPopupPrefabs.
 /// </summary>
 public enum PopupUniqueID
 {
-    GenericPopup,
-    PfConnectFBPopup,
-    PfStorePopup,
-    PfFTUEPopup,
-    PfRewardDropPopup,
-    PfAttackSelectionPopup,
-    PfAttackEnemyListPopup,
-    PfAttackRaidDonePopup,
-    PfLeaderBoardPopup,
-    PfLeagueLeaderBoardPopup,
-    PfMyPetInfoPopup,
-    PfSetCardsPopup,
-    PfSetCardsInfoPopup,
-    PfCardSendAskPopup,
-    PfGachaDropPopup,
-    PfPetFoodPurchaseSuccessfulPopup,
-    PfPetXPPurchaseSuccessfulPopup,
-    pfSettingsPopup,
-    pfSystemUnderMaintenance
+    PfFTUEPopup
 }
 
 /// <summary>
@@ -37,25 +20,7 @@ public class PopupManager : MonoBehaviour
 {
     public enum PopupType
     {
-        GenericPopup,
-        PfConnectFBPopup,
-        PfStorePopup,
-        PfFTUEPopup,
-        PfRewardDropPopup,
-        PfAttackSelectionPopup,
-        PfAttackEnemyListPopup,
-        PfAttackRaidDonePopup,
-        PfLeaderBoardPopup,
-        PfLeagueLeaderBoardPopup,
-        PfMyPetInfoPopup,
-        PfSetCardsPopup,
-        PfSetCardsInfoPopup,
-        PfCardSendAskPopup,
-        PfGachaDropPopup,
-        PfPetFoodPurchaseSuccessfulPopup,
-        PfPetXPPurchaseSuccessfulPopup,
-        pfSettingsPopup,
-        pfSystemUnderMaintenance
+        PfConnectFBPopup
     }
 
     [System.Serializable]

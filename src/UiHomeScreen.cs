@@ -12,6 +12,7 @@ public class UiHomeScreen : UIScreen
 	{
 		Init("HomeScreen", true, false);		
 		AddScreen(this);
+		SwitchImages.LoadingFinished = LoadGame;
 		
 		if (RestaurantManager.Instance != null)
 		{

@@ -1,8 +1,7 @@
-// Stand-in for Firebase Remote Config: a fetch answers on the next frame from firebase/remoteconfig.json over the defaults; no file = failed fetch.
+// Stand-in for Firebase Remote Config: a fetch answers on the next frame from firebase/remoteconfig.json over the defaults; no file = failed fetch. Continuations run in the frame loop (StubRuntime runs frames on its own task scheduler).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -56,11 +55,7 @@ namespace Firebase.RemoteConfig
 
         public static ConfigInfo Info
         {
-            get
-            {
-                OnContinuationCall();
-                return sInfo;
-            }
+            get { return sInfo; }
         }
 
         public static void SetDefaults(IDictionary<string, object> defaults)
@@ -75,12 +70,9 @@ namespace Firebase.RemoteConfig
         public static Task FetchAsync(TimeSpan cacheExpiration)
         {
             TaskCompletionSource<bool> fetch = new TaskCompletionSource<bool>();
-            Continuation continuation = new Continuation(Environment.CurrentManagedThreadId);
-            sContinuation.Value = continuation;
             sInfo.LastFetchStatus = LastFetchStatus.Pending;
             StubRuntime.Post(() =>
             {
-                sContinuation.Value = null;
                 JToken answer = StubAnswers.Next("firebase/remoteconfig.json");
                 if (answer == null)
                 {
@@ -99,14 +91,12 @@ namespace Firebase.RemoteConfig
                 }
                 Debug.Log("[Firebase] remote config fetch -> " + (answer == null ? "failed" : "ok"));
                 fetch.SetResult(true);
-                continuation.WaitForRun();
             });
             return fetch.Task;
         }
 
         public static bool ActivateFetched()
         {
-            OnContinuationCall();
             if (sFetched == null)
             {
                 return false;
@@ -121,59 +111,12 @@ namespace Firebase.RemoteConfig
 
         public static ConfigValue GetValue(string key)
         {
-            OnContinuationCall();
             string value;
             if (!sActive.TryGetValue(key, out value) && !sDefaults.TryGetValue(key, out value))
             {
                 value = string.Empty;
             }
             return new ConfigValue(value);
-        }
-
-        // The game chains the fetch with a plain ContinueWith, which runs on a pool thread. The frame
-        // loop waits inside the posted answer until that continuation has run, so that it runs within
-        // the frame instead of beside it. The continuation carries the execution context of the frame
-        // that called FetchAsync, so an AsyncLocal set there tells its first call to this class (start)
-        // and the thread leaving that context (end).
-        private static readonly AsyncLocal<Continuation> sContinuation = new AsyncLocal<Continuation>(OnContextChanged);
-
-        private static void OnContinuationCall()
-        {
-            Continuation continuation = sContinuation.Value;
-            if (continuation != null && continuation.Thread == 0 && Environment.CurrentManagedThreadId != continuation.FrameThread)
-            {
-                continuation.Thread = Environment.CurrentManagedThreadId;
-                continuation.Started.Set();
-            }
-        }
-
-        private static void OnContextChanged(AsyncLocalValueChangedArgs<Continuation> args)
-        {
-            if (args.ThreadContextChanged && args.PreviousValue != null && args.PreviousValue.Thread == Environment.CurrentManagedThreadId)
-            {
-                args.PreviousValue.Ended.Set();
-            }
-        }
-
-        private class Continuation
-        {
-            public readonly int FrameThread;
-            public volatile int Thread;
-            public readonly ManualResetEventSlim Started = new ManualResetEventSlim();
-            public readonly ManualResetEventSlim Ended = new ManualResetEventSlim();
-
-            public Continuation(int frameThread)
-            {
-                FrameThread = frameThread;
-            }
-
-            public void WaitForRun()
-            {
-                if (Started.Wait(TimeSpan.FromSeconds(2)))
-                {
-                    Ended.Wait(TimeSpan.FromSeconds(30));
-                }
-            }
         }
     }
 }

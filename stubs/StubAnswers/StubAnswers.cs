@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace StubServers
@@ -27,7 +28,11 @@ namespace StubServers
             string path = Path.Combine(Folder, relativePath);
             if (!File.Exists(path))
                 return null;
-            JToken token = JToken.Parse(File.ReadAllText(path));
+            JToken token;
+            using (JsonTextReader reader = new JsonTextReader(new StringReader(File.ReadAllText(path))) { DateParseHandling = DateParseHandling.None })
+            {
+                token = JToken.ReadFrom(reader);
+            }
             if (token.Type != JTokenType.Array)
                 return token;
             JArray answers = (JArray)token;

@@ -24,7 +24,14 @@ namespace UnityEngine
             sPosted.Add(action);
         }
 
+        private static readonly FrameTaskScheduler sScheduler = new FrameTaskScheduler();
+
         public static void Step()
+        {
+            sScheduler.Run(StepFrame);
+        }
+
+        private static void StepFrame()
         {
             Time.Advance(FrameTime);
             Input.NextFrame();
@@ -35,6 +42,7 @@ namespace UnityEngine
             {
                 Guard(a);
             }
+            Guard(sScheduler.RunQueued);
             if (BeforeUpdate != null)
             {
                 Guard(BeforeUpdate);
@@ -103,6 +111,7 @@ namespace UnityEngine
             sPendingStarts.Clear();
             sPendingDestroys.Clear();
             sPosted.Clear();
+            sScheduler.Clear();
             Coroutines.Clear();
             Invokes.Clear();
             Time.ResetTime();

@@ -1,0 +1,87 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Game.Tests
+{
+    // Starts the game as `dotnet run --project host` does, in its own process, with an answers
+    // folder and a data folder of the test's own, and sends the commands on standard input.
+    public sealed class HostRun : IDisposable
+    {
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+        public HostRun()
+        {
+            CopyDirectory(Path.Combine(AppContext.BaseDirectory, "answers"), Answers);
+            Directory.CreateDirectory(Data);
+        }
+
+        public string Answers
+        {
+            get { return Path.Combine(Folder, "answers"); }
+        }
+
+        public string Data
+        {
+            get { return Path.Combine(Folder, "data"); }
+        }
+
+        // Writes an answer file (path relative to the answers folder).
+        public HostRun Answer(string path, string json)
+        {
+            string file = Path.Combine(Answers, path);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, json);
+            return this;
+        }
+
+        public HostRun Remove(string path)
+        {
+            File.Delete(Path.Combine(Answers, path));
+            return this;
+        }
+
+        public string Run(params string[] commands)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\"")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false,
+                WorkingDirectory = Folder,
+            };
+            start.Environment["STUB_ANSWERS"] = Answers;
+            start.Environment["PERSISTENT_DATA_PATH"] = Data;
+            using (Process process = Process.Start(start))
+            {
+                process.StandardInput.Write(string.Join("\n", commands) + "\n");
+                process.StandardInput.Close();
+                System.Threading.Tasks.Task<string> error = process.StandardError.ReadToEndAsync();
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output + error.Result;
+            }
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Folder, true);
+        }
+
+        static void CopyDirectory(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            if (!Directory.Exists(from))
+            {
+                return;
+            }
+            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(to, Path.GetRelativePath(from, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+        }
+    }
+}
