@@ -50,6 +50,9 @@ namespace Host
             SetupLeaderboards();
             SetupNavigation();
             SetupTutorial();
+            SetupAds();
+            SetupFacebook();
+            SetupPushes();
         }
 
         static partial void SetupSlot();
@@ -62,5 +65,8 @@ namespace Host
         static partial void SetupLeaderboards();
         static partial void SetupNavigation();
         static partial void SetupTutorial();
+        static partial void SetupAds();
+        static partial void SetupFacebook();
+        static partial void SetupPushes();
     }
 }
