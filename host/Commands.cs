@@ -12,7 +12,7 @@ namespace Host
 {
     public static class Commands
     {
-        public const string Help = "commands: tap <button>, hold <button> <s>, swipe left|right|up|down, key <KeyCode>, push <file>, wait <s>, state, help, quit";
+        public const string Help = "commands: tap <button>, hold <button> <s>, swipe left|right|up|down, choose <dropdown> <index>, key <KeyCode>, push <file>, net on|off, wait <s>, state, sent, help, quit";
 
         // Runs one command line and the frames it takes; returns false for an unknown command.
         public static bool Run(string line)
@@ -29,6 +29,9 @@ namespace Host
                 case "swipe":
                     Swipe(parts[1]);
                     break;
+                case "choose":
+                    Choose(parts[1], int.Parse(parts[2], CultureInfo.InvariantCulture));
+                    break;
                 case "key":
                     Input.SimulateKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true));
                     StubRuntime.Step();
@@ -39,8 +42,14 @@ namespace Host
                 case "wait":
                     StubRuntime.RunSeconds(Seconds(parts[1]));
                     return true;
+                case "net":
+                    InternetReachabilityVerifier.StubReachable = parts[1] == "on";
+                    break;
                 case "state":
                     Console.Write(State());
+                    return true;
+                case "sent":
+                    Sent();
                     return true;
                 case "help":
                     Console.WriteLine(Help);
@@ -51,6 +60,16 @@ namespace Host
             }
             Program.RunUntilIdle();
             return true;
+        }
+
+        // The GameSparks requests sent since the last "sent", with their attributes.
+        static void Sent()
+        {
+            foreach (GameSparks.Core.GSSentRequest request in GameSparks.Core.GS.SentRequests)
+            {
+                Console.WriteLine("[Sent] " + request.RequestType + (request.EventKey == null ? "" : "." + request.EventKey) + " " + request.Json);
+            }
+            GameSparks.Core.GS.SentRequests.Clear();
         }
 
         static float Seconds(string text)
@@ -100,8 +119,14 @@ namespace Host
             Button button = go.GetComponent<Button>();
             ButtonSprite sprite = go.GetComponent<ButtonSprite>();
             LeanSelectable selectable = go.GetComponent<LeanSelectable>();
+            EventTrigger trigger = go.GetComponent<EventTrigger>();
             if (button != null)
             {
+                // The press starts with the pointer down that the button's click sound plays on.
+                foreach (UISoundHandler sound in go.GetComponents<UISoundHandler>())
+                {
+                    sound.OnPointerDown(new PointerEventData(EventSystem.current));
+                }
                 if (!button.Press())
                 {
                     Console.WriteLine("button not interactable: " + name);
@@ -116,10 +141,35 @@ namespace Host
                 LeanFinger finger = new LeanFinger();
                 selectable.Select(finger);
             }
+            else if (trigger != null)
+            {
+                PointerEventData data = new PointerEventData(EventSystem.current);
+                trigger.OnPointerDown(data);
+                StubRuntime.Step();
+                trigger.OnPointerUp(data);
+                trigger.OnPointerClick(data);
+            }
+            else if (go.GetComponent<Collider>() != null && Camera.main != null)
+            {
+                // A world object with a collider: a Lean Touch tap where the main camera shows it.
+                LeanTouch.SimulateTap(Camera.main.WorldToScreenPoint(go.transform.position));
+            }
             else
             {
                 Console.WriteLine("not a button: " + name);
             }
+        }
+
+        static void Choose(string name, int index)
+        {
+            GameObject go = Find(name);
+            Dropdown dropdown = go == null ? null : go.GetComponent<Dropdown>();
+            if (dropdown == null)
+            {
+                Console.WriteLine("no such dropdown: " + name);
+                return;
+            }
+            dropdown.value = index;
         }
 
         static void Hold(string name, float seconds)
@@ -175,6 +225,11 @@ namespace Host
                 if (label != null && label.text.Length > 0)
                 {
                     text.AppendLine("  " + PathOf(go) + ": " + label.text);
+                }
+                TextMesh mesh = go.GetComponent<TextMesh>();
+                if (mesh != null && mesh.text.Length > 0)
+                {
+                    text.AppendLine("  " + PathOf(go) + ": " + mesh.text);
                 }
             }
             return text.ToString();

@@ -8,9 +8,10 @@ namespace Host
 {
     public static class Program
     {
+        // An argument names the scene to load instead of the launch scene (a test scene).
         public static int Main(string[] args)
         {
-            Start();
+            Start(args.Length > 0 ? args[0] : Scenes.Launch);
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -29,12 +30,12 @@ namespace Host
             return 0;
         }
 
-        // Loads the launch scene and runs the start-up.
-        public static void Start()
+        // Loads the launch scene (or the given one) and runs the start-up.
+        public static void Start(string scene = Scenes.Launch)
         {
             StubRuntime.SceneBuilder = Scenes.Build;
             CameraController._AfterCameraSuccessfullyMoved += screen => Console.WriteLine("[Screen] " + screen);
-            SceneManager.LoadScene(Scenes.Launch);
+            SceneManager.LoadScene(scene);
             RunUntilIdle(StartSeconds);
         }
 

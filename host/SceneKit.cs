@@ -20,6 +20,7 @@ namespace Host
         static readonly List<GameObject> sRoots = new List<GameObject>();
         static readonly List<GameObject> sInactiveRoots = new List<GameObject>();
         static readonly Dictionary<Type, Component> sShared = new Dictionary<Type, Component>();
+        static readonly HashSet<(object, string)> sLeftEmpty = new HashSet<(object, string)>();
         static GameObject sPrefabs;
 
         // A scene root, inactive until Finish; active false keeps it inactive, as a scene can.
@@ -84,6 +85,12 @@ namespace Host
             return sShared.TryGetValue(typeof(T), out component) ? (T)component : null;
         }
 
+        // A serialized reference that the scene leaves empty (None), for code that creates it on first use.
+        public static void LeaveEmpty(Component component, string field)
+        {
+            sLeftEmpty.Add((component, field));
+        }
+
         // Fills the serialized fields of every root, then activates the roots in order.
         public static void Finish()
         {
@@ -99,6 +106,7 @@ namespace Host
             sRoots.Clear();
             sInactiveRoots.Clear();
             sShared.Clear();
+            sLeftEmpty.Clear();
             foreach (GameObject go in roots)
             {
                 go.SetActive(true);
@@ -140,7 +148,8 @@ namespace Host
             {
                 foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsNotSerialized || field.IsInitOnly || (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null))
+                    if (field.IsNotSerialized || field.IsInitOnly || (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null)
+                        || sLeftEmpty.Contains((owner, field.Name)))
                     {
                         continue;
                     }

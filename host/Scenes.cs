@@ -54,6 +54,12 @@ namespace Host
                 case Gameplay:
                     BuildGameplay();
                     break;
+                case SlotTest:
+                    BuildSlotTest();
+                    break;
+                case Carnival:
+                    BuildCarnival();
+                    break;
                 default:
                     return false;
             }
@@ -126,6 +132,8 @@ namespace Host
             SwitchImages slideshow = SceneKit.Root<SwitchImages>();
             slideshow._BgSprites = new[] { Sprite.CreateBlank("Loading1"), Sprite.CreateBlank("Loading2") };
             slideshow._ChangeDuration = 1;
+
+            SetupContent();
         }
 
         static GenericPopup PopupPrefab(string id, System.Type type)

@@ -84,9 +84,9 @@ public class AdsManager : MonoBehaviour
 		public bool ShouldInit(AdsNetworkPriority mAdsNetworkName)
 		{
 			AdsNetworkPriority aAdsNetworkPriority = mAdsNetworkName;
-			// Index into the sorted mAdsData. If no entry has this network, Find returns null and
-			// IndexOf gives -1, so the lookup below throws.
-			int mapValue = AdsManager.Instance.mAdsData.IndexOf(AdsManager.Instance.mAdsData.Find(p => p.mAdNetworkPriority == aAdsNetworkPriority));
+			// Index of this network's row in the remote (unsorted) list, which holds its RAM and OS;
+			// -1 when no row has this network, so the lookup below throws.
+			int mapValue = FillAdsRelatedData.Instance.pAdsPriorityData.FindIndex(p => p._NetworkName == aAdsNetworkPriority.ToString());
 			// The remote RAM value must be strictly below device memory, the OS must pass
 			// CheckAdAllow, and a priority of -1 turns the network off.
 			if ((FillAdsRelatedData.Instance.pAdsPriorityData[mapValue]._Ram < pMemorySize) && AdsManager.Instance.CheckAdAllow(AdsManager.Instance.GetOsValues(), AdsManager.Instance.GetDBValues(mapValue), 0) && mPriority != -1)
@@ -444,8 +444,8 @@ public class AdsManager : MonoBehaviour
 	public bool IsAdAvailable(string placementName, bool showPopUp, UnityAction<int> callBack = null)
 	{
 		// Checks only IronSource. A capped placement shows a localized popup, and an ad that is
-		// not loaded shows a fixed English popup.
-		if (IronSourceVideoAdsWrapper.Instance.DoesAdsMeetConfig())
+		// not loaded (or no IronSource network set up) shows a fixed English popup.
+		if (IronSourceVideoAdsWrapper.Instance != null && IronSourceVideoAdsWrapper.Instance.DoesAdsMeetConfig())
 		{
 			if (!IronSourceVideoAdsWrapper.Instance.iSAdsPlacementCapped(placementName))
 			{

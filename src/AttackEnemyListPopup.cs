@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using Mango;
 using UnityEngine;
@@ -131,8 +132,16 @@ public class AttackEnemyListPopup : GenericPopup
         if (aIsLoaded)
         {
             ProfileManager.Instance._UserProfile._UserScriptData._EnemySelectedIndex = 0;
-            RestaurantManager.Instance.BuildRestaurent();
+            // The target's theme loads from its file after this popup is gone; the restaurant is
+            // built once it is there.
+            RestaurantManager.Instance.StartCoroutine(BuildTargetRestaurant());
         }
+    }
+
+    static IEnumerator BuildTargetRestaurant()
+    {
+        yield return new WaitUntil(() => ProfileManager.Instance._AttackThemeData != null);
+        RestaurantManager.Instance.BuildRestaurent();
     }
 
     #endregion

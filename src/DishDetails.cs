@@ -176,8 +176,6 @@ public class DishDetails : MonoBehaviour {
         }
         else if(ProfileManager.Instance.pScreenType == ProfileManager.ScreenType.LeaderBoardRestaurant)
         {
-            // If the leaderboard type is neither Country nor Global, lBdata stays a freshly made
-            // LBData.
             Mango.Leaderboard.LBData lBdata = new Mango.Leaderboard.LBData();
             if(Mango.Leaderboard.Instance._CurrentSelectedLBType == Mango.Leaderboard.LBType.Country)
             { 
@@ -186,6 +184,10 @@ public class DishDetails : MonoBehaviour {
             else if(Mango.Leaderboard.Instance._CurrentSelectedLBType == Mango.Leaderboard.LBType.Global)
             {
                 lBdata = Mango.Leaderboard.Instance._LBDataGlobal[Mango.Leaderboard.Instance._CurrentSelectedRestoIndex];
+            }
+            else
+            {
+                lBdata = Mango.Leaderboard.Instance.GetList(Mango.Leaderboard.Instance._CurrentSelectedLBType)[Mango.Leaderboard.Instance._CurrentSelectedRestoIndex];
             }           
             damageBool = (lBdata.DISH_LEVELS[_Index].DAMAGE == 0) ? false : true;
             dishLevel = lBdata.DISH_LEVELS[_Index].LEVEL;

@@ -190,10 +190,6 @@ public class FBWrapper : MonoBehaviour
 		{
 			if (FB.IsLoggedIn)
 			{
-				// Profile, picture and friends requests start before the id and token below are
-				// stored.
-				GetPlayerInfo();
-
 				// The empty-string prefix turns a missing key into "", so userId is never null
 				// here and the check below always passes.
 				userId = "" + (result.ResultDictionary.ContainsKey("user_id") ? result.ResultDictionary["user_id"] : null);
@@ -246,8 +242,8 @@ public class FBWrapper : MonoBehaviour
 	{
 		shareSuccessCallback = successCallback;
 		shareFailCallback = failCallback;
-		// appLinkURL is set only by ApplinkCallback; new Uri throws if it is still null.
-		FB.FeedShare(_Shareto, new Uri(appLinkURL), _Title, _Caption, _Description, _ImgURI, _MediaSource, FBShareCallback);
+		// appLinkURL is set only by ApplinkCallback; without one the share has no link.
+		FB.FeedShare(_Shareto, appLinkURL == null ? null : new Uri(appLinkURL), _Title, _Caption, _Description, _ImgURI, _MediaSource, FBShareCallback);
 	}
 	public void FBShareCallback(IResult result)
 	{
@@ -274,7 +270,7 @@ public class FBWrapper : MonoBehaviour
 	{
 		inviteAllSuccessCallback = successCallback;
 		inviteAllFailCallback = failCallback;
-		FB.Mobile.AppInvite(new Uri(appLinkURL), _ImgURI, FBInviteAllFrndsCallback);
+		FB.Mobile.AppInvite(appLinkURL == null ? null : new Uri(appLinkURL), _ImgURI, FBInviteAllFrndsCallback);
 	}
 	public void FBInviteAllFrndsCallback(IResult result)
 	{
@@ -361,7 +357,7 @@ public class FBWrapper : MonoBehaviour
 
 			if (result.Error == null)
 			{
-				GSHelper.Instance.GetFBImageFromGS((string s) =>
+				GSHelper.Instance.GetFBImageFromGS(aFbId, (string s) =>
 				{
 					ImageConverter.GetTextureFromByteArray(s, aCallback);
 				});

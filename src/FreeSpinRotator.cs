@@ -117,12 +117,12 @@ public class FreeSpinRotator : MonoBehaviour {
 		Debug.Log ("Starting new SpinTimer for " + aDuration + " secs");
 		mSpinTimer = new TimedProperty ();
 		mSpinTimer.ValueChanged += SpinTimer_ValueChanged;
-		mSpinTimer.Init ("K_SPIN_TIMER", aDuration, 1, false, true);
+		mSpinTimer.Init ("K_FREE_SPIN_TIMER", aDuration, 1, false, true);
 	}
 
 	void DestroyTimer () {
 		if (mSpinTimer != null) {
-			Debug.Log ("<color=red>DestroyTimer : K_SPIN_TIMER</color>");
+			Debug.Log ("<color=red>DestroyTimer : K_FREE_SPIN_TIMER</color>");
 			mSpinTimer.ValueChanged -= SpinTimer_ValueChanged;
 			GlobalTimer.Instance.UnRegisterProperty (mSpinTimer);
 			mSpinTimer.ClearTimerIds ();
@@ -219,6 +219,10 @@ public class FreeSpinRotator : MonoBehaviour {
 		GSHelper.Instance.GetDailySpinResult (response => {
 			if (response.HasErrors) {
 				Debug.Log (response.Errors.JSON);
+				// An error answer gives no reward: the wheel is laid out again for another try.
+				_IsSpinning = false;
+				InitializeWheel (_CurrSpinType);
+				return;
 			} else {
 				List<GSData> GSDataList_DailySpin = response.ScriptData.GetGSDataList ("DAILY_SPIN_PAYOUT");
 				// The server picks the winning slot. The same index selects both the wheel angle
@@ -234,8 +238,6 @@ public class FreeSpinRotator : MonoBehaviour {
 					ProfileManager.Instance._UserProfile._UserScriptData._CurrentTime = (int)GSDataList_DailySpin [0].GetNumber ("CURRENT_TIME").Value;
 				}
 			}
-			// This block runs even when the response has errors. aAgnleIndex then keeps the value
-			// from the previous spin, and the wheel still stops and shows that reward.
 			rotationCount = 0;
 			// Integer division runs first, so the slice angle is truncated. With 8 rewards and
 			// index 3 this gives 360 / 8 = 45, times 3 = 135 degrees. With 7 rewards it gives 51 *

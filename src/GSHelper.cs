@@ -277,9 +277,10 @@ public class GSHelper : MonoBehaviour
     }
 
     //<<src> Gets the FBImage from Gamesparks
-    public void GetFBImageFromGS(UnityAction<string> aCallBack)
+    public void GetFBImageFromGS(string aFbId, UnityAction<string> aCallBack)
     {
         new LogEventRequest().SetEventKey("GET_FB_IMAGE")
+        .SetEventAttribute("FB_ID", aFbId)
         .Send((response) =>
         {
             if (response.HasErrors)
@@ -313,6 +314,8 @@ public class GSHelper : MonoBehaviour
             if (response.HasErrors)
             {
                 Debug.Log(response.Errors.JSON);
+                // The build waits for an answer: the player is offered to send it again (InteruptionHandler).
+                InteruptionHandler.Instance.ShowPopup();
             }
             else
             {
@@ -540,6 +543,11 @@ public class GSHelper : MonoBehaviour
                 _SpinRequestEventParams.Add("source_name", "Slot spin");
 				FireBaseAnalytics.Instance.SendEvent("spend_virtual_currency", _SpinRequestEventParams);
             }
+           else
+           {
+               // No answer to go on: the player is offered to send it again (InteruptionHandler).
+               InteruptionHandler.Instance.ShowPopup();
+           }
            return;
        }, 10000);
     }
@@ -666,7 +674,7 @@ public class GSHelper : MonoBehaviour
         {
             shortCode = "STAR_LEADERBOARD.COUNTRY." + ProfileManager.Instance._UserProfile._UserScriptData._PlayerCountry;
         }
-        else if (aLBType == Mango.Leaderboard.LBType.Social)
+        else if (aLBType == Mango.Leaderboard.LBType.Social || aLBType == Mango.Leaderboard.LBType.Friends)
         {
             shortCode = "STAR_LEADERBOARD.COUNTRY.Global";
         }
@@ -676,7 +684,7 @@ public class GSHelper : MonoBehaviour
         }
 
         // Global, Country and League use the plain leaderboard request with 25 entries. Social
-        // uses the social request with 20 entries.
+        // and Friends use the social request with 20 entries.
         if (aLBType == Mango.Leaderboard.LBType.Global || aLBType == Mango.Leaderboard.LBType.Country || aLBType == Mango.Leaderboard.LBType.League)
         {
             new LeaderboardDataRequest()

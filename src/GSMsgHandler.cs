@@ -48,7 +48,11 @@ public class GSMsgHandler : MonoBehaviour
         {
             // Wallet and script data are both refreshed before the spin timer is handled, so the
             // spin logic sees the new values.
-            ProfileManager.Instance._UserProfile._UserWallet.UpdateFields(data.JSON, true);
+            ProfileManager.Instance._UserProfile._UserWallet.UpdateFields(data.JSON, false);
+            if (ProfileManager._CoinUpdate != null)
+                ProfileManager._CoinUpdate();
+            if (ProfileManager._ShieldUpdate != null)
+                ProfileManager._ShieldUpdate();
 
             ProfileManager.Instance._UserProfile._UserScriptData.UpdateFields(data.JSON);
             SpinController.Instance.HandleTimerFinished();

@@ -10,8 +10,7 @@ public class RatBackJump : MonoBehaviour
     public static bool _IsInTrap;
     public static bool _IsOutOfScreen;
     /// <summary>
-    /// These flags are static, so all instances share them; only the throw and off-screen flags are
-    /// cleared on enable.
+    /// These flags are static, so all instances share them; they are cleared on enable.
     /// </summary>
     public static bool _IsThrowCompleted = false;
 
@@ -29,6 +28,7 @@ public class RatBackJump : MonoBehaviour
         // already reached.
         _IsThrowCompleted = false;
         _IsOutOfScreen = false;
+        _IsInTrap = false;
     }
 
     void OnDisable()

@@ -13,5 +13,13 @@ public class RestaurantDishPicked : RestaurantState
 			mRestaurant.RequestState(_ExitTo);
 			return;
 		}
+
+		// The picked dish goes on the first empty slot of the belt, which feeds the cooking table.
+		ConveyorBeltSlot lSlot = mRestaurant._ConveyorBelt.GetEmptySlot();
+		if(lSlot != null)
+		{
+			lSlot.SetDish(mRestaurant.mDishPicked, true);
+		}
+		mRestaurant.RequestState(_ExitTo);
 	}
 }

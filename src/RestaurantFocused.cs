@@ -24,5 +24,7 @@ public class RestaurantFocused : RestaurantState
 	public void DishSelected(MenuDish dish)
 	{
 		print(dish.name);
+		mRestaurant.mDishPicked = dish;
+		mRestaurant.RequestState("DishPicked");
 	}
 }

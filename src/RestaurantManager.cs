@@ -432,8 +432,7 @@ public class RestaurantManager : MonoBehaviour
         }
         else if (ProfileManager.Instance.pScreenType == ProfileManager.ScreenType.LeaderBoardRestaurant)
         {
-            // The leaderboard type chooses which list the selected restaurant index reads from;
-            // another type leaves an empty record, whose dish levels are then read.
+            // The leaderboard type chooses which list the selected restaurant index reads from.
             Mango.Leaderboard.LBData lbData = new Mango.Leaderboard.LBData();
             if (Mango.Leaderboard.Instance._CurrentSelectedLBType == Mango.Leaderboard.LBType.Country)
             {
@@ -443,12 +442,16 @@ public class RestaurantManager : MonoBehaviour
             {
                 lbData = Mango.Leaderboard.Instance._LBDataGlobal[Mango.Leaderboard.Instance._CurrentSelectedRestoIndex];
             }
+            else
+            {
+                lbData = Mango.Leaderboard.Instance.GetList(Mango.Leaderboard.Instance._CurrentSelectedLBType)[Mango.Leaderboard.Instance._CurrentSelectedRestoIndex];
+            }
             level = lbData.DISH_LEVELS[index].LEVEL;
         }
         else if(ProfileManager.Instance.pScreenType == ProfileManager.ScreenType.EnemyAttack)
         {
-            // Before the tutorial is finished every enemy dish is treated as level 1, meaning
-            // unbuilt.
+            // Before the tutorial is finished every enemy dish is treated as level 1, its first
+            // dish.
             if (!ProfileManager.Instance._IsFTUEComplete)
             {
                 level = 1;
@@ -463,9 +466,9 @@ public class RestaurantManager : MonoBehaviour
             level = ProfileManager.Instance._UserProfile._UserScriptData.DishLevel(index);
         }
         
-        // Levels 0 and 1 both count as unbuilt here: the dish sprite and its effect are hidden,
-        // and SetInfo still runs so the slot gets its index and theme.
-        if ((level-1) <= 0)
+        // Level 0 counts as unbuilt here, as in Restaurant and DishDetails: the dish sprite and its
+        // effect are hidden, and SetInfo still runs so the slot gets its index and theme.
+        if ((level-1) < 0)
         {
             _DishDetails[index].ShowHideFxOnDish(false);
             _DishDetails[index]._DishSpriteRendere.gameObject.SetActive(false);
@@ -692,7 +695,7 @@ public class RestaurantManager : MonoBehaviour
 
     /// <summary>
     /// With spins to award, the energy effect moves the camera to the slot machine and swipe stays
-    /// off; with none, swipe and touch turn back on here.
+    /// off; with none, swipe and touch turn back on here and the level upgrade flow is over.
     /// </summary>
     public IEnumerator EnergyGift()
     {
@@ -717,6 +720,7 @@ public class RestaurantManager : MonoBehaviour
         {
             GameKeys.SwipeFunctionality = true;
             GameKeys.SpriteTouchable = true;
+            CameraController.Instance._RefUiLeaderboardMain.bLevelUpgradeInProgress = false;
         }
     }
 
@@ -726,7 +730,7 @@ public class RestaurantManager : MonoBehaviour
     /// </summary>
     public void WatchVideoForCoins()
     {
-        bool bIsAdAvailable = AdsManager.Instance.IsAdAvailable(IronSourceVideoAdsWrapper.Instance.GetCoinPlacementName(ProfileManager.Instance._UserProfile._UserScriptData._PlayerLevel, false), true, IsAdAvailableResponse);
+        bool bIsAdAvailable = AdsManager.Instance.IsAdAvailable(IronSourceVideoAdsWrapper.Instance?.GetCoinPlacementName(ProfileManager.Instance._UserProfile._UserScriptData._PlayerLevel, false), true, IsAdAvailableResponse);
         
         if (bIsAdAvailable == true)
         {

@@ -168,7 +168,7 @@ public class SlotSpinningHandler : MonoBehaviour
     IEnumerator StopLoopAnimation()
     {
         // One stop pattern is used for all reels; each _SlotAnims entry needs a value per reel.
-        var rand = UnityEngine.Random.Range(0, _SlotAnims.Length - 1);
+        var rand = UnityEngine.Random.Range(0, _SlotAnims.Length);
         for (int i = 0; i < _ListSlotAnimation.Count; i++)
         {
             _ListSlotAnimation[i].StopLoopAnimation(_SlotAnims[rand]._SlotSpiningAnim[i]);
@@ -397,7 +397,7 @@ public class SlotSpinningHandler : MonoBehaviour
     
     public void GetNextSpinResponse()
     {
-        string _GetSlotOutput = ProfileManager.Instance._UserProfile._UserScriptData._SlotOutput;
+        string _GetSlotOutput = mSlotResult;
         // SSS and EEE are sent whole; other outputs are trimmed as in TrimAndFormResult.
         if (string.CompareOrdinal(_GetSlotOutput, "SSS") != 0 && string.CompareOrdinal(_GetSlotOutput, "EEE") != 0)
         {

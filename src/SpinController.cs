@@ -858,7 +858,7 @@ public class SpinController : MonoBehaviour
             mAdResponse = response;
         }
         // The spin placement name is used both for the availability check and for the ad shown.
-        bool result = AdsManager.Instance.IsAdAvailable(IronSourceVideoAdsWrapper.Instance.GetSpinPlacementName(), true, IsAdAvailableResponse);
+        bool result = AdsManager.Instance.IsAdAvailable(IronSourceVideoAdsWrapper.Instance?.GetSpinPlacementName(), true, IsAdAvailableResponse);
         if (result == true)
         {
             AdsManager.Instance.ShowRewardedAds(AdsResponse, IronSourceVideoAdsWrapper.Instance.GetSpinPlacementName(), AdFailedCallback);

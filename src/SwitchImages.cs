@@ -29,13 +29,13 @@ public class SwitchImages : MonoBehaviour
 			while (index < imageCount)
 			{	
 				yield return new WaitForSeconds(_ChangeDuration);
+				_BGImage.sprite = _BgSprites[index];	
+				loadingBarLogo.SetActive(true);		
+				index++;
 				if (index == imageCount && _Loop)
 				{
 					index = 0;
 				}
-				_BGImage.sprite = _BgSprites[index];	
-				loadingBarLogo.SetActive(true);		
-				index++;
 			}
 		
 		

@@ -47,7 +47,6 @@ public class UiCardScreen : MonoBehaviour
         {
             _MainPanel.SetActive(false);
             BG.enabled = false;
-            _RefUiGamePlay._CameraController.BackFromCardScreen();
             _RefUiGamePlay._TopBar.gameObject.SetActive(true);
             _RefUiGamePlay._CameraController._IsCameraMoving = false;
         });

@@ -24,8 +24,8 @@ public class UiDailyBonus : UIScreen
     }
 
     /// <summary>
-    /// Coming back from the restaurant leaderboard reopens its popup. The slot machine button is
-    /// hidden while this screen is enabled and shown again on disable.
+    /// Coming back from the restaurant leaderboard reopens its popup. The top bar's slot machine
+    /// button (back to the slot) is shown while this screen is enabled and hidden again on disable.
     /// </summary>
     private void OnEnable()
     {

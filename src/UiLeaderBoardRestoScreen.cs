@@ -30,15 +30,14 @@ public class UiLeaderBoardRestoScreen : MonoBehaviour
     public UiResaurant _RefUiResaurant;
 
     /// <summary>
-    /// The screen is filled once, on first start. OnEnable does not refresh it.
+    /// The screen is filled each time it is shown, for the row visited.
     /// </summary>
     void Start()
     {
-        SetInfo();
     }
     void OnEnable()
     {
-
+        SetInfo();
     }
 
     void OnDisable()
@@ -51,7 +50,6 @@ public class UiLeaderBoardRestoScreen : MonoBehaviour
         // The top bar is hidden here and shown again in CloseScreen.
         _RefUiResaurant.mRefGame._TopBar.gameObject.SetActive(false);
 
-        // Any other leaderboard type leaves mLBData as it was.
         if (Leaderboard.Instance._CurrentSelectedLBType == Leaderboard.LBType.Country)
         {
             mLBData = Leaderboard.Instance._LBDataCountry[Leaderboard.Instance._CurrentSelectedRestoIndex];
@@ -59,6 +57,10 @@ public class UiLeaderBoardRestoScreen : MonoBehaviour
         else if (Leaderboard.Instance._CurrentSelectedLBType == Leaderboard.LBType.Global)
         {
             mLBData = Leaderboard.Instance._LBDataGlobal[Leaderboard.Instance._CurrentSelectedRestoIndex];
+        }
+        else
+        {
+            mLBData = Leaderboard.Instance.GetList(Leaderboard.Instance._CurrentSelectedLBType)[Leaderboard.Instance._CurrentSelectedRestoIndex];
         }
 
         mIndex = Leaderboard.Instance._CurrentSelectedRestoIndex;

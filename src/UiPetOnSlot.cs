@@ -85,6 +85,7 @@ public class UiPetOnSlot : MonoBehaviour
                 {
                     IsPetgift = false;
                     _PfPetRaid.SetActive(true);
+                    mActivePetAnimator  = mAnimatorPetRaid;
                     if(PetData[x].IsActivate)
                     {
                         // Unlike Attack and Shield, the raid pet always gets a trigger, so an
@@ -98,8 +99,6 @@ public class UiPetOnSlot : MonoBehaviour
                     mSelectedPet = PetType.Raid;
 
                     RaidPetAnimatorEvent._ExitIdleLoopEvent += ExitIdleLoopEvent;
-
-                    mActivePetAnimator  = mAnimatorPetRaid;
                 }
                 else
                 {

@@ -183,6 +183,11 @@ public class UiPetScreen : UIScreen
 
     void InitPetTimers()
     {
+        // OnEnable and Start both come here on the first opening; the timers are made once.
+        if (mListPetTimer.Count > 99)
+        {
+            return;
+        }
         for (int i = 0; i < StaticGameData.Instance._ListPetInfo.Count; i++)
         {    
             // Each PetTimer hands itself back through the first callback, and only then is it

@@ -774,7 +774,7 @@ public class UiSlot : UIScreen
             _AddSpinButton.gameObject.SetActive(false);
             return false;
         }
-        var lShouldEnableSpinButton = AdsManager.Instance.IsAdAvailable(IronSourceVideoAdsWrapper.Instance.GetSpinPlacementName(), false, null)
+        var lShouldEnableSpinButton = AdsManager.Instance.IsAdAvailable(IronSourceVideoAdsWrapper.Instance?.GetSpinPlacementName(), false, null)
              && ProfileManager.Instance._UserProfile._UserWallet._FreeSpins <= 10;
 
         _AddSpinButton.gameObject.SetActive(lShouldEnableSpinButton);

@@ -108,11 +108,11 @@ public class UiTopBar : MonoBehaviour
             return;
         }
 
-        GSHelper.Instance.IncreaseCoins((response)=>
+        GSHelper.Instance.ReduceCoins((response)=>
         {
             ProfileManager.Instance._UserProfile._UserWallet.
                      UpdateCoins(ProfileManager.Instance._UserProfile._UserWallet._Coins - GSHelper.Instance._TestIncreaseCoinsValue);
-        },1000000000);
+        });
     }
 
     public void AddShield()

@@ -95,19 +95,17 @@ public class UpgradeManager : MonoBehaviour
         // player buys coins.
         iUpgradeCost = fixOrUpgradeCost;
 
-        // Coins are taken locally before the connectivity check, so an offline tap returns after
-        // the cost has already been consumed; the popup only reports the interruption.
+        if (!InternetReachabilityVerifier.Instance.CheckForInternet())
+        {
+            InteruptionHandler.Instance.type = IntreputionTYPE.NONE;
+            InteruptionHandler.Instance.ShowPopup();
+            Debug.Log("Internet not avilable on click");
+
+            return;
+        }
+
         if (ProfileManager.Instance.AddOrConsumeCoins(-fixOrUpgradeCost))
         {
-            if (!InternetReachabilityVerifier.Instance.CheckForInternet())
-            {
-                InteruptionHandler.Instance.type = IntreputionTYPE.NONE;
-                InteruptionHandler.Instance.ShowPopup();
-                Debug.Log("Internet not avilable on click");
-
-                return;
-            }
-
 
             if (_OnDishUpgrade != null)
             {
@@ -136,7 +134,7 @@ public class UpgradeManager : MonoBehaviour
         {
             // The ad popup is shown only if an ad is ready for the placement tied to the player's
             // level; otherwise nothing further happens.
-            bool IsAvailable = AdsManager.Instance.IsAdAvailable(IronSourceVideoAdsWrapper.Instance.GetCoinPlacementName(ProfileManager.Instance._UserProfile._UserScriptData._PlayerLevel, true), true, IsAdAvailableResponse);
+            bool IsAvailable = AdsManager.Instance.IsAdAvailable(IronSourceVideoAdsWrapper.Instance?.GetCoinPlacementName(ProfileManager.Instance._UserProfile._UserScriptData._PlayerLevel, true), true, IsAdAvailableResponse);
 
             if (IsAvailable)
             {
@@ -268,17 +266,16 @@ public class UpgradeManager : MonoBehaviour
         RestaurantManager.Instance._FixButtons[aIndex].SetActive(false);
 
         lastDishStatus = ProfileManager.Instance._UserProfile._UserScriptData._DishStatus;
-        // isUpgrading counts builds in flight. It is incremented only past the connectivity check
-        // and decremented at the end of UpgradeResultRecivedFromGS, so a level-complete transition
-        // waits until it returns to 0.
-        isUpgrading += 1;
-
         RestaurantManager.Instance._DishDetails[aIndex]._DishSpriteRendere.gameObject.SetActive(false);
 
         // When IsLastRestaurant returns true it has already shown the final popup, and the dish is
-        // not sent to the server. isUpgrading is then never decremented for this build.
+        // not sent to the server.
         if (!IsLastRestaurant())
         {
+            // isUpgrading counts builds sent to the server. It is decremented at the end of
+            // UpgradeResultRecivedFromGS, so a level-complete transition waits until it returns to 0.
+            isUpgrading += 1;
+
             // The index and effect are stored so UpgradeDishOnInterupt can resend the same upgrade
             // after an interruption.
             aDishSelectedIndex = aIndex;
@@ -685,8 +682,7 @@ public class UpgradeManager : MonoBehaviour
         }
         int petReward = 0;
         // Only an attack pet that is both selected and active adds a bonus. In that branch the
-        // done popup is not created here, so mAttackDonePopup must already exist before the
-        // _AmountText tweens.
+        // done popup is shown once the bonus is added, before the _AmountText tweens.
         if (ProfileManager.Instance.IsPetSelected(PetType.Attack) && ProfileManager.Instance.IsActivePet(PetType.Attack))
         {
             for (int i = 0; i < ProfileManager.Instance._UserProfile._UserScriptData._PetData.Length; i++)
@@ -728,6 +724,7 @@ public class UpgradeManager : MonoBehaviour
                     RestaurantManager.Instance._PetRewardAnimText.transform.localScale = Vector3.one;
 
                     rewardCoin += petReward;
+                    ShowAttackDonePopup(aIndex, isSuccessful, rewardCoin, false);
 
                     LeanTween.scale(mAttackDonePopup._AmountText.gameObject, new Vector3(1.5f, 1.5f, 1.5f), 0.5f).setEasePunch();
                     yield return new WaitForSeconds(0.5f);

@@ -83,7 +83,7 @@ namespace Mango
             }
         }
 
-        private List<LBData> GetList(LBType aType)
+        public List<LBData> GetList(LBType aType)
         {
             switch (aType)
             {

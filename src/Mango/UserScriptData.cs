@@ -233,9 +233,12 @@ namespace Mango
 			String lJson = aData.JSON;
 			_AttackRaidData.Insert(0, (AttackRaidData)JsonUtility.FromJson(lJson, typeof(AttackRaidData)));
 			// Only entries whose ID is "ATTACK" also go into the attack-only list, at index 1 so
-			// that slot 0 stays reserved. Insert(1) throws if that list is empty.
+			// that slot 0 stays reserved; an empty list gets its slot 0 first, as
+			// UpdateAttackRaidDetails fills it.
 			if(string.CompareOrdinal(_AttackRaidData[0].ID, "ATTACK") == 0)
 			{
+				if(_AttackOnlyData.Count == 0)
+					_AttackOnlyData.Add((AttackRaidData)JsonUtility.FromJson(lJson, typeof(AttackRaidData)));
 				_AttackOnlyData.Insert(1, (AttackRaidData)JsonUtility.FromJson(lJson, typeof(AttackRaidData)));
 			}
 		}
@@ -507,6 +510,10 @@ namespace Mango
 				_Upgrades = dict["UPGRADES"].ToString();
 			}
 			
+			if(dict.ContainsKey("FREE_DAILY_SPIN_REMAINING_TIME"))
+			{
+				_FreeDailySpinRegenTime = int.Parse(dict["FREE_DAILY_SPIN_REMAINING_TIME"].ToString());
+			}
 			
 			if(OnFieldUpdation != null)
 			{

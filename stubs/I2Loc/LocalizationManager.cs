@@ -21,7 +21,8 @@ namespace I2.Loc
             }
         }
 
-        // Unset, the current language is the first language of the first source that has one.
+        // Unset, the current language is the device's language when a source has it, else the first language of the
+        // first source that has one, as I2 picks the start language.
         public static string CurrentLanguage
         {
             get
@@ -29,6 +30,14 @@ namespace I2.Loc
                 if (sCurrentLanguage != null)
                 {
                     return sCurrentLanguage;
+                }
+                string device = UnityEngine.Application.systemLanguage.ToString();
+                foreach (LanguageSourceData source in sSources)
+                {
+                    if (source.mLanguages.Exists(l => l.Name == device))
+                    {
+                        return device;
+                    }
                 }
                 foreach (LanguageSourceData source in sSources)
                 {

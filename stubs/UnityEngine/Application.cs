@@ -81,9 +81,14 @@ namespace UnityEngine
 
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
+        // The device's language: the SYSTEM_LANGUAGE setting (a SystemLanguage name), English by default.
         public static SystemLanguage systemLanguage
         {
-            get { return SystemLanguage.English; }
+            get
+            {
+                SystemLanguage language;
+                return Enum.TryParse(Environment.GetEnvironmentVariable("SYSTEM_LANGUAGE"), out language) ? language : SystemLanguage.English;
+            }
         }
 
         public static int targetFrameRate { get; set; } = 30;

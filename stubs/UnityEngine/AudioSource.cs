@@ -1,4 +1,6 @@
-// Stand-in for UnityEngine.AudioSource: plays nothing; isPlaying holds for the clip's length (always when looping).
+// Stand-in for UnityEngine.AudioSource: plays nothing; isPlaying holds for the clip's length (always when looping);
+// each Play is logged with the clip and the volume.
+using System.Globalization;
 using UnityEngine.Audio;
 
 namespace UnityEngine
@@ -45,6 +47,7 @@ namespace UnityEngine
             mPlaying = true;
             mPaused = false;
             mStart = Time.unscaledTime;
+            Debug.Log("[Audio] " + name + " plays " + (clip == null ? "nothing" : clip.name) + " volume " + volume.ToString(CultureInfo.InvariantCulture));
         }
 
         public void PlayOneShot(AudioClip oneShot)

@@ -43,10 +43,6 @@ namespace UnityEngine
                 Guard(a);
             }
             Guard(sScheduler.RunQueued);
-            if (BeforeUpdate != null)
-            {
-                Guard(BeforeUpdate);
-            }
 
             foreach (Behaviour b in sPendingStarts.ToArray())
             {
@@ -62,6 +58,11 @@ namespace UnityEngine
                 }
             }
 
+            // Like the tweens' and touches' own Update: after this frame's Starts.
+            if (BeforeUpdate != null)
+            {
+                Guard(BeforeUpdate);
+            }
             Behaviour[] running = Running();
             CallAll(running, "Update");
             Coroutines.Resume(false);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 
@@ -35,6 +36,12 @@ namespace Game.Tests
             return this;
         }
 
+        // The scene that the host loads instead of the launch scene (its command line argument).
+        public string Scene;
+
+        // Settings of the run (environment variables such as CONTENT_ROOT or SYSTEM_LANGUAGE).
+        public readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
+
         public HostRun Remove(string path)
         {
             File.Delete(Path.Combine(Answers, path));
@@ -43,7 +50,7 @@ namespace Game.Tests
 
         public string Run(params string[] commands)
         {
-            ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\"")
+            ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" " + Scene)
             {
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,
@@ -53,6 +60,10 @@ namespace Game.Tests
             };
             start.Environment["STUB_ANSWERS"] = Answers;
             start.Environment["PERSISTENT_DATA_PATH"] = Data;
+            foreach (KeyValuePair<string, string> setting in Settings)
+            {
+                start.Environment[setting.Key] = setting.Value;
+            }
             using (Process process = Process.Start(start))
             {
                 process.StandardInput.Write(string.Join("\n", commands) + "\n");

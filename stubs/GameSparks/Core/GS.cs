@@ -30,20 +30,24 @@ namespace GameSparks.Core
 
         public static bool Authenticated { get; internal set; }
 
-        // A server push (the host's `push <file>`): raises the listener of the message's "@class".
+        // A server push (the host's `push <file>`): raises the listener of the message's "@class" on
+        // the next frame, as messages arrive in Unity's frame loop (a listener's exception is logged).
         public static void Push(string json)
         {
             GSData data = new GSData(JObject.Parse(json));
             string messageClass = data.GetString("@class") ?? string.Empty;
-            if (messageClass.EndsWith("SessionTerminatedMessage", StringComparison.Ordinal))
+            StubRuntime.Post(() =>
             {
-                if (SessionTerminatedMessage.Listener != null)
-                    SessionTerminatedMessage.Listener(new SessionTerminatedMessage());
-            }
-            else if (ScriptMessage.Listener != null)
-            {
-                ScriptMessage.Listener(new ScriptMessage(data));
-            }
+                if (messageClass.EndsWith("SessionTerminatedMessage", StringComparison.Ordinal))
+                {
+                    if (SessionTerminatedMessage.Listener != null)
+                        SessionTerminatedMessage.Listener(new SessionTerminatedMessage());
+                }
+                else if (ScriptMessage.Listener != null)
+                {
+                    ScriptMessage.Listener(new ScriptMessage(data));
+                }
+            });
         }
     }
 }

@@ -1,0 +1,75 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    // J18 Facebook: login (FBWrapper -> FacebookConnectRequest), profile and friends, share, logout.
+    public class FacebookTests
+    {
+        // The Facebook answers of a player with two friends.
+        static HostRun Facebook(HostRun host)
+        {
+            return host.Answer("facebook/login.json", "{\"user_id\":\"1001\",\"token\":\"tok-1001\"}")
+                .Answer("facebook/graph/me_fields=id,name,first_name,last_name,gender,email,age_range.json", "{\"id\":\"1001\",\"name\":\"Ann Lee\",\"first_name\":\"Ann\",\"last_name\":\"Lee\"}")
+                .Answer("facebook/graph/me_picture_type=square&height=64&width=64.json", "{}")
+                .Answer("facebook/graph/me_friends.json", "{\"data\":[{\"id\":\"2002\",\"name\":\"Bob Ray\"},{\"id\":\"3003\",\"name\":\"Cy Dee\"}]}")
+                .Answer("facebook/graph/2002_picture.json", "{}")
+                .Answer("facebook/graph/3003_picture.json", "{}")
+                .Answer("gamesparks/LogEventRequest.SET_FB_IMAGE.json", "{\"scriptData\":{}}")
+                .Answer("gamesparks/LogEventRequest.GET_FB_IMAGE.json", "{\"scriptData\":{\"FB_IMG\":\"iVBORw0KGgo=\"}}");
+        }
+
+        [Fact]
+        public void LoginSyncsTheProfileAndFriendsThenLogoutDisconnects()
+        {
+            using (HostRun host = new HostRun())
+            {
+                Facebook(host).Answer("gamesparks/FacebookConnectRequest.json", Answers.Login(coins: 5000, edit: data => data["FB_FIRST_LOGIN"] = "1"))
+                    .Answer("gamesparks/LogEventRequest.FB_REWARD.json", "{\"scriptData\":{\"FB_REWARDS\":[{\"COINS\":7000}]}}")
+                    .Answer("gamesparks/SocialDisconnectRequest.json", "{}");
+
+                string output = host.Run("tap LoginButton", "tap Button1", "tap ShareButton", "sent", "tap MenuButton", "tap K_SETTING", "state", "tap FacebookButton");
+
+                Assert.Contains("[Sent] FacebookConnectRequest {\"accessToken\":\"tok-1001\"", output);
+                Assert.Contains("FB User NAME : Ann Lee", output);
+                Assert.Single(Regex.Matches(output, "FB Friend Name - Bob Ray \\| ID - 2002"));
+                Assert.Contains("[Sent] LogEventRequest.GET_FB_IMAGE {\"FB_ID\":\"2002\"}", output);
+                Assert.Contains("[Sent] LogEventRequest.GET_FB_IMAGE {\"FB_ID\":\"3003\"}", output);
+                Assert.Contains("[Popup] GenericPopup | FACEBOOK BONUS |", output);
+                Assert.Contains("[GS] LogEventRequest.FB_REWARD -> ok", output);
+                Assert.Contains("UiTopBar/_TextCoins: 7,000", output);
+                Assert.Contains("FB Share Fail", output);
+                Assert.Contains("pfSettingsPopup/_TextFacebook: LOGOUT", output);
+                Assert.Contains("[GS] SocialDisconnectRequest -> ok", output);
+                Assert.Contains("FB LogoutSuccess", output);
+            }
+        }
+
+        [Fact]
+        public void CancelledLoginSendsNoConnect()
+        {
+            using (HostRun host = new HostRun())
+            {
+                string output = host.Run("tap LoginButton");
+
+                Assert.Contains("FB Login Cancelled", output);
+                Assert.Contains("FB Login Fail", output);
+                Assert.DoesNotContain("FacebookConnectRequest", output);
+            }
+        }
+
+        [Fact]
+        public void FailedConnectFromTheMenuPopupFallsBackToTheDeviceLogin()
+        {
+            using (HostRun host = new HostRun())
+            {
+                string output = Facebook(host).Run("tap MenuButton", "tap K_FB_LOGIN", "tap Button1", "state");
+
+                Assert.Contains("[Popup] PfConnectFBPopup | GET MORE SPINS! |", output);
+                Assert.Contains("[GS] FacebookConnectRequest -> error", output);
+                Assert.Equal(2, Regex.Matches(output, "\\[GS\\] DeviceAuthenticationRequest -> ok").Count);
+                Assert.Contains("coins 5000, spins 50,", output);
+            }
+        }
+    }
+}
