@@ -25,7 +25,15 @@ namespace Host
                     break;
                 }
                 Console.WriteLine("> " + line);
-                Commands.Run(line);
+                try
+                {
+                    Commands.Run(line);
+                }
+                catch (Exception e)
+                {
+                    // Unity logs an exception of an input handler and goes on.
+                    Debug.LogException(e);
+                }
             }
             return 0;
         }

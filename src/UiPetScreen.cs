@@ -184,7 +184,7 @@ public class UiPetScreen : UIScreen
     void InitPetTimers()
     {
         // OnEnable and Start both come here on the first opening; the timers are made once.
-        if (mListPetTimer.Count > 99)
+        if (mListPetTimer.Count > 0)
         {
             return;
         }

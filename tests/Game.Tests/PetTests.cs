@@ -49,7 +49,8 @@ namespace Game.Tests
                 Assert.Contains("[Screen] PetScreen", output);
                 Assert.Contains("CollectPetPanel/Message: Bruno is now your pet!", output);
                 string fed = output.Substring(output.IndexOf("> tap PetFoodButton", StringComparison.Ordinal));
-                Assert.Matches("Pets/PfUiPet\\(Clone\\)/UnlockPanel/SelectPetButton/Label: Select\\r?\\n.*SelectPetButton/Label: Selected", fed);
+                // The pages in their order (Tiger, Momo, Bruno): only the last one is selected.
+                Assert.Matches("Label: Select\\r?\\n.*Label: Select\\r?\\n.*Label: Selected\\r?\\n", fed);
                 Assert.Contains("PetFoodButton/Timer: <color=green>00:0", fed);
                 Assert.Contains("PetTimer_ValueChanged : Shield - END", output);
                 string after = output.Substring(output.LastIndexOf("> state", StringComparison.Ordinal));
