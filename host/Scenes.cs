@@ -73,9 +73,10 @@ namespace Host
         static void BuildLaunch()
         {
             SceneKit.Root<EventSystem>();
-            SceneKit.Root<FileManager>();
+            // Before the FileManager, whose Awake asks for the DownloadManager (found only once it is active).
             CMSUtility.DownloadManager download = SceneKit.Root<CMSUtility.DownloadManager>();
             download._ForceUpdate = download.gameObject.AddComponent<ForceUpdateCheck>();
+            SceneKit.Root<FileManager>();
             StaticGameData staticData = SceneKit.Root<StaticGameData>();
             staticData._Encrypted = false;
             staticData._GlobalDBURL = "GlobalData";

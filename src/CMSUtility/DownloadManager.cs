@@ -91,7 +91,7 @@ namespace CMSUtility
             List<string> lEssentialfiles = new List<string>()
             {
                 "GlobalData.json",
-                "ThemeOrderDataOld.json",
+                "ThemeOrderData.json",
                 "DailySpinPayOut.json",
                 "PetInfo.json",
                 "SampleData.json",
