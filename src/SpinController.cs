@@ -122,7 +122,7 @@ public class SpinController : MonoBehaviour
         }
         else
         {
-            if (_FreeSpinCount >= 50 && _ExtraSpinCount == 0)
+            if (_FreeSpinCount >= _SpinMaxValue && _ExtraSpinCount == 0)
                 _SpinTimerText.text = "FULL";
             else if (_ExtraSpinCount > 0)
                 _SpinTimerText.text = string.Empty;
