@@ -47,6 +47,7 @@ public class UiCardScreen : MonoBehaviour
         {
             _MainPanel.SetActive(false);
             BG.enabled = false;
+            _RefUiGamePlay._CameraController.BackFromCardScreen();
             _RefUiGamePlay._TopBar.gameObject.SetActive(true);
             _RefUiGamePlay._CameraController._IsCameraMoving = false;
         });
