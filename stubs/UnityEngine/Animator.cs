@@ -197,7 +197,7 @@ namespace UnityEngine
                 {
                     if (e.Time >= mTime && (e.Time < end || (reachesEnd && e.Time <= c.Length)))
                     {
-                        SendMessage(e.Function, e.Parameter);
+                        RaiseEvent(e.Function, e.Parameter);
                         if (mCurrent != c || mDestroyed || !isActiveAndEnabled)
                         {
                             return;
@@ -229,7 +229,7 @@ namespace UnityEngine
             }
         }
 
-        private void SendMessage(string function, object parameter)
+        private void RaiseEvent(string function, object parameter)
         {
             if (parameter == null)
             {
