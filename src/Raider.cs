@@ -307,7 +307,7 @@ public class Raider : MonoBehaviour
                 isCrew = 1;
             }
             Dictionary<string, string> dic1 = FireBaseAnalytics.Instance.DefaultParams();
-            dic1.Add("oppenent_name", ProfileManager.Instance._UserProfile._UserScriptData._EnemiesAttackData[ProfileManager.Instance._UserProfile._UserScriptData._EnemySelectedIndex].NAME);
+            dic1.Add("oppenent_name", ProfileManager.Instance._UserProfile._UserScriptData._BotRaidDetails[0].NAME);
             dic1.Add("is_FBFriend", "" + isFBfriend);
             dic1.Add("is_successful", "" + isSuccessful);
             dic1.Add("earning", "" + (ProfileManager.Instance._UserProfile._UserScriptData._AttackReward)*(ProfileManager.Instance.pBetMultiplier));

@@ -156,6 +156,7 @@ namespace Game.Tests
                 Assert.Contains("PfAttackRaidDonePopup/_AmountText: 6,000", output);
                 Assert.Contains("[Screen] SlotMachine", output.Substring(output.LastIndexOf("> tap Button2")));
                 Assert.Contains("coins 11000", output.Substring(output.LastIndexOf("> state")));
+                Assert.Contains("[Firebase] event advantage_round_result", output);
             }
         }
 
