@@ -14,11 +14,11 @@ namespace Host
     {
         public const string Help = "commands: tap <button>, hold <button> <s>, swipe left|right|up|down, choose <dropdown> <index>, key <KeyCode>, push <file>, net on|off, wait <s>, state, sent, help, quit";
 
-        // Runs one command line and the frames it takes; returns false for an unknown command.
-        public static bool Run(string line)
+        // Runs one command line and the frames it takes.
+        public static void Run(string line)
         {
             string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            switch (parts.Length == 0 ? string.Empty : parts[0])
+            switch (parts[0])
             {
                 case "tap":
                     Tap(parts[1]);
@@ -41,25 +41,24 @@ namespace Host
                     break;
                 case "wait":
                     StubRuntime.RunSeconds(Seconds(parts[1]));
-                    return true;
+                    return;
                 case "net":
                     InternetReachabilityVerifier.StubReachable = parts[1] == "on";
                     break;
                 case "state":
                     Console.Write(State());
-                    return true;
+                    return;
                 case "sent":
                     Sent();
-                    return true;
+                    return;
                 case "help":
                     Console.WriteLine(Help);
-                    return true;
+                    return;
                 default:
                     Console.WriteLine("unknown command: " + line);
-                    return false;
+                    return;
             }
             Program.RunUntilIdle();
-            return true;
         }
 
         // The GameSparks requests sent since the last "sent", with their attributes.

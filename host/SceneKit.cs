@@ -18,23 +18,22 @@ namespace Host
     {
         const int MaxDepth = 4;
         static readonly List<GameObject> sRoots = new List<GameObject>();
-        static readonly List<GameObject> sInactiveRoots = new List<GameObject>();
         static readonly Dictionary<Type, Component> sShared = new Dictionary<Type, Component>();
         static readonly HashSet<(object, string)> sLeftEmpty = new HashSet<(object, string)>();
         static GameObject sPrefabs;
 
-        // A scene root, inactive until Finish; active false keeps it inactive, as a scene can.
-        public static GameObject Root(string name, bool active = true)
+        // A scene root, inactive until Finish.
+        public static GameObject Root(string name)
         {
             GameObject go = new GameObject(name);
             go.SetActive(false);
-            (active ? sRoots : sInactiveRoots).Add(go);
+            sRoots.Add(go);
             return go;
         }
 
-        public static T Root<T>(string name = null, bool active = true) where T : Component
+        public static T Root<T>(string name = null) where T : Component
         {
-            T component = Root(name ?? typeof(T).Name, active).AddComponent<T>();
+            T component = Root(name ?? typeof(T).Name).AddComponent<T>();
             Share(component);
             return component;
         }
@@ -65,13 +64,6 @@ namespace Host
             return Child(sPrefabs, name);
         }
 
-        public static T Prefab<T>(string name = null) where T : Component
-        {
-            T component = Prefab(name ?? typeof(T).Name).AddComponent<T>();
-            Fill(component.gameObject);
-            return component;
-        }
-
         // The scene's one object of its type: references of that type (or a base type) point to it.
         public static void Share(Component component)
         {
@@ -94,17 +86,12 @@ namespace Host
         // Fills the serialized fields of every root, then activates the roots in order.
         public static void Finish()
         {
-            foreach (GameObject go in sInactiveRoots)
-            {
-                Fill(go);
-            }
             foreach (GameObject go in sRoots)
             {
                 Fill(go);
             }
             List<GameObject> roots = new List<GameObject>(sRoots);
             sRoots.Clear();
-            sInactiveRoots.Clear();
             sShared.Clear();
             sLeftEmpty.Clear();
             foreach (GameObject go in roots)
@@ -283,6 +270,12 @@ namespace Host
                 }
             }
             return false;
+        }
+
+        // A private or protected serialized field, as the scene sets it.
+        public static void Set(Component component, string field, object value)
+        {
+            component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
         }
 
         // A persistent listener: the button calls the handler by name, as the scene wires it.

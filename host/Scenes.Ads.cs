@@ -1,6 +1,6 @@
-// The rewarded videos and in-app purchases part of the Gameplay scene (J6, J25): the watch-video
-// buttons of the slot screen and the restaurant, the store button of the top bar, and the store
-// and purchase-successful popups' tabs, product and collect buttons.
+// The rewarded videos and in-app purchases part of the Gameplay scene (J6, J25): the restaurant's
+// watch-video button (the slot's and the top bar's store button are the slot and navigation
+// parts'), and the store and purchase-successful popups' tabs, product and collect buttons.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -12,26 +12,10 @@ namespace Host
         const int StoreTabs = 4;
         const int StorePetTab = 3;
 
-        static partial void SetupAds()
+        static void SetupAds()
         {
-            UiSlot slot = SceneKit.Shared<UiSlot>();
-            if (slot._UiCanvasObject == null)
-            {
-                slot._UiCanvasObject = SceneKit.Child(slot.gameObject, "_UiCanvasObject");
-            }
-            if (slot._AddSpinButton == null)
-            {
-                slot._AddSpinButton = SceneKit.Button(slot._UiCanvasObject, "AddSpinButton", slot, "WatchVideoForSpins");
-            }
-
             RestaurantManager restaurant = SceneKit.Shared<RestaurantManager>();
             restaurant.button_WatchVideo = SceneKit.Button(restaurant.gameObject, "WatchVideoButton", restaurant, "WatchVideoForCoins");
-
-            UiTopBar topBar = SceneKit.Shared<UiTopBar>();
-            if (topBar.transform.Find("StoreButton") == null)
-            {
-                SceneKit.Button(topBar.gameObject, "StoreButton", topBar, "ShowStorePopUp");
-            }
 
             // The popup prefabs are the launch scene's; they are set up once.
             foreach (PopupManager.PopupPrefab popup in PopupManager.Instance._ListPopupPrefabs)

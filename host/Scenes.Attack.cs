@@ -6,7 +6,7 @@ namespace Host
 {
     public static partial class Scenes
     {
-        static partial void SetupAttack()
+        static void SetupAttack()
         {
             RestaurantManager manager = SceneKit.Shared<RestaurantManager>();
 
@@ -24,16 +24,13 @@ namespace Host
             manager._PfRatBackJump._AnimatorRatBackJump = animator;
             SceneKit.Fill(rat);
 
-            // The target popup's third button (result 3) lists the league rivals.
-            foreach (PopupManager.PopupPrefab popup in PopupManager.Instance._ListPopupPrefabs)
+            // The target popup's third button (result 3) lists the league rivals; added once.
+            GenericPopup target = LaunchPopup("PfAttackSelectionPopup");
+            if (target._ButtonList.Length < 3)
             {
-                if (popup._Id == "PfAttackSelectionPopup" && popup._Prefab._ButtonList.Length < 3)
-                {
-                    GameObject prefab = popup._Prefab.gameObject;
-                    UnityEngine.UI.Button league = SceneKit.Button(prefab, "Button3", popup._Prefab, "OnButtonTapped", 3);
-                    SceneKit.Child<UnityEngine.UI.Text>(league, "Label");
-                    popup._Prefab._ButtonList = new[] { popup._Prefab._ButtonList[0], popup._Prefab._ButtonList[1], league };
-                }
+                UnityEngine.UI.Button league = SceneKit.Button(target.gameObject, "Button3", target, "OnButtonTapped", 3);
+                SceneKit.Child<UnityEngine.UI.Text>(league, "Label");
+                target._ButtonList = new[] { target._ButtonList[0], target._ButtonList[1], league };
             }
         }
     }

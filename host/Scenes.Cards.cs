@@ -7,7 +7,7 @@ namespace Host
 {
     public static partial class Scenes
     {
-        static partial void SetupCards()
+        static void SetupCards()
         {
             UiSlot slot = SceneKit.Shared<UiSlot>();
             SceneKit.Button(slot.gameObject, "CardButton", slot, "CardScreen");

@@ -2,7 +2,6 @@
 // restaurants, each with its states, its camera, its quit button, its menu of dishes, its conveyor
 // belt, cooking table and ready table. Swipes step the camera between the restaurants, taps reach
 // the colliders through Lean Touch.
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -113,16 +112,16 @@ namespace Host
         static T CarnivalState<T>(StateMachine machine, string name, string exitTo) where T : State
         {
             T state = machine.gameObject.AddComponent<T>();
-            typeof(State).GetField("_StateName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(state, name);
-            typeof(State).GetField("_ExitTo", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(state, exitTo ?? string.Empty);
-            typeof(State).GetField("_Debug", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(state, true);
+            SceneKit.Set(state, "_StateName", name);
+            SceneKit.Set(state, "_ExitTo", exitTo ?? string.Empty);
+            SceneKit.Set(state, "_Debug", true);
             return state;
         }
 
         static UnityEvent StateEvent(State state, string field)
         {
             UnityEvent unityEvent = new UnityEvent();
-            typeof(State).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(state, unityEvent);
+            SceneKit.Set(state, field, unityEvent);
             return unityEvent;
         }
     }

@@ -12,9 +12,7 @@ namespace Host
 {
     public static partial class Scenes
     {
-        static partial void SetupContent();
-
-        static partial void SetupContent()
+        static void SetupContent()
         {
             // A build for the content server (CONTENT_ROOT given) reads the files it downloads.
             SceneKit.Shared<FileManager>()._Offline = string.IsNullOrEmpty(Environment.GetEnvironmentVariable("CONTENT_ROOT"));
@@ -27,11 +25,11 @@ namespace Host
             SceneKit.Root<TextManager>("LanguageLabel");
 
             SoundManager sound = SceneKit.Shared<SoundManager>();
-            Set(sound, "_Num_Sfx_AudioSource_Pool", 4);
-            Set(sound, "_Num_Music_AudioSource_Pool", 2);
+            SceneKit.Set(sound, "_Num_Sfx_AudioSource_Pool", 4);
+            SceneKit.Set(sound, "_Num_Music_AudioSource_Pool", 2);
             AudioMixer mixer = new AudioMixer { name = "MasterMixer" };
-            Set(sound, "_MasterMixer", mixer);
-            Set(sound, "_AudioMixerContainer", new List<SoundManager.AudioMixerGroupContainer>
+            SceneKit.Set(sound, "_MasterMixer", mixer);
+            SceneKit.Set(sound, "_AudioMixerContainer", new List<SoundManager.AudioMixerGroupContainer>
             {
                 new SoundManager.AudioMixerGroupContainer(new AudioMixerGroup { name = "Music", audioMixer = mixer }, SoundManager.AudioMixerGroupType.MIXER_MUSIC),
                 new SoundManager.AudioMixerGroupContainer(new AudioMixerGroup { name = "SFX", audioMixer = mixer }, SoundManager.AudioMixerGroupType.MIXER_SFX),
@@ -41,8 +39,8 @@ namespace Host
             {
                 uiSounds.Add(new SoundManager.SoundContainer_UISOUND(name, Clip(name.ToString())));
             }
-            Set(sound, "_UISoundSoundContainerList", uiSounds);
-            Set(sound, "_ThreeDSoundSoundContainerList", new List<SoundManager.SoundContainer_THREEDSOUND>
+            SceneKit.Set(sound, "_UISoundSoundContainerList", uiSounds);
+            SceneKit.Set(sound, "_ThreeDSoundSoundContainerList", new List<SoundManager.SoundContainer_THREEDSOUND>
             {
                 new SoundManager.SoundContainer_THREEDSOUND(SoundManager.THREEDSOUND.SOUND1, Clip("SOUND1")),
             });

@@ -9,7 +9,7 @@ namespace Host
     {
         const int WheelSlices = 8;
 
-        static partial void SetupDailyBonus()
+        static void SetupDailyBonus()
         {
             UiDailyBonus screen = SceneKit.Shared<UiDailyBonus>();
             GameObject canvas = SceneKit.Child(screen.gameObject, "_UiCanvasObject");
@@ -51,17 +51,6 @@ namespace Host
             wheel.PaidSpinPanel = SceneKit.Child(canvas, "PaidSpinPanel");
             wheel.CollectPaidSpinRewardPanel = SceneKit.Child(canvas, "CollectPaidSpinRewardPanel");
             SceneKit.Button(wheel.CollectPaidSpinRewardPanel, "CollectPaidSpinButton", wheel, "CollectReward");
-
-            // The slot screen's daily bonus button.
-            UiSlot slot = SceneKit.Shared<UiSlot>();
-            if (slot._UiCanvasObject == null)
-            {
-                slot._UiCanvasObject = SceneKit.Child(slot.gameObject, "_UiCanvasObject");
-            }
-            if (slot._DailySpinButton == null)
-            {
-                slot._DailySpinButton = SceneKit.Button(slot._UiCanvasObject, "DailySpinButton", slot, "MoveToDailySpinScreen");
-            }
         }
     }
 }

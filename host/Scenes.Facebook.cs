@@ -7,25 +7,17 @@ namespace Host
 {
     public static partial class Scenes
     {
-        static partial void SetupFacebook()
+        static void SetupFacebook()
         {
             RestaurantManager restaurant = SceneKit.Shared<RestaurantManager>();
-            if (restaurant._UserAvatar == null)
-            {
-                restaurant._UserAvatar = SceneKit.Child(restaurant.gameObject, "_UserAvatar");
-            }
-            if (restaurant._UserAvatar.GetComponent<UserAvatar>() == null)
-            {
-                restaurant._UserAvatar.AddComponent<UserAvatar>();
-            }
+            restaurant._UserAvatar = SceneKit.Child(restaurant.gameObject, "_UserAvatar");
+            restaurant._UserAvatar.AddComponent<UserAvatar>();
 
             // The popup prefabs persist: the button is added once.
-            foreach (PopupManager.PopupPrefab popup in PopupManager.Instance._ListPopupPrefabs)
+            GenericPopup settings = LaunchPopup("pfSettingsPopup");
+            if (settings.transform.Find("FacebookButton") == null)
             {
-                if (popup._Id == "pfSettingsPopup" && popup._Prefab.transform.Find("FacebookButton") == null)
-                {
-                    SceneKit.Button(popup._Prefab.gameObject, "FacebookButton", popup._Prefab, "OnFacebookTapped");
-                }
+                SceneKit.Button(settings.gameObject, "FacebookButton", settings, "OnFacebookTapped");
             }
 
             GameObject share = SceneKit.Root("FacebookShare");

@@ -52,21 +52,6 @@ namespace Host
             SetupTutorial();
             SetupAds();
             SetupFacebook();
-            SetupPushes();
         }
-
-        static partial void SetupSlot();
-        static partial void SetupRestaurant();
-        static partial void SetupAttack();
-        static partial void SetupRaid();
-        static partial void SetupDailyBonus();
-        static partial void SetupPets();
-        static partial void SetupCards();
-        static partial void SetupLeaderboards();
-        static partial void SetupNavigation();
-        static partial void SetupTutorial();
-        static partial void SetupAds();
-        static partial void SetupFacebook();
-        static partial void SetupPushes();
     }
 }

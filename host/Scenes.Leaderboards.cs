@@ -7,7 +7,7 @@ namespace Host
 {
     public static partial class Scenes
     {
-        static partial void SetupLeaderboards()
+        static void SetupLeaderboards()
         {
             UiLeaderboardMain league = SceneKit.Shared<UiLeaderboardMain>();
             league._Parent = SceneKit.Shared<UiGameplay>();
@@ -21,10 +21,6 @@ namespace Host
 
             // The visited restaurant's panel, shown by UiResaurant.LeaderboardRestoScreen.
             UiResaurant restaurant = SceneKit.Shared<UiResaurant>();
-            if (restaurant._UiLeaderBoard == null)
-            {
-                restaurant._UiLeaderBoard = SceneKit.Child(restaurant.gameObject, "_UiLeaderBoard");
-            }
             restaurant._UiLeaderBoard.SetActive(false);
             UiLeaderBoardRestoScreen visit = SceneKit.Child<UiLeaderBoardRestoScreen>(restaurant._UiLeaderBoard.transform, "LeaderBoardResto");
             visit._RefUiResaurant = restaurant;

@@ -14,7 +14,7 @@ namespace Host
         const int ShieldIcons = 3;
         const int NavTabs = 3;
 
-        static partial void SetupNavigation()
+        static void SetupNavigation()
         {
             UiGameplay gameplay = SceneKit.Shared<UiGameplay>();
             CameraController camera = SceneKit.Shared<CameraController>();
@@ -62,9 +62,9 @@ namespace Host
                 shadows[i] = pivots[i].AddComponent<Shadow>();
                 SceneKit.Wire(bases[i].AddComponent<Button>().onClick, bases[i], nav, "OnButtonClick", i);
             }
-            Set(nav, "_Base", bases);
-            Set(nav, "_Pivot", pivots);
-            Set(nav, "_Shadow", shadows);
+            SceneKit.Set(nav, "_Base", bases);
+            SceneKit.Set(nav, "_Pivot", pivots);
+            SceneKit.Set(nav, "_Shadow", shadows);
         }
 
         // The side menu: its panel with one entry an item, named after it, the Facebook entry's icon
@@ -113,7 +113,7 @@ namespace Host
     }
 
     // The scene's swipe detector: a Lean Touch swipe raises the event of its main direction, which
-    // the scene wires to the camera's moves.
+    // the scene wires to the camera's moves and to the pet carousel's turns.
     public class HostSwipe : MonoBehaviour
     {
         public UnityEvent _Left = new UnityEvent();

@@ -1,7 +1,6 @@
 // The pets part of the Gameplay scene (J12): the pet screen and its bars, the carousel with its pet
 // page template (lock, unlock and select panels, the crew animator whose door clip raises the basket
 // events), the pet models, the pets on the slot screen and the "my pets" popup's card.
-using Lean.Touch;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -9,14 +8,14 @@ namespace Host
 {
     public static partial class Scenes
     {
-        static partial void SetupPets()
+        static void SetupPets()
         {
             UiPetScreen screen = SceneKit.Shared<UiPetScreen>();
             GameObject canvas = SceneKit.Child(screen.gameObject, "_UiCanvasObject");
             screen._UiCanvasObject = canvas;
-            screen._PfPetAttack = PetModel("PfPetAttack");
-            screen._PfPetRaid = PetModel("PfPetRaid");
-            screen._PfPetShield = PetModel("PfPetShield");
+            screen._PfPetAttack = PetModel(SceneKit.Prefab("PfPetAttack"));
+            screen._PfPetRaid = PetModel(SceneKit.Prefab("PfPetRaid"));
+            screen._PfPetShield = PetModel(SceneKit.Prefab("PfPetShield"));
 
             screen._LevelBar = SceneKit.Child(canvas, "LevelBar");
             screen._PetLevelText = SceneKit.Child<Text>(screen._LevelBar.transform, "PetLevel");
@@ -55,42 +54,28 @@ namespace Host
             scroll._LbtnCollect = SceneKit.Child<Text>(collect, "Label");
             scroll._BtnLeft = SceneKit.Button(canvas, "PetLeftButton", scroll, "OnSwipeRight").gameObject;
             scroll._BtnRight = SceneKit.Button(canvas, "PetRightButton", scroll, "OnSwipeLeft").gameObject;
-            canvas.AddComponent<PetSwipe>()._Scroll = scroll;
+            // The carousel's swipe, as the scene's Lean Touch swipe component calls it while the pet
+            // screen's canvas is on.
+            HostSwipe swipe = canvas.AddComponent<HostSwipe>();
+            SceneKit.Wire(swipe._Left, canvas, scroll, "OnSwipeLeft");
+            SceneKit.Wire(swipe._Right, canvas, scroll, "OnSwipeRight");
 
             // The selected pet on the slot screen: scene objects that are shown or hidden.
             UiPetOnSlot onSlot = SceneKit.Shared<UiPetOnSlot>();
             UiSlot slot = SceneKit.Shared<UiSlot>();
-            if (slot._UiCanvasObject == null)
-            {
-                slot._UiCanvasObject = SceneKit.Child(slot.gameObject, "_UiCanvasObject");
-            }
             onSlot.transform.SetParent(slot._UiCanvasObject.transform, false);
-            onSlot._PfPetAttack = SlotPet(onSlot, "PetAttack");
-            onSlot._PfPetRaid = SlotPet(onSlot, "PetRaid");
-            onSlot._PfPetShield = SlotPet(onSlot, "PetShield");
+            onSlot._PfPetAttack = PetModel(SceneKit.Child(onSlot.gameObject, "PetAttack"));
+            onSlot._PfPetRaid = PetModel(SceneKit.Child(onSlot.gameObject, "PetRaid"));
+            onSlot._PfPetShield = PetModel(SceneKit.Child(onSlot.gameObject, "PetShield"));
             scroll._RefUiPetOnSlot = onSlot;
             SceneKit.Button(slot._UiCanvasObject, "PetButton", slot, "OnPetScreen");
-
-            foreach (PopupManager.PopupPrefab popup in PopupManager.Instance._ListPopupPrefabs)
-            {
-                if (popup._Id == "PfMyPetInfoPopup")
-                {
-                    ((MyPetInfoPopup)popup._Prefab)._PfMyPet = MyPetCard();
-                }
-            }
+            ((MyPetInfoPopup)LaunchPopup("PfMyPetInfoPopup"))._PfMyPet = MyPetCard();
         }
 
-        // A pet model: its animator takes the Activate / Deactivate triggers.
-        static GameObject PetModel(string name)
+        // A pet model (a prefab of the pet screen or an object of the slot screen): its animator
+        // takes the Activate / Deactivate triggers.
+        static GameObject PetModel(GameObject pet)
         {
-            GameObject prefab = SceneKit.Prefab(name);
-            SceneKit.Child<Animator>(prefab.transform, "Model");
-            return prefab;
-        }
-
-        static GameObject SlotPet(UiPetOnSlot onSlot, string name)
-        {
-            GameObject pet = SceneKit.Child(onSlot.gameObject, name);
             SceneKit.Child<Animator>(pet.transform, "Model");
             return pet;
         }
@@ -134,40 +119,6 @@ namespace Host
             card._LockText = SceneKit.Child<Text>(card._PanelLock.transform, "LockMessage");
             SceneKit.Fill(prefab);
             return card;
-        }
-
-        // The carousel's swipe, as the scene's Lean Touch swipe component calls it while the pet
-        // screen's canvas is on.
-        public class PetSwipe : MonoBehaviour
-        {
-            public UiPetSwipeScroll _Scroll;
-
-            void OnEnable()
-            {
-                LeanTouch.OnFingerSwipe += Swipe;
-            }
-
-            void OnDisable()
-            {
-                LeanTouch.OnFingerSwipe -= Swipe;
-            }
-
-            void Swipe(LeanFinger finger)
-            {
-                Vector2 delta = finger.SwipeScreenDelta;
-                if (Mathf.Abs(delta.x) <= Mathf.Abs(delta.y))
-                {
-                    return;
-                }
-                if (delta.x < 0f)
-                {
-                    _Scroll.OnSwipeLeft();
-                }
-                else
-                {
-                    _Scroll.OnSwipeRight();
-                }
-            }
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Host
 {
     public static partial class Scenes
     {
-        static partial void SetupRaid()
+        static void SetupRaid()
         {
             UiEnemyRaid raid = SceneKit.Shared<UiEnemyRaid>();
             Raider raider = SceneKit.Shared<Raider>();
@@ -68,14 +68,6 @@ namespace Host
             for (int i = 0; i < raid.sCard_DishBG.Length; i++)
             {
                 raid.sCard_DishBG[i] = Sprite.CreateBlank("CardBG" + i);
-            }
-
-            // The slot screen's raid panel: the bet badge shows "WINS Xn" in its label.
-            UiSlot slot = SceneKit.Shared<UiSlot>();
-            if (slot._BetOnRaid == null)
-            {
-                slot._BetOnRaid = SceneKit.Child(slot.gameObject, "_BetOnRaid").transform;
-                SceneKit.Child<TMPro.TextMeshPro>(slot._BetOnRaid, "Label");
             }
 
             raider._ChanceImages = new GameObject[3];

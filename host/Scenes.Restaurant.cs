@@ -13,7 +13,7 @@ namespace Host
         const int DishSlots = 5;
         const int DishLevels = 5;
 
-        static partial void SetupRestaurant()
+        static void SetupRestaurant()
         {
             UiGameplay gameplay = SceneKit.Shared<UiGameplay>();
             RestaurantManager manager = SceneKit.Shared<RestaurantManager>();
@@ -31,10 +31,6 @@ namespace Host
 
             // The slot screen's restaurant button.
             UiSlot slot = SceneKit.Shared<UiSlot>();
-            if (slot._UiCanvasObject == null)
-            {
-                slot._UiCanvasObject = SceneKit.Child(slot.gameObject, "_UiCanvasObject");
-            }
             SceneKit.Button(slot._UiCanvasObject, "RestaurantButton", slot, "RestaurantScreen");
 
             // The restaurant in the world: background, items and one slot a dish.
@@ -45,13 +41,10 @@ namespace Host
             manager._BadgeText = SceneKit.Child<Text>(manager._Badge.transform, "_BadgeText");
             manager._SmokeFx = SceneKit.Prefab("SmokeFx");
             manager._BubbleFx = SceneKit.Prefab("BubbleFx");
-            if (manager.sprites_Emojis.Count == 0)
+            for (int i = 0; i < 3; i++)
             {
-                for (int i = 0; i < 3; i++)
-                {
-                    manager.sprites_Emojis.Add(Sprite.CreateBlank("Emoji" + i));
-                    manager.sprites_Emoji_BGs.Add(Sprite.CreateBlank("EmojiBG" + i));
-                }
+                manager.sprites_Emojis.Add(Sprite.CreateBlank("Emoji" + i));
+                manager.sprites_Emoji_BGs.Add(Sprite.CreateBlank("EmojiBG" + i));
             }
             GameObject damage = DamagePrefab();
             manager._DishDetails = new DishDetails[DishSlots];
@@ -153,31 +146,25 @@ namespace Host
             UiMapScreen map = SceneKit.Shared<UiMapScreen>();
             map.transform.SetParent(gameplay.transform, false);
             RectTransform content = SceneKit.Child<RectTransform>(map, "Content");
-            Set(map, "m_rTransform", content);
-            Set(map, "m_IconParent", SceneKit.Child(content.gameObject, "Icons").transform);
-            Set(map, "m_LevelParent", SceneKit.Child(content.gameObject, "Levels").transform);
-            Set(map, "m_iconSprite", new[] { Sprite.CreateBlank("Icon0"), Sprite.CreateBlank("Icon1"), Sprite.CreateBlank("Icon2"), Sprite.CreateBlank("Icon3") });
+            SceneKit.Set(map, "m_rTransform", content);
+            SceneKit.Set(map, "m_IconParent", SceneKit.Child(content.gameObject, "Icons").transform);
+            SceneKit.Set(map, "m_LevelParent", SceneKit.Child(content.gameObject, "Levels").transform);
+            SceneKit.Set(map, "m_iconSprite", new[] { Sprite.CreateBlank("Icon0"), Sprite.CreateBlank("Icon1"), Sprite.CreateBlank("Icon2"), Sprite.CreateBlank("Icon3") });
             GameObject icon = SceneKit.Prefab("MapIcon");
             icon.AddComponent<Image>();
-            Set(map, "m_iconPrefab", icon);
+            SceneKit.Set(map, "m_iconPrefab", icon);
 
             MapLevelDetails level = SceneKit.Prefab("MapLevel").AddComponent<MapLevelDetails>();
-            Set(level, "m_RestroIconText", SceneKit.Child<Text>(level, "Name"));
+            SceneKit.Set(level, "m_RestroIconText", SceneKit.Child<Text>(level, "Name"));
             GameObject locked = SceneKit.Child(level.gameObject, "Lock");
             SceneKit.Child<Text>(locked.transform, "Label").text = "locked";
-            Set(level, "m_LockIcon", locked);
-            Set(level, "m_IsLock", true);
-            Set(level, "m_TomatoPathIcon", new[] { SceneKit.Child(level.gameObject, "Path0"), SceneKit.Child(level.gameObject, "Path1") });
+            SceneKit.Set(level, "m_LockIcon", locked);
+            SceneKit.Set(level, "m_IsLock", true);
+            SceneKit.Set(level, "m_TomatoPathIcon", new[] { SceneKit.Child(level.gameObject, "Path0"), SceneKit.Child(level.gameObject, "Path1") });
             SceneKit.Fill(level.gameObject);
-            Set(map, "m_LevelPrefab", level.gameObject);
+            SceneKit.Set(map, "m_LevelPrefab", level.gameObject);
 
-            Set(map, "m_crossButton", SceneKit.Button(map.gameObject, "MapClose", map, "CloseScreen").gameObject);
-        }
-
-        // A private serialized field, as the scene sets it.
-        static void Set(Component component, string field, object value)
-        {
-            component.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(component, value);
+            SceneKit.Set(map, "m_crossButton", SceneKit.Button(map.gameObject, "MapClose", map, "CloseScreen").gameObject);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Host
         const float LoopLength = 0.5f;
         const float StopLength = 0.6f;
 
-        static partial void SetupSlot()
+        static void SetupSlot()
         {
             UiSlot slot = SceneKit.Shared<UiSlot>();
             SpinController spin = SceneKit.Shared<SpinController>();

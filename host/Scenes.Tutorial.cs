@@ -7,7 +7,7 @@ namespace Host
 {
     public static partial class Scenes
     {
-        static partial void SetupTutorial()
+        static void SetupTutorial()
         {
             FTUEManager ftue = SceneKit.Shared<FTUEManager>();
             UiTopBar topBar = SceneKit.Shared<UiTopBar>();

@@ -151,5 +151,11 @@ namespace Host
             SceneKit.Fill(prefab);
             return popup;
         }
+
+        // The launch scene's popup prefab of that id; the prefabs persist across Gameplay loads.
+        static GenericPopup LaunchPopup(string id)
+        {
+            return PopupManager.Instance._ListPopupPrefabs.Find(popup => popup._Id == id)._Prefab;
+        }
     }
 }

@@ -31,7 +31,7 @@ public class AttackRaidDonePopup : GenericPopup
     }
 
     /// <summary>
-    /// League and end state popups: a text and an amount.
+    /// League reward: a text and an amount.
     /// </summary>
     public void SetInfo(string aInfo, int aCoins, int aBetMultiplier)
     {

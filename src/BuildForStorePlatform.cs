@@ -1,17 +1,10 @@
 using System;
 
 /// <summary>
-/// Per-platform store settings of BuildForStore, shaped like ForceUpdatePlatform.
+/// Type of BuildForStore.LIVE_TO_STORE (per-platform store settings). Nothing reads them, so it
+/// has no members.
 /// </summary>
 [Serializable]
 public class BuildForStorePlatform
 {
-    public PointToStore Android;
-    public PointToStore iOS;
-
-    public BuildForStorePlatform()
-    {
-        Android = new PointToStore();
-        iOS = new PointToStore();
-    }
 }

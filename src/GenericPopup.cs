@@ -22,14 +22,8 @@ public class GenericPopup : MonoBehaviour
     public void Init(string aTitle, string aText, UnityAction<int> aOnResult)
     {
         mOnResult = aOnResult;
-        if (_TextTitle != null)
-        {
-            _TextTitle.text = aTitle;
-        }
-        if (_TextBody != null)
-        {
-            _TextBody.text = aText == null ? string.Empty : GameUtility.GetEscapeSequenceFormattedText(aText);
-        }
+        _TextTitle.text = aTitle;
+        _TextBody.text = aText == null ? string.Empty : GameUtility.GetEscapeSequenceFormattedText(aText);
     }
 
     /// <summary>

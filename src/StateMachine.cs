@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Runs one State at a time out of the states that register by name (State.Awake). A requested
 /// state takes over at the start of the next Update: the old state's OnExit, then the new one's
-/// OnEnter, and _StateTime counts the seconds since. The current state gets DoUpdate,
-/// DoFixedUpdate and DoLateUpdate.
+/// OnEnter, and _StateTime counts the seconds since. The current state gets DoUpdate and
+/// DoLateUpdate.
 /// </summary>
 public class StateMachine : MonoBehaviour
 {
@@ -83,14 +83,6 @@ public class StateMachine : MonoBehaviour
         if (CurrentState != null)
         {
             CurrentState.DoUpdate();
-        }
-    }
-
-    public virtual void FixedUpdate()
-    {
-        if (CurrentState != null)
-        {
-            CurrentState.DoFixedUpdate();
         }
     }
 

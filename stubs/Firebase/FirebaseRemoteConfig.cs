@@ -19,7 +19,6 @@ namespace Firebase.RemoteConfig
 
     public enum FetchFailureReason
     {
-        Invalid,
         Throttled,
         Error
     }

@@ -12,16 +12,6 @@ public class IronSourcePlacement
         mRewardAmount = rewardAmount;
     }
 
-    public string getPlacementName()
-    {
-        return mPlacementName;
-    }
-
-    public string getRewardName()
-    {
-        return mRewardName;
-    }
-
     public int getRewardAmount()
     {
         return mRewardAmount;

@@ -5,7 +5,6 @@ namespace Lean.Touch
 {
     public class LeanFinger
     {
-        public int Index;
         public float Age;
         public bool Set;
         public bool LastSet;
@@ -26,11 +25,6 @@ namespace Lean.Touch
         public bool Up
         {
             get { return !Set && LastSet; }
-        }
-
-        public Vector2 ScreenDelta
-        {
-            get { return ScreenPosition - LastScreenPosition; }
         }
 
         public Vector2 SwipeScreenDelta

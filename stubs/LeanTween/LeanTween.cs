@@ -21,12 +21,6 @@ public static class LeanTween
         return Add(gameObject, time, () => t.localPosition, v => t.localPosition = v, to);
     }
 
-    public static LTDescr moveX(GameObject gameObject, float to, float time)
-    {
-        Transform t = gameObject.transform;
-        return Add(gameObject, time, () => t.position.x, v => t.position = new Vector3(v, t.position.y, t.position.z), to);
-    }
-
     public static LTDescr moveX(RectTransform rectTrans, float to, float time)
     {
         return Add(rectTrans.gameObject, time, () => rectTrans.anchoredPosition.x, v => rectTrans.anchoredPosition = new Vector2(v, rectTrans.anchoredPosition.y), to);

@@ -30,11 +30,6 @@ namespace MiniJSON
             }
         }
 
-        public static string Serialize(object obj)
-        {
-            return JsonConvert.SerializeObject(obj);
-        }
-
         private static object ToPlain(JToken token)
         {
             switch (token.Type)

@@ -44,10 +44,5 @@ namespace StubServers
             mTurns[key] = turn + 1;
             return answers[Math.Min(turn, answers.Count - 1)];
         }
-
-        public static void Reset()
-        {
-            mTurns.Clear();
-        }
     }
 }

@@ -12,16 +12,6 @@ namespace UnityEngine.Audio
             mParams[name] = value;
             return true;
         }
-
-        public bool GetFloat(string name, out float value)
-        {
-            return mParams.TryGetValue(name, out value);
-        }
-
-        public bool ClearFloat(string name)
-        {
-            return mParams.Remove(name);
-        }
     }
 
     public class AudioMixerGroup : Object

@@ -36,11 +36,5 @@ namespace UnityEngine.Events
         {
             mListeners.Clear();
         }
-
-        // Persistent listeners are wired in the editor; the stand-in has none.
-        public int GetPersistentEventCount()
-        {
-            return 0;
-        }
     }
 }

@@ -43,11 +43,6 @@ namespace UnityEngine.Purchasing
 
     public class ProductMetadata
     {
-        public string localizedPriceString { get; private set; } = string.Empty;
-
-        public decimal localizedPrice { get; private set; }
-
-        public string isoCurrencyCode { get; private set; } = string.Empty;
     }
 
     public class ProductCollection

@@ -45,11 +45,6 @@ namespace UnityEngine.Purchasing
                 products = new ProductCollection();
             }
 
-            public void InitiatePurchase(string productId)
-            {
-                InitiatePurchase(products.WithID(productId));
-            }
-
             public void InitiatePurchase(Product product)
             {
                 string receipt = sApprovedReceipt;
@@ -75,10 +70,6 @@ namespace UnityEngine.Purchasing
                         mListener.ProcessPurchase(new PurchaseEventArgs(product));
                     }
                 });
-            }
-
-            public void ConfirmPendingPurchase(Product product)
-            {
             }
         }
     }

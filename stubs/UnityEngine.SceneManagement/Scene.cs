@@ -11,15 +11,5 @@ namespace UnityEngine.SceneManagement
 
         public string name { get; private set; }
         public int buildIndex { get; private set; }
-
-        public bool isLoaded
-        {
-            get { return buildIndex >= 0; }
-        }
-
-        public bool IsValid()
-        {
-            return buildIndex >= 0;
-        }
     }
 }

@@ -6,16 +6,6 @@ namespace UnityEngine.SceneManagement
         private static Scene sActive = new Scene("", -1);
         private static int sNextIndex;
 
-        public static int sceneCount
-        {
-            get { return 1; }
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return sActive;
-        }
-
         public static void LoadScene(string sceneName)
         {
             LoadScene(sceneName, LoadSceneMode.Single);

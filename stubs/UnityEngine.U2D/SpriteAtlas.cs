@@ -3,19 +3,9 @@ namespace UnityEngine.U2D
 {
     public class SpriteAtlas : Object
     {
-        public int spriteCount
-        {
-            get { return 0; }
-        }
-
         public Sprite GetSprite(string name)
         {
             return Sprite.CreateBlank(name);
-        }
-
-        public int GetSprites(Sprite[] sprites)
-        {
-            return 0;
         }
     }
 }

@@ -11,21 +11,10 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public Sprite image;
-
-            public OptionData()
-            {
-            }
 
             public OptionData(string text)
             {
                 this.text = text;
-            }
-
-            public OptionData(string text, Sprite image)
-            {
-                this.text = text;
-                this.image = image;
             }
         }
 
@@ -39,16 +28,6 @@ namespace UnityEngine.UI
         private DropdownEvent mOnValueChanged = new DropdownEvent();
 
         public Text captionText;
-
-        public List<OptionData> options
-        {
-            get { return mOptions; }
-            set
-            {
-                mOptions = value;
-                RefreshShownValue();
-            }
-        }
 
         public DropdownEvent onValueChanged
         {
@@ -78,13 +57,6 @@ namespace UnityEngine.UI
             {
                 mOptions.Add(new OptionData(option));
             }
-            RefreshShownValue();
-        }
-
-        public void ClearOptions()
-        {
-            mOptions.Clear();
-            mValue = 0;
             RefreshShownValue();
         }
 

@@ -8,7 +8,6 @@ namespace UnityEngine.UI
     {
         private Color mColor = Color.white;
         private Material mMaterial;
-        private bool mRaycastTarget = true;
 
         public virtual Color color
         {
@@ -20,12 +19,6 @@ namespace UnityEngine.UI
         {
             get { return mMaterial; }
             set { mMaterial = value; }
-        }
-
-        public virtual bool raycastTarget
-        {
-            get { return mRaycastTarget; }
-            set { mRaycastTarget = value; }
         }
 
         public RectTransform rectTransform

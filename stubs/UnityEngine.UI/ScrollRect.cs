@@ -15,16 +15,7 @@ namespace UnityEngine.UI
 
         private Vector2 mNormalizedPosition = new Vector2(0f, 1f);
         private ScrollRectEvent mOnValueChanged = new ScrollRectEvent();
-
-        public RectTransform content;
-        public bool horizontal = true;
         public bool vertical = true;
-
-        public ScrollRectEvent onValueChanged
-        {
-            get { return mOnValueChanged; }
-            set { mOnValueChanged = value; }
-        }
 
         public Vector2 normalizedPosition
         {
@@ -38,12 +29,6 @@ namespace UnityEngine.UI
                 mNormalizedPosition = value;
                 mOnValueChanged.Invoke(value);
             }
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get { return mNormalizedPosition.x; }
-            set { normalizedPosition = new Vector2(value, mNormalizedPosition.y); }
         }
 
         public float verticalNormalizedPosition

@@ -42,12 +42,6 @@ namespace UnityEngine.UI
             set { Set(value); }
         }
 
-        public SliderEvent onValueChanged
-        {
-            get { return mOnValueChanged; }
-            set { mOnValueChanged = value; }
-        }
-
         private void Set(float aValue)
         {
             float clamped = Mathf.Clamp(aValue, mMinValue, mMaxValue);

@@ -31,16 +31,6 @@ namespace UnityEngine
             return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
         }
 
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return Linear(timeStart, valueStart, timeEnd, valueEnd);
-        }
-
-        public int length
-        {
-            get { return keys.Length; }
-        }
-
         public float Evaluate(float time)
         {
             if (keys.Length == 0)

@@ -31,7 +31,6 @@ namespace UnityEngine
         private bool mEnded;
 
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
 
         // Host API
 
@@ -51,11 +50,6 @@ namespace UnityEngine
             c.Events.Add(new ClipEvent { Time = time, Function = function, Parameter = parameter });
         }
 
-        public string currentClip
-        {
-            get { return mCurrent == null ? null : mCurrent.Name; }
-        }
-
         // Parameters
 
         public void SetTrigger(string name)
@@ -65,11 +59,6 @@ namespace UnityEngine
             {
                 mParams[name] = false;
             }
-        }
-
-        public void ResetTrigger(string name)
-        {
-            mParams[name] = false;
         }
 
         public void SetBool(string name, bool value)
@@ -116,20 +105,9 @@ namespace UnityEngine
             mParams[name] = value;
         }
 
-        public float GetFloat(string name)
-        {
-            object v;
-            return mParams.TryGetValue(name, out v) && v is float ? (float)v : 0f;
-        }
-
         public void Play(string stateName)
         {
             Play(stateName, -1, 0f);
-        }
-
-        public void Play(string stateName, int layer)
-        {
-            Play(stateName, layer, 0f);
         }
 
         public void Play(string stateName, int layer, float normalizedTime)
@@ -147,12 +125,6 @@ namespace UnityEngine
                 mTotalTime = 0f;
                 mEnded = true;
             }
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            float length = mCurrent == null ? 0f : mCurrent.Length;
-            return new AnimatorStateInfo(currentClip, length, length > 0f ? mTotalTime / length : 1f, mCurrent != null && mCurrent.Loop);
         }
 
         private bool TryStart(params string[] names)
@@ -239,33 +211,6 @@ namespace UnityEngine
             {
                 gameObject.SendMessage(function, parameter);
             }
-        }
-    }
-
-    public struct AnimatorStateInfo
-    {
-        private readonly string mName;
-
-        public AnimatorStateInfo(string name, float length, float normalizedTime, bool loop)
-        {
-            mName = name;
-            this.length = length;
-            this.normalizedTime = normalizedTime;
-            this.loop = loop;
-        }
-
-        public float length { get; private set; }
-        public float normalizedTime { get; private set; }
-        public bool loop { get; private set; }
-
-        public bool IsName(string name)
-        {
-            return mName == name;
-        }
-
-        public int shortNameHash
-        {
-            get { return mName == null ? 0 : mName.GetHashCode(); }
         }
     }
 }

@@ -29,16 +29,6 @@ namespace UnityEngine
             }
         }
 
-        public static string dataPath
-        {
-            get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); }
-        }
-
-        public static string temporaryCachePath
-        {
-            get { return Path.GetTempPath(); }
-        }
-
         public static string version
         {
             get { return "1.0"; }
@@ -54,32 +44,15 @@ namespace UnityEngine
             get { return "com.restaurant.game"; }
         }
 
-        public static string productName
-        {
-            get { return "Restaurant"; }
-        }
-
         public static RuntimePlatform platform
         {
             get { return RuntimePlatform.Android; }
-        }
-
-        public static bool isEditor
-        {
-            get { return false; }
         }
 
         public static bool isPlaying
         {
             get { return true; }
         }
-
-        public static bool isMobilePlatform
-        {
-            get { return true; }
-        }
-
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         // The device's language: the SYSTEM_LANGUAGE setting (a SystemLanguage name), English by default.
         public static SystemLanguage systemLanguage
@@ -90,10 +63,6 @@ namespace UnityEngine
                 return Enum.TryParse(Environment.GetEnvironmentVariable("SYSTEM_LANGUAGE"), out language) ? language : SystemLanguage.English;
             }
         }
-
-        public static int targetFrameRate { get; set; } = 30;
-
-        public static bool runInBackground { get; set; }
 
         public static void Quit()
         {

@@ -14,9 +14,7 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float spatialBlend { get; set; }
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
@@ -37,25 +35,12 @@ namespace UnityEngine
             }
         }
 
-        public float time
-        {
-            get { return mPlaying ? (mPaused ? mPausedAt : Time.unscaledTime) - mStart : 0f; }
-        }
-
         public void Play()
         {
             mPlaying = true;
             mPaused = false;
             mStart = Time.unscaledTime;
             Debug.Log("[Audio] " + name + " plays " + (clip == null ? "nothing" : clip.name) + " volume " + volume.ToString(CultureInfo.InvariantCulture));
-        }
-
-        public void PlayOneShot(AudioClip oneShot)
-        {
-        }
-
-        public void PlayOneShot(AudioClip oneShot, float volumeScale)
-        {
         }
 
         public void Stop()

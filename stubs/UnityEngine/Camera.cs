@@ -12,25 +12,10 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; } = Color.black;
-        public CameraClearFlags clearFlags { get; set; }
-        public RenderTexture targetTexture { get; set; }
 
         public float aspect
         {
             get { return (float)Screen.width / Screen.height; }
-        }
-
-        public int pixelWidth
-        {
-            get { return Screen.width; }
-        }
-
-        public int pixelHeight
-        {
-            get { return Screen.height; }
         }
 
         public Matrix4x4 projectionMatrix
@@ -48,11 +33,6 @@ namespace UnityEngine
             set { mProjection = value; }
         }
 
-        public void ResetProjectionMatrix()
-        {
-            mProjection = null;
-        }
-
         public static Camera main
         {
             get { return allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")); }
@@ -61,11 +41,6 @@ namespace UnityEngine
         public static Camera[] allCameras
         {
             get { return FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); }
-        }
-
-        public static int allCamerasCount
-        {
-            get { return allCameras.Length; }
         }
 
         private float UnitsPerPixel
@@ -85,37 +60,9 @@ namespace UnityEngine
             return new Vector3((p.x - c.x) / UnitsPerPixel + Screen.width / 2f, (p.y - c.y) / UnitsPerPixel + Screen.height / 2f, p.z - c.z);
         }
 
-        public Vector3 ViewportToWorldPoint(Vector3 p)
-        {
-            return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z));
-        }
-
-        public Vector3 WorldToViewportPoint(Vector3 p)
-        {
-            Vector3 s = WorldToScreenPoint(p);
-            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-        }
-
-        public Vector3 ScreenToViewportPoint(Vector3 p)
-        {
-            return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
-        }
-
         public Ray ScreenPointToRay(Vector3 p)
         {
             return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), transform.forward);
         }
-
-        public void Render()
-        {
-        }
-    }
-
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
     }
 }

@@ -185,31 +185,9 @@ namespace UnityEngine
             return mComponents.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.mDestroyed);
         }
 
-        public Component GetComponent(string type)
-        {
-            return mComponents.FirstOrDefault(c => c.GetType().Name == type && !c.mDestroyed);
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             return mComponents.Where(c => c is T && !c.mDestroyed).Cast<T>().ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return mComponents.Where(c => type.IsInstanceOfType(c) && !c.mDestroyed).ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
         }
 
         private IEnumerable<GameObject> Descendants(bool includeInactive)
@@ -238,53 +216,14 @@ namespace UnityEngine
             return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         }
 
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            return GetComponentsInChildren(type, includeInactive).FirstOrDefault();
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return Descendants(includeInactive).SelectMany(go => go.GetComponents<T>()).ToArray();
         }
 
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponentsInChildren<T>(includeInactive));
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            return Descendants(includeInactive).SelectMany(go => go.GetComponents(type)).ToArray();
-        }
-
         public T GetComponentInParent<T>()
         {
             return GetComponentsInParent<T>(true).FirstOrDefault();
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = mTransform; t != null; t = t.mParent)
-            {
-                Component c = t.gameObject.GetComponent(type);
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            return null;
         }
 
         public T[] GetComponentsInParent<T>(bool includeInactive = false)
@@ -312,37 +251,6 @@ namespace UnityEngine
             Lifecycle.Send(this, methodName, value, true);
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            Lifecycle.Send(this, methodName, null, false);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            Lifecycle.Send(this, methodName, value, true);
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (Transform t = mTransform; t != null; t = t.mParent)
-            {
-                Lifecycle.Send(t.gameObject, methodName, value, value != null);
-            }
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (GameObject go in Descendants(false).ToArray())
-            {
-                Lifecycle.Send(go, methodName, parameter, parameter != null);
-            }
-        }
-
         // Find
 
         public static GameObject Find(string name)
@@ -368,21 +276,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectsWithTag(tag).FirstOrDefault();
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return StubRuntime.AllGameObjects().Where(go => go.mTag == tag && go.activeInHierarchy).ToArray();
         }
     }
 }

@@ -25,11 +25,6 @@ namespace UnityEngine
             sAll.RemoveAll(e => e.Target == (object)target && (method == null || e.Method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return sAll.Exists(e => e.Target == (object)target && (method == null || e.Method == method));
-        }
-
         internal static void Clear()
         {
             sAll.Clear();

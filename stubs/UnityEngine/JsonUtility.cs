@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -187,15 +186,6 @@ namespace UnityEngine
                 : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             Populate(token, result);
             return result;
-        }
-
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json))
-            {
-                return;
-            }
-            Populate(Parse(json), objectToOverwrite);
         }
 
         private static JToken Parse(string json)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Matrix4x4: 16 floats (column-major as Unity), identity, TRS, Ortho, Perspective, multiply.
+// Stand-in for UnityEngine.Matrix4x4: 16 floats (column-major as Unity), identity, Ortho, Perspective.
 using System;
 
 namespace UnityEngine
@@ -79,11 +79,6 @@ namespace UnityEngine
             set { this[row + column * 4] = value; }
         }
 
-        public static Matrix4x4 zero
-        {
-            get { return new Matrix4x4(); }
-        }
-
         public static Matrix4x4 identity
         {
             get
@@ -95,48 +90,6 @@ namespace UnityEngine
                 m[3, 3] = 1f;
                 return m;
             }
-        }
-
-        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
-        {
-            Matrix4x4 m = new Matrix4x4();
-            for (int r = 0; r < 4; r++)
-            {
-                for (int c = 0; c < 4; c++)
-                {
-                    float s = 0f;
-                    for (int k = 0; k < 4; k++)
-                    {
-                        s += a[r, k] * b[k, c];
-                    }
-                    m[r, c] = s;
-                }
-            }
-            return m;
-        }
-
-        public Vector3 MultiplyPoint3x4(Vector3 p)
-        {
-            return new Vector3(
-                this[0, 0] * p.x + this[0, 1] * p.y + this[0, 2] * p.z + this[0, 3],
-                this[1, 0] * p.x + this[1, 1] * p.y + this[1, 2] * p.z + this[1, 3],
-                this[2, 0] * p.x + this[2, 1] * p.y + this[2, 2] * p.z + this[2, 3]);
-        }
-
-        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
-        {
-            Matrix4x4 m = identity;
-            Vector3 x = q * new Vector3(s.x, 0f, 0f);
-            Vector3 y = q * new Vector3(0f, s.y, 0f);
-            Vector3 z = q * new Vector3(0f, 0f, s.z);
-            for (int r = 0; r < 3; r++)
-            {
-                m[r, 0] = x[r];
-                m[r, 1] = y[r];
-                m[r, 2] = z[r];
-                m[r, 3] = pos[r];
-            }
-            return m;
         }
 
         public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.PlayerPrefs: saved for real as playerprefs.json in Application.persistentDataPath.
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -44,12 +43,6 @@ namespace UnityEngine
             Dictionary<string, JToken> values = Values;
             Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(values, Formatting.Indented));
-        }
-
-        // Forgets the loaded values so that the file is read again (tests that change the file or the folder).
-        public static void Reload()
-        {
-            sValues = null;
         }
 
         public static void SetInt(string key, int value)
@@ -96,12 +89,6 @@ namespace UnityEngine
             {
                 Save();
             }
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
         }
     }
 }

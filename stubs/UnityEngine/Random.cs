@@ -19,20 +19,5 @@ namespace UnityEngine
         {
             return min + (float)sRandom.NextDouble() * (max - min);
         }
-
-        public static float value
-        {
-            get { return (float)sRandom.NextDouble(); }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float a = Range(0f, 2f * Mathf.PI);
-                float r = Mathf.Sqrt(value);
-                return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r);
-            }
-        }
     }
 }

@@ -8,54 +8,16 @@ namespace UnityEngine
         internal Vector2 mAnchorMax = new Vector2(0.5f, 0.5f);
         internal Vector2 mPivot = new Vector2(0.5f, 0.5f);
 
-        public enum Axis
-        {
-            Horizontal,
-            Vertical
-        }
-
-        public enum Edge
-        {
-            Left,
-            Right,
-            Top,
-            Bottom
-        }
-
         public Vector2 anchoredPosition
         {
             get { return new Vector2(mLocalPosition.x, mLocalPosition.y); }
             set { mLocalPosition = new Vector3(value.x, value.y, mLocalPosition.z); }
         }
 
-        public Vector3 anchoredPosition3D
-        {
-            get { return mLocalPosition; }
-            set { mLocalPosition = value; }
-        }
-
         public Vector2 sizeDelta
         {
             get { return mSizeDelta; }
             set { mSizeDelta = value; }
-        }
-
-        public Vector2 anchorMin
-        {
-            get { return mAnchorMin; }
-            set { mAnchorMin = value; }
-        }
-
-        public Vector2 anchorMax
-        {
-            get { return mAnchorMax; }
-            set { mAnchorMax = value; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return mPivot; }
-            set { mPivot = value; }
         }
 
         private Vector2 Size
@@ -102,26 +64,6 @@ namespace UnityEngine
         {
             mSizeDelta = max - min;
             anchoredPosition = min + Vector2.Scale(mSizeDelta, mPivot);
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            RectTransform p = mParent as RectTransform;
-            Vector2 ps = p == null ? new Vector2(Screen.width, Screen.height) : p.Size;
-            int i = (int)axis;
-            float span = (mAnchorMax - mAnchorMin)[i] * ps[i];
-            Vector2 sd = mSizeDelta;
-            sd[i] = size - span;
-            mSizeDelta = sd;
-        }
-
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            Rect r = rect;
-            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0f));
-            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0f));
-            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0f));
-            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0f));
         }
     }
 }

@@ -1,6 +1,5 @@
-// Stand-in for UnityEngine.Resources: loads from the Resources folder beside the program (text, images); missing: null.
+// Stand-in for UnityEngine.Resources: loads from the Resources folder beside the program (sprites from images); missing: null.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -18,11 +17,6 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             return (T)Load(path, typeof(T));
-        }
-
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
         }
 
         public static Object Load(string path, Type type)
@@ -44,66 +38,23 @@ namespace UnityEngine
             return null;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            return LoadAll(path, typeof(T)).Cast<T>().ToArray();
-        }
-
-        public static Object[] LoadAll(string path)
-        {
-            return LoadAll(path, typeof(Object));
-        }
-
-        public static Object[] LoadAll(string path, Type type)
-        {
-            string dir = Path.Combine(Root, path);
-            List<Object> result = new List<Object>();
-            if (Directory.Exists(dir))
-            {
-                foreach (string file in Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta")).OrderBy(f => f))
-                {
-                    Object o = FromFile(file, type);
-                    if (o != null)
-                    {
-                        result.Add(o);
-                    }
-                }
-            }
-            return result.ToArray();
-        }
-
         private static Object FromFile(string file, Type type)
         {
             string name = Path.GetFileNameWithoutExtension(file);
             bool image = sImageExtensions.Contains(Path.GetExtension(file).ToLowerInvariant());
             Object result = null;
-            if (image && (type == typeof(Sprite) || type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Object)))
+            if (image && type == typeof(Sprite))
             {
                 Texture2D tex = new Texture2D(2, 2);
                 tex.LoadImage(File.ReadAllBytes(file));
                 tex.name = name;
-                result = type == typeof(Sprite) ? Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f)) : (Object)tex;
-            }
-            else if (!image && (type == typeof(TextAsset) || type == typeof(Object)))
-            {
-                result = new TextAsset(File.ReadAllBytes(file));
+                result = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
             }
             if (result != null)
             {
                 result.name = name;
             }
             return result;
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            AsyncOperation op = new AsyncOperation();
-            op.Complete();
-            return op;
         }
     }
 }

@@ -1,12 +1,10 @@
-// Stand-in for UnityEngine.SpriteRenderer: holds sprite, colour, flips and size.
+// Stand-in for UnityEngine.SpriteRenderer: holds sprite, colour and size.
 namespace UnityEngine
 {
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
         public Vector2 size { get; set; } = Vector2.one;
     }
 }

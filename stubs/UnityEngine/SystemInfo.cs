@@ -24,21 +24,6 @@ namespace UnityEngine
             get { return "Android OS 10 / API-29 (QP1A.190711.020)"; }
         }
 
-        public static string deviceModel
-        {
-            get { return "Stub Phone"; }
-        }
-
-        public static string deviceName
-        {
-            get { return "stub"; }
-        }
-
-        public static string graphicsDeviceName
-        {
-            get { return "Stub GPU"; }
-        }
-
         public static bool supportsImageEffects
         {
             get { return true; }

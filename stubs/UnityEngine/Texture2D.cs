@@ -16,10 +16,6 @@ namespace UnityEngine
             mHeight = height;
         }
 
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height)
-        {
-        }
-
         public bool LoadImage(byte[] data)
         {
             return LoadImage(data, false);
@@ -133,16 +129,7 @@ namespace UnityEngine
             s.Write(tail, 0, 4);
         }
 
-        public byte[] EncodeToJPG()
-        {
-            return mBytes;
-        }
-
         public void Apply()
-        {
-        }
-
-        public void Apply(bool updateMipmaps)
         {
         }
     }

@@ -16,10 +16,6 @@ namespace UnityEngine
             StubRuntime.Post(Complete);
         }
 
-        public WWW(string url, byte[] postData) : this(url)
-        {
-        }
-
         private void Complete()
         {
             long code;
@@ -32,11 +28,6 @@ namespace UnityEngine
         public bool isDone
         {
             get { return mDone; }
-        }
-
-        public float progress
-        {
-            get { return mDone ? 1f : 0f; }
         }
 
         public string error
@@ -54,19 +45,6 @@ namespace UnityEngine
             get { return mBytes == null ? "" : Encoding.UTF8.GetString(mBytes); }
         }
 
-        public Texture2D texture
-        {
-            get
-            {
-                Texture2D t = new Texture2D(2, 2);
-                if (mBytes != null)
-                {
-                    t.LoadImage(mBytes);
-                }
-                return t;
-            }
-        }
-
         public override bool keepWaiting
         {
             get { return !mDone; }
@@ -74,16 +52,6 @@ namespace UnityEngine
 
         public void Dispose()
         {
-        }
-
-        public static string EscapeURL(string s)
-        {
-            return Uri.EscapeDataString(s);
-        }
-
-        public static string UnEscapeURL(string s)
-        {
-            return Uri.UnescapeDataString(s);
         }
     }
 }

@@ -34,10 +34,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -87,21 +83,6 @@ namespace UnityEngine
         }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float mEnd;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            mEnd = Time.realtimeSinceStartup + time;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return Time.realtimeSinceStartup < mEnd - 1e-5f; }
-        }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool mDone;
@@ -112,14 +93,7 @@ namespace UnityEngine
             get { return mDone; }
         }
 
-        public float progress
-        {
-            get { return mDone ? 1f : mProgress; }
-        }
-
         public bool allowSceneActivation { get; set; } = true;
-
-        public int priority { get; set; }
 
         public event Action<AsyncOperation> completed;
 

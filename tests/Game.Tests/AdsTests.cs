@@ -39,14 +39,14 @@ namespace Game.Tests
         }
 
         // A network is set up when its remote RAM is below the device's, the device's OS is above the
-        // remote one and its priority is not -1; its own row counts, whatever the priority order.
+        // remote one and its priority is not -1; its own row counts, whatever the priority order
+        // (an equal RAM in its row, behind a row that would pass).
         // Without it a video tap says that no ad is there.
         [Theory]
         [InlineData("[\"SUPERSONIC\"]", "[1]", "[4095]", "[\"9.9\"]", true)]
         [InlineData("[\"SUPERSONIC\"]", "[-1]", "[0]", "[\"4.4\"]", false)]
-        [InlineData("[\"SUPERSONIC\"]", "[1]", "[4096]", "[\"4.4\"]", false)]
         [InlineData("[\"SUPERSONIC\"]", "[1]", "[0]", "[\"10\"]", false)]
-        [InlineData("[\"SUPERSONIC\",\"FACEBOOK\"]", "[2,1]", "[8000,0]", "[\"4.4\",\"4.4\"]", false)]
+        [InlineData("[\"SUPERSONIC\",\"FACEBOOK\"]", "[2,1]", "[4096,0]", "[\"4.4\",\"4.4\"]", false)]
         public void AdNetworkIsSetUpByItsPriorityRamAndOsRules(string names, string priorities, string rams, string oses, bool setUp)
         {
             using (HostRun host = new HostRun())

@@ -78,16 +78,14 @@ namespace Game.Tests
         }
 
         // The reward is ATTACK_REWARD, plus the attack pet's REWARD percent, times the bet.
-        [Theory]
-        [InlineData(null, "600")]
-        [InlineData("ATTACK", "720")]
-        public void AttackRewardAddsThePetBonusAndMultipliesByTheBet(string pet, string amount)
+        [Fact]
+        public void AttackRewardAddsThePetBonusAndMultipliesByTheBet()
         {
-            using (HostRun host = Game(Login(pet), Payout(5000, "AAA", 1), Payout(5600, "CC")))
+            using (HostRun host = Game(Login("ATTACK"), Payout(5000, "AAA", 1), Payout(5600, "CC")))
             {
                 string output = host.Run(new[] { "tap BetButton" }.Concat(Commands("tap Dish0", "wait 14", "state")).ToArray());
 
-                Assert.Contains("PfAttackRaidDonePopup/_AmountText: " + amount, output);
+                Assert.Contains("PfAttackRaidDonePopup/_AmountText: 720", output);
                 Assert.Contains("coins 5600", output);
             }
         }

@@ -21,14 +21,6 @@ namespace Game.Tests
             return Answers.Login(level: level, edit: data => data["CARD_DATA"] = cardData);
         }
 
-        // What one command printed, the first run of it at or after from.
-        static string Section(string output, string command, int from = 0)
-        {
-            int start = output.IndexOf("> " + command, from);
-            int end = output.IndexOf("\n> ", start + 1);
-            return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
-        }
-
         [Fact]
         public void CardScreenShowsTheSetsAndASetsCardsThenGoesBackToTheSlot()
         {
@@ -38,8 +30,8 @@ namespace Game.Tests
 
                 string output = host.Run("tap CardButton", "tap UiCardset(Clone)", "tap UiCard(Clone)", "state", "tap Close", "tap Close", "tap BackButton", "state");
 
-                string open = Section(output, "state");
-                string back = Section(output, "state", output.IndexOf("> tap BackButton"));
+                string open = HostRun.Section(output, "state");
+                string back = HostRun.Section(output, "state", output.IndexOf("> tap BackButton"));
                 Assert.Contains("Sets/UiCardset(Clone)/Progress/Count: 3/9", open);
                 Assert.Contains("Sets/UiCardset(Clone)/Progress/Count: 1/9", open);
                 Assert.Contains("[Popup] PfSetCardsPopup", output);
@@ -62,7 +54,7 @@ namespace Game.Tests
 
                 string output = host.Run("tap CardButton", "state", "tap UiCardset(Clone)");
 
-                string state = Section(output, "state");
+                string state = HostRun.Section(output, "state");
                 Assert.Contains("Progress/Count: 4/9", state);
                 Assert.Contains("Progress/Count: 0/9", state);
                 Assert.Contains("Lock/Text: Unlocks at restaurant 7", state);

@@ -42,12 +42,6 @@ namespace Game.Tests
         // Settings of the run (environment variables such as CONTENT_ROOT or SYSTEM_LANGUAGE).
         public readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
 
-        public HostRun Remove(string path)
-        {
-            File.Delete(Path.Combine(Answers, path));
-            return this;
-        }
-
         public string Run(params string[] commands)
         {
             ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" " + Scene)
@@ -73,6 +67,14 @@ namespace Game.Tests
                 process.WaitForExit();
                 return output + error.Result;
             }
+        }
+
+        // What one command printed, the first run of it at or after from.
+        public static string Section(string output, string command, int from = 0)
+        {
+            int start = output.IndexOf("> " + command, from);
+            int end = output.IndexOf("\n> ", start + 1);
+            return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
         }
 
         public void Dispose()

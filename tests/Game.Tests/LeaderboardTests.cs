@@ -24,13 +24,6 @@ namespace Game.Tests
             return new JObject { ["scriptData"] = new JObject { ["LB_PLAYER_LIST"] = rows } };
         }
 
-        static string Section(string output, string command, int from = 0)
-        {
-            int start = output.IndexOf("> " + command, from);
-            int end = output.IndexOf("\n> ", start + 1);
-            return end < 0 ? output.Substring(start) : output.Substring(start, end - start);
-        }
-
         [Fact]
         public void LeagueScreenListsTheLeagueWithTheOwnRank()
         {
@@ -40,7 +33,7 @@ namespace Game.Tests
 
                 string output = host.Run("swipe right", "state");
 
-                string state = Section(output, "state");
+                string state = HostRun.Section(output, "state");
                 Assert.Contains("[GS] LeaderboardDataRequest -> ok", output);
                 Assert.Contains("[Screen] LeaderboardMain", output);
                 Assert.Contains("screen LeaderboardMain", state);
@@ -62,8 +55,8 @@ namespace Game.Tests
 
                 string output = host.Run("swipe right", "state", "swipe left", "swipe right", "state");
 
-                string first = Section(output, "state");
-                string second = Section(output, "state", output.LastIndexOf("> swipe right"));
+                string first = HostRun.Section(output, "state");
+                string second = HostRun.Section(output, "state", output.LastIndexOf("> swipe right"));
                 Assert.DoesNotContain("Move: <color=green>", first);
                 Assert.DoesNotContain("Move: <color=red>", first);
                 Assert.Contains("Name: Me (ME)\n  UiLeaderboardMain/LeagueCanvas/Rows/LeagueRow(Clone)/Progress: 3/15\n  UiLeaderboardMain/LeagueCanvas/Rows/LeagueRow(Clone)/Reward: 50k\n  UiLeaderboardMain/LeagueCanvas/Rows/LeagueRow(Clone)/Move: <color=green>+1</color>", second);
@@ -83,21 +76,21 @@ namespace Game.Tests
                 string output = host.Run("swipe left", "tap LeagueButton", "tap VisitButton", "state", "tap RestoCloseButton", "state",
                     "tap GlobalTab", "tap VisitButton", "state", "tap RestoCloseButton", "tap FriendsTab", "state");
 
-                string league = Section(output, "state");
-                string country = Section(output, "state", output.IndexOf("> tap RestoCloseButton"));
-                string global = Section(output, "state", output.IndexOf("> tap GlobalTab"));
+                string league = HostRun.Section(output, "state");
+                string country = HostRun.Section(output, "state", output.IndexOf("> tap RestoCloseButton"));
+                string global = HostRun.Section(output, "state", output.IndexOf("> tap GlobalTab"));
                 Assert.Contains("[Popup] PfLeagueLeaderBoardPopup", output);
                 Assert.Contains("screen LeaderBoardRestaurant", league);
                 Assert.Contains("LeaderBoardResto/Name: Ivy", league);
-                Assert.Contains("[Popup] PfLeaderBoardPopup", Section(output, "tap RestoCloseButton"));
+                Assert.Contains("[Popup] PfLeaderBoardPopup", HostRun.Section(output, "tap RestoCloseButton"));
                 Assert.Contains("screen UserRestaurant", country);
                 Assert.Contains("LeaderboardRow(Clone)/Name: Dan", country);
                 Assert.DoesNotContain("LeaderBoardResto", country);
                 Assert.Contains("LeaderBoardResto/Number: 2", global);
                 Assert.Contains("LeaderBoardResto/Name: Gus", global);
                 Assert.DoesNotContain("[Error]", output.Substring(output.IndexOf("> tap LeagueButton")));
-                Assert.Contains("[GS] SocialLeaderboardDataRequest -> ok", Section(output, "tap FriendsTab"));
-                Assert.Contains("[Popup] PfConnectFBPopup", Section(output, "tap FriendsTab"));
+                Assert.Contains("[GS] SocialLeaderboardDataRequest -> ok", HostRun.Section(output, "tap FriendsTab"));
+                Assert.Contains("[Popup] PfConnectFBPopup", HostRun.Section(output, "tap FriendsTab"));
             }
         }
     }

@@ -110,6 +110,7 @@ namespace Game.Tests
 
                 string output = host.Run("hold SpinButton 0.2", "tap Button1", "wait 5", "sent", "state");
 
+                Assert.Contains("[Popup] GenericPopup | NO INTERNET", output);
                 string uid = Regex.Match(output, "Resuming interrupted SPIN \\(UID ([0-9]+)\\)").Groups[1].Value;
                 Assert.NotEqual(string.Empty, uid);
                 Assert.Equal(2, Regex.Matches(output, "\\[Sent\\] LogEventRequest.SPINPAYOUT .*\"INTERUPT_UID\":" + uid + "\\}").Count);

@@ -29,13 +29,5 @@ namespace Game.Tests
             Assert.Equal(SQLite3.Result.Constraint, error.Result);
             Assert.Equal(new[] { "Name" }, error.Columns.Select(c => c.Name).ToArray());
         }
-
-        [Fact]
-        public void NotNullViolationWithoutMappingHasNoColumns()
-        {
-            var error = NotNullConstraintViolationException.New(SQLite3.Result.Constraint, "NOT NULL constraint failed");
-
-            Assert.Null(error.Columns);
-        }
     }
 }

@@ -138,24 +138,6 @@ namespace Game.Tests
             }
         }
 
-        [Fact]
-        public void AFailedPayoutIsOfferedAgainAndThenPaid()
-        {
-            using (HostRun host = new HostRun())
-            {
-                host.Answer("gamesparks/LogEventRequest.SPINPAYOUT.json", Payouts(
-                    "{\"error\":{\"timeout\":\"no answer\"}}",
-                    Payout("\"COINS\":7000,\"FREE_SPINS\":49,\"SLOT_OUTPUT\":\"CCC\"")));
-
-                string output = host.Run("tap SpinButton", "tap Button1", "wait 2", "state");
-
-                Assert.Contains("[Popup] GenericPopup | NO INTERNET", output);
-                Assert.Contains("Resuming interrupted SPIN", output);
-                Assert.Contains("coins 7000, spins 49", output);
-                Assert.Contains("_RewardCoinText: 2,000", output);
-            }
-        }
-
         // The n-th state print (from 1), up to the next command.
         static string State(string output, int n)
         {

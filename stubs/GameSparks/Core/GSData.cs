@@ -14,10 +14,6 @@ namespace GameSparks.Core
             mObject = obj ?? new JObject();
         }
 
-        public GSData(Dictionary<string, object> data) : this(JObject.FromObject(data))
-        {
-        }
-
         public string JSON
         {
             get { return mObject.ToString(Formatting.None); }

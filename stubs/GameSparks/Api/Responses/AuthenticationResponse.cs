@@ -18,15 +18,5 @@ namespace GameSparks.Api.Responses
         {
             get { return response.GetBoolean("newPlayer"); }
         }
-
-        public string DisplayName
-        {
-            get { return response.GetString("displayName"); }
-        }
-
-        public string AuthToken
-        {
-            get { return response.GetString("authToken"); }
-        }
     }
 }
