@@ -694,8 +694,9 @@ public class RestaurantManager : MonoBehaviour
     }
 
     /// <summary>
-    /// With spins to award, the energy effect moves the camera to the slot machine and swipe stays
-    /// off; with none, swipe and touch turn back on here and the level upgrade flow is over.
+    /// With spins to award, the energy effect moves the camera to the slot machine and swipe and
+    /// touch turn back on once it is shown; with none, they turn back on here and the level upgrade
+    /// flow is over.
     /// </summary>
     public IEnumerator EnergyGift()
     {
@@ -714,7 +715,8 @@ public class RestaurantManager : MonoBehaviour
             yield return new WaitUntil(() => isEnergyShown == true);
             GameKeys.SwipeFunctionality = false;
             yield return new WaitForSeconds(0.45f);
-            GameKeys.SwipeFunctionality = false;
+            GameKeys.SwipeFunctionality = true;
+            GameKeys.SpriteTouchable = true;
         }
         else
         {

@@ -232,6 +232,7 @@ public class SpinController : MonoBehaviour
 
     void UpdateSpinHandler()
     {
+        UpdateSpinCountText(_FreeSpinCount, _ExtraSpinCount);
     }
 
     private void UpdateSpinCountText(int mDummyFreeSpin, int mDummyExtraSpin)

@@ -104,6 +104,11 @@ public class UpgradeManager : MonoBehaviour
             return;
         }
 
+        if (IsLastRestaurant())
+        {
+            return;
+        }
+
         if (ProfileManager.Instance.AddOrConsumeCoins(-fixOrUpgradeCost))
         {
 

@@ -35,7 +35,7 @@ namespace Game.Tests
         {
             JObject answer = Upgrade(dish, 5, 25);
             JObject data = (JObject)answer["scriptData"];
-            data["REWARD_RETURN"] = new JArray(new JObject { ["PLAYER_LEAGUE"] = "2", ["COINS"] = 13000, ["FREE_SPINS"] = 50 + spins });
+            data["REWARD_RETURN"] = new JArray(new JObject { ["PLAYER_LEAGUE"] = "2", ["COINS"] = 13000, ["FREE_SPINS"] = 27 + spins });
             data["LEAGUE_REWARDS"] = new JObject { ["Rank"] = 2, ["Chest"] = "", ["Coins"] = 5000 };
             data["LEVEL_REWARDS"] = new JObject { ["Spins"] = spins };
             data["LEAGUE_REWARDS_DATA"] = new JArray(new JObject { ["Coins"] = 60000 });
@@ -68,7 +68,7 @@ namespace Game.Tests
                 host.Answer("gamesparks/LogEventRequest.UPGRADE_DISH.json", Complete("Dish4", 10).ToString());
 
                 string output = host.Run("tap RestaurantButton", "tap Dish4", "tap Tile4/Buy", "wait 3", "state",
-                    "tap Button2", "wait 3", "state", "tap Button2", "wait 3", "state", "tap Button2", "state", "wait 10", "state");
+                    "tap Button2", "wait 3", "state", "tap Button2", "wait 3", "state", "tap Button2", "state", "wait 10", "state", "tap SpinButton");
 
                 Assert.Contains("_TextTitle: New Restaurant", output);
                 Assert.Contains("LevelComplete/Title: CONGRATULATIONS!", output);
@@ -76,8 +76,10 @@ namespace Game.Tests
                 Assert.Contains("NewLeague/Name: Fast Food", output);
                 Assert.Matches("Season 2 : Fast Food\\s+[^\\n]*Lock/Label: locked", output);
                 Assert.Contains("level Unlocked:1", output);
-                Assert.Contains("coins 13000, spins 60", output);
+                Assert.Contains("coins 13000, spins 37", output);
+                Assert.Contains("_FreeSpinCountText: 37/50", output);
                 Assert.Contains("level 2, rank 25, screen SlotMachine, restaurant Fastfood", output);
+                Assert.Contains("[GS] LogEventRequest.SPINPAYOUT", output);
             }
         }
 
@@ -142,9 +144,10 @@ namespace Game.Tests
             {
                 host.Answer("gamesparks/DeviceAuthenticationRequest.json", Login(30000, 10, new[] { 5, 5, 5, 4, 4 }));
 
-                string output = host.Run("tap RestaurantButton", "tap Dish3", "tap Tile3/Buy", "tap Button2", "swipe right");
+                string output = host.Run("tap RestaurantButton", "tap Dish3", "tap Tile3/Buy", "tap Button2", "swipe right", "state");
 
                 Assert.Contains("You have built the last restaurant!", output);
+                Assert.Contains("coins 30000,", output);
                 Assert.DoesNotContain("UPGRADE_DISH", output);
                 Assert.Contains("[Screen] SlotMachine", output.Substring(output.IndexOf("> swipe right")));
             }

@@ -48,12 +48,15 @@ namespace Game.Tests
                 host.Answer("gamesparks/LogEventRequest.SPINPAYOUT.json", Payouts(
                     Payout("\"COINS\":5200,\"FREE_SPINS\":1,\"SLOT_OUTPUT\":\"CCC\""),
                     Payout("\"COINS\":5400,\"FREE_SPINS\":0,\"SLOT_OUTPUT\":\"CCC\"")));
+                host.Answer("facebook/login.json", "{\"user_id\":\"1001\",\"token\":\"tok-1001\"}");
+                host.Answer("gamesparks/FacebookConnectRequest.json", Answers.Login(spins: 30));
 
-                string output = host.Run("hold SpinButton 1.5", "wait 6", "state", "sent");
+                string output = host.Run("hold SpinButton 1.5", "wait 6", "state", "sent", "tap Button1", "state");
 
                 Assert.Equal(2, output.Split("[Sent] LogEventRequest.SPINPAYOUT").Length - 1);
                 Assert.Contains("coins 5400, spins 0", output);
                 Assert.Contains("[Popup] PfConnectFBPopup | GET MORE SPINS!", output);
+                Assert.Contains("_FreeSpinCountText: 30/50", State(output, 2));
             }
         }
 
@@ -62,12 +65,13 @@ namespace Game.Tests
         {
             using (HostRun host = new HostRun())
             {
-                host.Answer("gamesparks/LogEventRequest.SPINPAYOUT.json", Payout("\"COINS\":9000,\"FREE_SPINS\":48,\"SLOT_OUTPUT\":\"CCC\""));
+                host.Answer("gamesparks/DeviceAuthenticationRequest.json", Answers.Login(spins: 1, edit: data => data["EXTRA_SPINS"] = 1));
+                host.Answer("gamesparks/LogEventRequest.SPINPAYOUT.json", Payout("\"COINS\":9000,\"FREE_SPINS\":0,\"EXTRA_SPINS\":0,\"SLOT_OUTPUT\":\"CCC\""));
 
                 string output = host.Run("tap BetButton", "tap SpinButton", "wait 1", "sent", "state", "tap BetButton", "state", "tap BetButton", "state");
 
                 Assert.Contains("\"SPINOUTPUT\":\"CCC\",\"SPINMULTIPLIER\":2,", output);
-                Assert.Contains("_FreeSpinCountText: 48/50", output);
+                Assert.Contains("_FreeSpinCountText: 0/50", output);
                 Assert.Contains("_SpinBetMultiplierText: Bet X2", output);
                 Assert.Contains("_SpinBetMultiplierText: Bet X3", output);
                 Assert.Contains("_SpinBetMultiplierText: Bet X1", State(output, 3));
