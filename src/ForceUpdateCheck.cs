@@ -30,12 +30,15 @@ public class ForceUpdateCheck : MonoBehaviour
 
     IEnumerator ShowUpdatePopUp()
     {
-
+        GenericPopup lPopup = PopupManager.Instance.ShowPopup("GenericPopup", "UPDATE", "New update available, please update", OnButtonPress);
+        lPopup.HideCloseButton();
+        SwitchImages.LoadingFinished = null;
         yield break;
     }
 
     void OnButtonPress(int aButtonID)
     {
+        Application.OpenURL("market://details?id=" + _packageID);
     }
 
 }
