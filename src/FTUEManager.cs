@@ -4,11 +4,13 @@ using UnityEngine;
 
 /// <summary>
 /// The tutorial (FTUE) of a new player, run from the FORCED_FTUE_STEPS of the login answer
-/// (GSHelper._fSteps). A step, once begun, shows or hides the build, rank and spin buttons, waits
-/// its InitialDelay (milliseconds), turns swiping on when it has a SwipeActiveDirection, shows its
-/// popup with the PopupText term and plays its gesture. The game's own events complete a forced
-/// step (FTUEStepComplete), a tap completes a TapForNextStep step; after the last step, or when the
-/// server answers FTUE_COMPLETE, the tutorial is complete and the rest of the UI comes back.
+/// (GSHelper._fSteps). A step, once begun, shows or hides the build, rank and spin buttons, turns
+/// swiping on when it has a SwipeActiveDirection and off when it is forced with neither that nor
+/// the spin button, waits its InitialDelay (milliseconds), shows its popup with the PopupText term
+/// and plays its gesture. The game's own events complete a forced step (FTUEStepComplete; a spin
+/// step only while a spin runs), a tap completes a TapForNextStep step, and the server's
+/// FTUE_COMPLETE completes the current step; after the last step the tutorial is complete and the
+/// rest of the UI comes back.
 /// </summary>
 public class FTUEManager : MonoBehaviour
 {
@@ -86,6 +88,11 @@ public class FTUEManager : MonoBehaviour
             return;
         }
 
+        if (IsForcedFTUE() && CurrentStep().IsSpinButtonActive && !SlotSpinningHandler.Instance._IsSpining)
+        {
+            return;
+        }
+
         _TapCatcher.SetActive(false);
         StopGestureAnimation();
         _CurrentStepIndex++;
@@ -104,6 +111,15 @@ public class FTUEManager : MonoBehaviour
         Debug.Log("[FTUE] step " + lIndex + " | " + lStep.GameScreen + " | " + lStep.PopupText);
         HandleOtherUIVisibility();
 
+        if (!string.IsNullOrEmpty(lStep.SwipeActiveDirection))
+        {
+            GameKeys.SwipeFunctionality = true;
+        }
+        else if (lStep.IsForced && !lStep.IsSpinButtonActive)
+        {
+            GameKeys.SwipeFunctionality = false;
+        }
+
         if (lStep.InitialDelay > 0)
         {
             yield return new WaitForSeconds(lStep.InitialDelay / 1000f);
@@ -112,11 +128,6 @@ public class FTUEManager : MonoBehaviour
         if (lIndex != _CurrentStepIndex || ProfileManager.Instance._IsFTUEComplete)
         {
             yield break;
-        }
-
-        if (!string.IsNullOrEmpty(lStep.SwipeActiveDirection))
-        {
-            GameKeys.SwipeFunctionality = true;
         }
 
         if (!string.IsNullOrEmpty(lStep.Popup))

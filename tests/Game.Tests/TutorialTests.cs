@@ -47,7 +47,7 @@ namespace Game.Tests
 
         // Welcome, build, upgrade dish 0, swipe to the slot, spin, spin the attack, arrive on the
         // attack screen; the last step lasts through the attack and a raid until the server answers
-        // FTUE_COMPLETE.
+        // FTUE_COMPLETE. A swipe does nothing at the build step and ends no spin step.
         [Fact]
         public void ANewPlayerIsTakenThroughTheStepsToTheEndOfTheTutorial()
         {
@@ -62,19 +62,21 @@ namespace Game.Tests
                 Step("EnemyAttack"),
                 Step("Slot", forced: false, buttons: "build rank spin", upgradeButton: 5),
             };
-            string attack = ",\"ATTACK_DETAILS\":[{\"ID\":\"B7\",\"LEVEL\":1,\"ATTACK_RESULT\":1,\"ATTACK_REWARD\":300,\"NAME\":\"Chef Bot\",\"DISH_DEITAILS\":["
+            string attack = ",\"ATTACK_DETAILS\":[{\"ID\":\"B7\",\"LEVEL\":1,\"ATTACK_RESULT\":1,\"ATTACK_REWARD\":300,\"NAME\":\"Chef Bot\",\"DP\":\"ProfileImage2\",\"DISH_DEITAILS\":["
                 + string.Join(",", Enumerable.Range(0, 5).Select(i => "{\"ID\":\"Dish" + i + "\",\"LEVEL\":3,\"DAMAGE\":0}")) + "]}]";
             using (HostRun host = Game(steps, Payout(6000, "AAA", attack), Payout(6300, "RRR"), Payout(12300, "CC", ",\"FTUE_COMPLETE\":1")))
             {
                 host.Answer("gamesparks/LogEventRequest.UPGRADE_DISH.json", "{\"scriptData\":{\"UPGRADE_RETURN\":[{\"STARS\":1,\"DISH_ID\":\"Dish0\",\"DISH_LVL\":2,\"DAMAGE\":0,\"SUCCESS_STATUS\":1,\"COINS\":4000}]}}");
 
-                string output = host.Run("tap StoreButton", "state", "tap Button1", "tap BuildButton", "tap Tile0/Buy", "wait 3", "swipe right",
-                    "tap SpinButton", "wait 6", "tap SpinButton", "wait 8", "tap Button1", "wait 4", "tap Button1", "tap Dish0", "wait 6",
+                string output = host.Run("tap StoreButton", "state", "tap Button1", "swipe right", "tap BuildButton", "tap Tile0/Buy", "wait 3", "swipe right",
+                    "swipe left", "swipe right", "tap SpinButton", "wait 6", "tap SpinButton", "wait 8", "tap Button1", "wait 4", "tap Button1", "tap Dish0", "wait 6",
                     "tap Button2", "wait 3", "tap Button2", "wait 3", "tap SpinButton", "wait 8", "tap Button1", "wait 6", "tap Button1",
                     "tap Counter/RaidPoint", "wait 4", "tap Counter2/RaidPoint", "wait 4", "tap Jar/RaidPoint", "wait 6", "tap Button2", "wait 3",
                     "state", "tap StoreButton");
 
                 Assert.Equal(new[] { "step 0", "step 1", "step 2", "step 3", "step 4", "step 5", "step 6", "step 7", "complete" }, Steps(output));
+                Assert.Contains("> swipe right\n> tap BuildButton\n[FTUE] step 2", output);
+                Assert.Contains("> swipe left\n[Screen] UserRestaurant\n> swipe right\n[Screen] SlotMachine\n> tap SpinButton", output);
                 Assert.Contains("PfFTUEPopup/_TextPopup: Welcome chef!", output);
                 Assert.Contains("no such button: StoreButton", output);
                 Assert.Contains("FTUE_COMPLETE : 1", output.Substring(output.IndexOf("[FTUE] step 7")));
