@@ -38,12 +38,13 @@ namespace Host
             return 0;
         }
 
-        // Loads the launch scene (or the given one) and runs the start-up.
+        // Loads the launch scene (or the given one) and runs the start-up. The carnival, which reads
+        // the player's profile, is loaded after the launch scene's login, where "Gameplay" would be.
         public static void Start(string scene = Scenes.Launch)
         {
-            StubRuntime.SceneBuilder = Scenes.Build;
+            StubRuntime.SceneBuilder = name => Scenes.Build(scene == Scenes.Carnival && name == Scenes.Gameplay ? scene : name);
             CameraController._AfterCameraSuccessfullyMoved += screen => Console.WriteLine("[Screen] " + screen);
-            SceneManager.LoadScene(scene);
+            SceneManager.LoadScene(scene == Scenes.Carnival ? Scenes.Launch : scene);
             RunUntilIdle(StartSeconds);
         }
 

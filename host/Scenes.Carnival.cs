@@ -1,6 +1,7 @@
 // The carnival view (J24), a scene of its own: the carnival camera with its states, and a row of
 // restaurants, each with its states, its camera, its quit button, its menu of dishes, its conveyor
-// belt, cooking table and ready table. Swipes step the camera between the restaurants, taps reach
+// belt, cooking table and ready table, and its dish slots, which show the player's dishes through the
+// restaurant manager's damage markers. Swipes step the camera between the restaurants, taps reach
 // the colliders through Lean Touch.
 using UnityEngine;
 using UnityEngine.Events;
@@ -41,11 +42,20 @@ namespace Host
             CarnivalState<CameraFreePan>(carnival, "FreePan", null);
             CarnivalState<CameraTakeMeTo>(carnival, "TakeMeTo", "SwipeMove");
 
+            // The restaurant manager, switched off and without the Gameplay screens: the dishes take their
+            // damage markers and emojis from it, and it holds the first restaurant's dishes.
+            RestaurantManager manager = SceneKit.Root<RestaurantManager>();
+            manager.enabled = false;
+            SceneKit.LeaveEmpty(manager, "_UiGamePlay");
+            SceneKit.LeaveEmpty(manager, "_UiResaurant");
+            manager.sprites_Emojis.Add(Sprite.CreateBlank("Emoji"));
+            manager.sprites_Emoji_BGs.Add(Sprite.CreateBlank("EmojiBG"));
             for (int i = 0; i < Restaurants; i++)
             {
                 Restaurant restaurant = CarnivalRestaurant(i + 1, new Vector3(i * RestaurantSpacing, 0f, 0f));
                 swipe._AnchorPoints[i] = restaurant.transform;
             }
+            manager._DishDetails = swipe._AnchorPoints[0].GetComponent<Restaurant>()._DishDetails;
             camera.gameObject.AddComponent<HostCarnivalView>()._Anchors = swipe._AnchorPoints;
         }
 
@@ -63,6 +73,11 @@ namespace Host
             focused._FoodCamera = restaurant._RestaurantCamera;
             CarnivalState<RestaurantDishPicked>(restaurant, "DishPicked", "Focused");
             CarnivalState<RestaurantUnfocus>(restaurant, "Unfocus", "Idle");
+            restaurant._DishDetails = new DishDetails[DishSlots];
+            for (int i = 0; i < DishSlots; i++)
+            {
+                restaurant._DishDetails[i] = DishSlot(restaurant.gameObject, i, DamagePrefab());
+            }
 
             // The quit button of the focused view, in front of the restaurant.
             BoxCollider quit = SceneKit.Child<BoxCollider>(restaurant, "Quit");

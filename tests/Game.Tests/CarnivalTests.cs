@@ -10,14 +10,25 @@ namespace Game.Tests
             return new HostRun { Scene = "Carnival" };
         }
 
+        // The carnival starts after the launch scene's login: each restaurant shows the player's
+        // dishes at their levels, a level-0 dish hidden, a damaged one with its fix button.
         [Fact]
         public void SwipeFocusCookAndUnfocus()
         {
             using (HostRun host = Carnival())
             {
-                string output = host.Run("swipe left", "tap Restaurant2/ConveyorBelt", "tap Restaurant2/MenuPanel/Dish2", "state",
-                    "tap Restaurant2/Quit", "swipe right");
+                host.Answer("gamesparks/DeviceAuthenticationRequest.json", Answers.Login(edit: data =>
+                {
+                    data["DISH_LEVELS"][1]["LEVEL"] = 0;
+                    data["DISH_LEVELS"][2]["DAMAGE"] = 1;
+                }));
+                string output = host.Run("tap Restaurant3/Dish1/DishSprite", "tap Restaurant3/Dish2/FixButton",
+                    "swipe left", "tap Restaurant2/ConveyorBelt", "tap Restaurant2/MenuPanel/Dish2", "state", "tap Restaurant2/Quit", "swipe right");
 
+                Assert.DoesNotContain("Exception", output);
+                Assert.Matches("(?s)\\[Host\\] scene Carnival loaded\\s+(1\\s+0\\s+1\\s+1\\s+1\\s+){3}SwipeMove", output);
+                Assert.Contains("no such button: Restaurant3/Dish1/DishSprite", output);
+                Assert.Contains("not a button: Restaurant3/Dish2/FixButton", output);
                 Assert.Matches("(?s)\\[View\\] Restaurant1.*> swipe left\\s+\\[View\\] Restaurant2", output);
                 Assert.Matches("(?s)> tap Restaurant2/ConveyorBelt\\s+SwipeMove OnExit Called.*Focused OnEnter Called", output);
                 Assert.Matches("(?s)> tap Restaurant2/MenuPanel/Dish2\\s+Dish2\\s+Focused OnExit Called\\.\\s+DishPicked OnEnter Called\\.\\s+DishPicked OnExit Called\\.\\s+Focused OnEnter Called\\.", output);
