@@ -182,6 +182,10 @@ public class LeaderBoardPopup : GenericPopup {
         if (aResult == 0) {
             PopupManager.Instance.Hide(false);
         }
+        else if (aResult == 1) {
+            FBHandler.Instance.FBLogin();
+            PopupManager.Instance.Hide(false);
+        }
     }
 
     #region ScrollPosition

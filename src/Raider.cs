@@ -370,6 +370,11 @@ public class Raider : MonoBehaviour
         {
             PopupManager.Instance.Hide();
         }
+        else if (aResult == 1)
+        {
+            FBHandler.Instance.FBLogin();
+            PopupManager.Instance.Hide();
+        }
     }
 
     private void ShowPet()

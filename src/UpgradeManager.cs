@@ -994,6 +994,11 @@ public class UpgradeManager : MonoBehaviour
         {
             PopupManager.Instance.Hide(false);
         }
+        else if (aResult == 1)
+        {
+            FBHandler.Instance.FBLogin();
+            PopupManager.Instance.Hide(false);
+        }
     }
 
     private bool IsRestaurantFullyUpgraded()

@@ -1,6 +1,8 @@
-// Stand-in for the Facebook SDK (Facebook.Unity.FB): login and Graph calls answer from the answers folder on the next frame; dialogs are cancelled.
+// Stand-in for the Facebook SDK (Facebook.Unity.FB): login, Graph calls and dialogs answer from the answers folder on the next frame;
+// the login's token is kept on the device (facebook_token.json in the persistent data path) until LogOut, as the SDK keeps it.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Newtonsoft.Json.Linq;
 using StubServers;
 using UnityEngine;
@@ -30,11 +32,21 @@ namespace Facebook.Unity
             get { return AccessToken.CurrentAccessToken != null; }
         }
 
+        private static string TokenPath
+        {
+            get { return Path.Combine(Application.persistentDataPath, "facebook_token.json"); }
+        }
+
         public static void Init(InitDelegate onInitComplete = null)
         {
             StubRuntime.Post(() =>
             {
                 IsInitialized = true;
+                if (File.Exists(TokenPath))
+                {
+                    JToken token = JToken.Parse(File.ReadAllText(TokenPath));
+                    AccessToken.CurrentAccessToken = new AccessToken((string)token["token"], (string)token["user_id"], token["permissions"].ToObject<List<string>>());
+                }
                 Debug.Log("[FB] Init -> ok");
                 if (onInitComplete != null)
                 {
@@ -61,6 +73,7 @@ namespace Facebook.Unity
                 else
                 {
                     AccessToken.CurrentAccessToken = new AccessToken((string)answer["token"], (string)answer["user_id"], new List<string>(permissions));
+                    File.WriteAllText(TokenPath, new JObject { { "token", answer["token"] }, { "user_id", answer["user_id"] }, { "permissions", new JArray(permissions) } }.ToString());
                     result = FBResult.FromAnswer(answer);
                 }
                 result.AccessToken = AccessToken.CurrentAccessToken;
@@ -71,6 +84,7 @@ namespace Facebook.Unity
         public static void LogOut()
         {
             AccessToken.CurrentAccessToken = null;
+            File.Delete(TokenPath);
             Debug.Log("[FB] LogOut -> ok");
         }
 
@@ -98,24 +112,24 @@ namespace Facebook.Unity
 
         public static void FeedShare(string toId, Uri link, string linkName, string linkCaption, string linkDescription, Uri picture, string mediaSource, FacebookDelegate<IShareResult> callback)
         {
-            Dialog("FeedShare", callback);
+            Dialog("FeedShare", "share", callback);
         }
 
         public static void AppRequest(string message, OGActionType actionType, string objectId, IEnumerable<string> to, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
         {
-            Dialog("AppRequest", callback);
+            Dialog("AppRequest", "apprequest", callback);
         }
 
         public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
         {
-            Dialog("AppRequest", callback);
+            Dialog("AppRequest", "apprequest", callback);
         }
 
         public static class Mobile
         {
             public static void AppInvite(Uri appLinkUrl, Uri previewImageUrl = null, FacebookDelegate<IAppInviteResult> callback = null)
             {
-                Dialog("Mobile.AppInvite", callback);
+                Dialog("Mobile.AppInvite", "appinvite", callback);
             }
         }
 
@@ -131,9 +145,14 @@ namespace Facebook.Unity
             return path.TrimStart('/').Replace('/', '_').Replace('?', '_');
         }
 
-        private static void Dialog<T>(string call, FacebookDelegate<T> callback) where T : IResult
+        // The dialog's answer is facebook/<file>.json; without one the player cancelled it.
+        private static void Dialog<T>(string call, string file, FacebookDelegate<T> callback) where T : IResult
         {
-            StubRuntime.Post(() => Answer(call, FBResult.Cancel(), callback));
+            StubRuntime.Post(() =>
+            {
+                JToken answer = StubAnswers.Next("facebook/" + file + ".json");
+                Answer(call, answer == null ? FBResult.Cancel() : FBResult.FromAnswer(answer), callback);
+            });
         }
 
         private static void Answer<T>(string call, FBResult result, FacebookDelegate<T> callback) where T : IResult

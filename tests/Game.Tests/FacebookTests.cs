@@ -3,7 +3,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // J18 Facebook: login (FBWrapper -> FacebookConnectRequest), profile and friends, share, logout.
+    // J18 Facebook: login (FBWrapper -> FacebookConnectRequest), profile and friends, share, invites,
+    // gift, logout, and the next start of a signed-in player.
     public class FacebookTests
     {
         // The Facebook answers of a player with two friends.
@@ -26,9 +27,13 @@ namespace Game.Tests
             {
                 Facebook(host).Answer("gamesparks/FacebookConnectRequest.json", Answers.Login(coins: 5000, edit: data => data["FB_FIRST_LOGIN"] = "1"))
                     .Answer("gamesparks/LogEventRequest.FB_REWARD.json", "{\"scriptData\":{\"FB_REWARDS\":[{\"COINS\":7000}]}}")
-                    .Answer("gamesparks/SocialDisconnectRequest.json", "{}");
+                    .Answer("gamesparks/SocialDisconnectRequest.json", "{}")
+                    .Answer("facebook/share.json", "{\"postId\":\"1001_55\"}")
+                    .Answer("facebook/appinvite.json", "{\"didComplete\":true}")
+                    .Answer("facebook/apprequest.json", "{\"request\":\"r1\"}");
 
-                string output = host.Run("tap LoginButton", "tap Button1", "tap ShareButton", "sent", "tap MenuButton", "tap K_SETTING", "state", "tap FacebookButton");
+                string output = host.Run("tap LoginButton", "tap Button1", "tap ShareButton", "tap InviteAllButton", "tap InviteAppFriendsButton", "key G",
+                    "sent", "tap MenuButton", "tap K_SETTING", "state", "tap FacebookButton");
 
                 Assert.Contains("[Sent] FacebookConnectRequest {\"accessToken\":\"tok-1001\"", output);
                 Assert.Contains("FB User NAME : Ann Lee", output);
@@ -38,10 +43,58 @@ namespace Game.Tests
                 Assert.Contains("[Popup] GenericPopup | FACEBOOK BONUS |", output);
                 Assert.Contains("[GS] LogEventRequest.FB_REWARD -> ok", output);
                 Assert.Contains("UiTopBar/_TextCoins: 7,000", output);
-                Assert.Contains("FB Share Fail", output);
+                Assert.Contains("FB Share Success", output);
+                Assert.Contains("FB Invite All Success", output);
+                Assert.Contains("FB Invite App Friends Success", output);
+                Assert.Contains("{\"request\":\"r1\"}", HostRun.Section(output, "key G"));
                 Assert.Contains("pfSettingsPopup/_TextFacebook: LOGOUT", output);
                 Assert.Contains("[GS] SocialDisconnectRequest -> ok", output);
                 Assert.Contains("FB LogoutSuccess", output);
+            }
+        }
+
+        [Fact]
+        public void LoginFromTheFriendsTabPopupConnects()
+        {
+            using (HostRun host = new HostRun())
+            {
+                Facebook(host).Answer("gamesparks/FacebookConnectRequest.json", Answers.Login())
+                    .Answer("gamesparks/LeaderboardDataRequest.json", "{\"scriptData\":{\"LB_PLAYER_LIST\":[{\"PLAYER_ID\":\"l1\",\"PLAYER_NAME\":\"Ivy\",\"PLAYER_LEVEL\":1,"
+                        + "\"DISH_LEVELS\":[{\"ID\":\"Dish0\"},{\"ID\":\"Dish1\"},{\"ID\":\"Dish2\"},{\"ID\":\"Dish3\"},{\"ID\":\"Dish4\"}]}]}}")
+                    .Answer("gamesparks/SocialLeaderboardDataRequest.json", "{\"scriptData\":{\"LB_PLAYER_LIST\":[]}}");
+
+                string output = host.Run("swipe left", "tap LeagueButton", "tap VisitButton", "tap RestoCloseButton", "tap FriendsTab", "tap Button1", "sent", "state");
+
+                Assert.Contains("[Popup] PfConnectFBPopup | Play with Friends |", HostRun.Section(output, "tap FriendsTab"));
+                Assert.Contains("[Sent] FacebookConnectRequest {\"accessToken\":\"tok-1001\"", output);
+                Assert.DoesNotContain("PfConnectFBPopup", HostRun.Section(output, "state"));
+            }
+        }
+
+        // The token stays on the device: the next start signs in with Facebook, and after a logout
+        // by device. Without their answers the share, invite and gift dialogs are cancelled.
+        [Fact]
+        public void NextStartSignsInWithTheKeptTokenUntilLogout()
+        {
+            using (HostRun host = new HostRun())
+            {
+                Facebook(host).Answer("gamesparks/FacebookConnectRequest.json", Answers.Login())
+                    .Answer("gamesparks/SocialDisconnectRequest.json", "{}");
+
+                host.Run("tap LoginButton");
+                string second = host.Run("sent", "tap ShareButton", "tap InviteAllButton", "tap InviteAppFriendsButton", "key G",
+                    "tap MenuButton", "tap K_SETTING", "tap FacebookButton");
+                string third = host.Run("sent");
+
+                Assert.Contains("[Sent] FacebookConnectRequest {\"accessToken\":\"tok-1001\"", HostRun.Section(second, "sent"));
+                Assert.DoesNotContain("DeviceAuthenticationRequest", second);
+                Assert.Contains("FB Share Fail", second);
+                Assert.Contains("FB Invite All Fail", second);
+                Assert.Contains("FB Invite App Friends Fail", second);
+                Assert.Contains("{\"cancelled\":true}", HostRun.Section(second, "key G"));
+                Assert.Contains("FB LogoutSuccess", second);
+                Assert.Contains("[Sent] DeviceAuthenticationRequest", third);
+                Assert.DoesNotContain("FacebookConnectRequest", third);
             }
         }
 
