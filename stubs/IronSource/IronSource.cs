@@ -1,4 +1,4 @@
-// Stand-in for the IronSource ads SDK: rewarded video available after init; a show raises opened, started, ended, rewarded, closed over the next frames.
+// Stand-in for the IronSource ads SDK: rewarded video available after init; placements and their rewards from ironsource/placements.json (an unknown one: null); a show raises opened, started, ended, rewarded, closed over the next frames.
 using System;
 using Newtonsoft.Json.Linq;
 using StubServers;
@@ -61,11 +61,7 @@ public class IronSource
     {
         JToken answer = StubAnswers.Next("ironsource/placements.json");
         JToken placement = answer == null ? null : answer[placementName];
-        if (placement == null)
-        {
-            return new IronSourcePlacement(placementName, "reward", 1);
-        }
-        return new IronSourcePlacement(placementName, (string)placement["rewardName"], (int)placement["rewardAmount"]);
+        return placement == null ? null : new IronSourcePlacement(placementName, (string)placement["rewardName"], (int)placement["rewardAmount"]);
     }
 
     public void showRewardedVideo(string placementName)
