@@ -59,9 +59,8 @@ namespace Game.Tests
             using (HostRun host = new HostRun())
             {
                 Facebook(host).Answer("gamesparks/FacebookConnectRequest.json", Answers.Login())
-                    .Answer("gamesparks/LeaderboardDataRequest.json", "{\"scriptData\":{\"LB_PLAYER_LIST\":[{\"PLAYER_ID\":\"l1\",\"PLAYER_NAME\":\"Ivy\",\"PLAYER_LEVEL\":1,"
-                        + "\"DISH_LEVELS\":[{\"ID\":\"Dish0\"},{\"ID\":\"Dish1\"},{\"ID\":\"Dish2\"},{\"ID\":\"Dish3\"},{\"ID\":\"Dish4\"}]}]}}")
-                    .Answer("gamesparks/SocialLeaderboardDataRequest.json", "{\"scriptData\":{\"LB_PLAYER_LIST\":[]}}");
+                    .Answer("gamesparks/LeaderboardDataRequest.json", LeaderboardTests.Board("l1", "Ivy").ToString())
+                    .Answer("gamesparks/SocialLeaderboardDataRequest.json", LeaderboardTests.Board().ToString());
 
                 string output = host.Run("swipe left", "tap LeagueButton", "tap VisitButton", "tap RestoCloseButton", "tap FriendsTab", "tap Button1", "sent", "state");
 

@@ -9,7 +9,7 @@ namespace Game.Tests
         const string Me = "5f3a9c2e7b1d4e0012c4a7f3";
 
         // A LeaderboardDataRequest answer: its rows in rank order, each an id and a name.
-        static JObject Board(params string[] idsAndNames)
+        internal static JObject Board(params string[] idsAndNames)
         {
             JArray rows = new JArray();
             for (int i = 0; i < idsAndNames.Length; i += 2)
