@@ -216,7 +216,7 @@ public class AdsManager : MonoBehaviour
 			isShowAdsCalled = false;
 			Debug.LogError("no ads");
 			ShowToast.Instance.ShowToastOnUiThread("NO ADS AVAILABLE");
-
+			return;
 		}
 
 
@@ -239,6 +239,8 @@ public class AdsManager : MonoBehaviour
 				{
 					Debug.Log(" mira adNetworkIndex after" + mAdIndex);
 					mAdIndex++;
+					// The guard is lifted so that the call below tries the next network.
+					isShowAdsCalled = false;
 					ShowRewardedAds(aAdCompletedCallback, aPlacementName, aAdFailedCallBack);
 					break;
 				}
@@ -328,7 +330,7 @@ public class AdsManager : MonoBehaviour
 			// call.
 			sTitle = RemoveBetween(sTitle, '/', ')');
 			Debug.Log("sTitle RemoveBetween" + sTitle);
-			sTitle = sTitle.Remove(sTitle.Length - 1);
+			sTitle = sTitle.TrimEnd();
 			string OperatingSystem = Regex.Replace(sTitle, "[^0-9.]", string.Empty);
 			Debug.Log("operatingsystem sTitle" + sTitle + "OperatingSystem" + OperatingSystem);
 			string[] stringValues = OperatingSystem.Split('.');

@@ -64,8 +64,7 @@ public class FreeSpinRotator : MonoBehaviour {
 		PurchaseSpinPanel.SetActive (false);
 		PaidSpinPanel.SetActive (false);
 		CollectPaidSpinRewardPanel.SetActive (false);
-		// This is paired with the unsubscribe in OnDestroy rather than OnDisable. Each re-enable
-		// adds the handler again, so a refill can reinitialize the wheel once per subscription.
+		// Paired with the unsubscribe in OnDisable, so the handler is added once at a time.
 		DailySpinController._FreeSpinRefilled += OnFreeDailySpinRefilled;
 		// The free wheel is shown only when a free spin is ready and no paid spin is pending. In
 		// every other case the paid layout is used.
@@ -80,6 +79,7 @@ public class FreeSpinRotator : MonoBehaviour {
 		// The wheel is reset to zero on disable so that the next open starts from an unrotated
 		// wheel.
 		_SpinWheelChild.transform.eulerAngles = Vector3.zero;
+		DailySpinController._FreeSpinRefilled -= OnFreeDailySpinRefilled;
 	}
 
 	void OnFreeDailySpinRefilled () {

@@ -91,11 +91,13 @@ public class IronSourceVideoAdsWrapper : MonoBehaviour, IAdNetworksBaseClass
 
     /// <summary>
     /// Levels 1..10 map to coin1..coin10, or upgrade_coin1..upgrade_coin10 when bIsUpgradeCoin is
-    /// true; for example level 3 upgrade gives "upgrade_coin3".
+    /// true; for example level 3 upgrade gives "upgrade_coin3". A level outside 1..10 (such as
+    /// a restaurant that content adds past the tenth) takes the nearest placement.
     /// </summary>
     public string GetCoinPlacementName(int iPlayerLevel, bool bIsUpgradeCoin)
     {
         string sPlacementName = string.Empty;
+        iPlayerLevel = Mathf.Clamp(iPlayerLevel, 1, 10);
         if (bIsUpgradeCoin)
         {
             switch (iPlayerLevel)
@@ -168,8 +170,6 @@ public class IronSourceVideoAdsWrapper : MonoBehaviour, IAdNetworksBaseClass
                     break;
             }
         }
-        // For a level outside 1..10 the name stays empty and is still passed to GetPlacementInfo,
-        // so the reward lookup runs with an empty placement name.
         iCoinReward = GetPlacementInfo(sPlacementName).getRewardAmount();
         return sPlacementName;
     }

@@ -267,8 +267,9 @@ public class SlotSpinningHandler : MonoBehaviour
             mSlotResult = TrimAndFormResult(mSlotResult);
         }
 
-        // Empty after trimming means no coin or bag landed, so no payout is reported.
-        if (_OnslotStopped != null && !String.IsNullOrEmpty(mSlotResult))
+        // Empty after trimming means no coin or bag landed, and a mix (CBC) or the jackpot item
+        // names no payout either, so no payout is reported.
+        if (_OnslotStopped != null && Enum.IsDefined(typeof(SLOTPAYOUT), mSlotResult))
         {
             if (string.CompareOrdinal(mSlotResult, "AAA") != 0 && string.CompareOrdinal(mSlotResult, "RRR") != 0)
             {

@@ -402,6 +402,11 @@ public class SpinController : MonoBehaviour
 
     public void RewardSpins(int aSpinsToReward = 0, bool aIsReward = false)
     {
+        // The spins are given through the refill timer; with none running there is nothing to raise.
+        if (mSpinTimer == null)
+        {
+            return;
+        }
         if (aSpinsToReward <= 0)
         {
             //CODE FOR APP RELAUNCH SPINS
@@ -786,6 +791,7 @@ public class SpinController : MonoBehaviour
                     OnContinueSpinStatusChanged(_IsContinueSpin);
                 }
                 __IsContinueSpinStop = true;
+                mSpinButtonText = _TextSpinButton.text;
                 _TextSpinButton.text = "STOP";
                 isButtonDown = false;
                 _HoldSpin.gameObject.SetActive(false);
@@ -803,6 +809,10 @@ public class SpinController : MonoBehaviour
         }
         // The hold-to-autospin hint is shown only after FTUE, matching the FTUE check in SpinDown.
         _HoldSpin.gameObject.SetActive(ProfileManager.Instance._IsFTUEComplete);
+        if (mSpinButtonText != null)
+        {
+            _TextSpinButton.text = mSpinButtonText;
+        }
         MoveButtonUp();
 
     }
@@ -810,6 +820,7 @@ public class SpinController : MonoBehaviour
     public static UnityAction<bool> OnContinueSpinStatusChanged;
     public bool _IsContinueSpin = false;
     bool __IsContinueSpinStop = false;
+    string mSpinButtonText;
     float SpinHoldTime;
     bool isButtonDown = false;
 

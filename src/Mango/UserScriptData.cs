@@ -586,6 +586,16 @@ namespace Mango
 					data.CardsCollected = new List<CardsCollected>();
 
 					List<GSData> lCardCollected = aCardSetData [i].GetGSDataList ("CardsCollected");
+					for (int j = 0; j < lCardCollected.Count; j++) 
+					{
+						CardsCollected lCollected = new CardsCollected();
+						lCollected.CardId = (int)lCardCollected [j].GetNumber ("CardId");
+						lCollected.Count = (int)lCardCollected [j].GetNumber ("Count");
+						
+						data.CardsCollected.Add(lCollected);
+					}
+
+					_SpinPayoutCardData.Add(data);
 				}
 
         }

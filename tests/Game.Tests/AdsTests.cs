@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -35,6 +36,23 @@ namespace Game.Tests
                 Assert.Contains("[IronSource] show coin1", output);
                 Assert.Contains("[Popup] GenericPopup | SUCCESS | You have recieved 250 coins.", output);
                 Assert.Contains("coins 5250, spins 6", output);
+            }
+        }
+
+        // Content can add restaurants past the tenth; their levels take the tenth coin placement.
+        [Fact]
+        public void ALevelPastTheTenthTakesTheTenthCoinPlacement()
+        {
+            using (HostRun host = new HostRun())
+            {
+                ContentTests.Content(host, 2, ("ThemeOrderData.json", 2, "{\"Items\":[" + string.Join(",", Enumerable.Repeat("{\"_ThemeName\":\"Bbq\"}", 11)) + "]}"));
+                host.Answer("gamesparks/DeviceAuthenticationRequest.json", Answers.Login(coins: 5000, level: 11, edit: data => data["LAST_LEVEL"] = 11))
+                    .Answer("gamesparks/LogEventRequest.TEST_CURRENCY.json", "{\"scriptData\":{}}");
+
+                string output = host.Run("tap WatchVideoButton", "tap Button1", "state");
+
+                Assert.Contains("[IronSource] show coin10", output);
+                Assert.Contains("coins 6000,", output);
             }
         }
 

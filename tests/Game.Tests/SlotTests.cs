@@ -110,18 +110,23 @@ namespace Game.Tests
         {
             using (HostRun host = new HostRun())
             {
-                // No slot output at login: the reels show the fallback BAR, which pays B.
+                // No slot output at login: the reels show the fallback BAR, which pays B. A mix of
+                // coin, bag and jackpot names no payout, and the next spin still goes.
                 host.Answer("gamesparks/DeviceAuthenticationRequest.json", Answers.Login(edit: data => data.Remove("SLOT_OUTPUT")));
                 host.Answer("gamesparks/LogEventRequest.SPINPAYOUT.json", Payouts(
                     Payout("\"COINS\":6000,\"FREE_SPINS\":49,\"SLOT_OUTPUT\":\"EAR\""),
                     Payout("\"FREE_SPINS\":48,\"SLOT_OUTPUT\":\"BSB\""),
-                    Payout("\"COINS\":9000,\"FREE_SPINS\":47,\"SLOT_OUTPUT\":\"CCC\"")));
+                    Payout("\"COINS\":9000,\"FREE_SPINS\":47,\"SLOT_OUTPUT\":\"CBJ\""),
+                    Payout("\"FREE_SPINS\":46,\"SLOT_OUTPUT\":\"CCC\"")));
 
-                string output = host.Run("tap SpinButton", "wait 2", "tap SpinButton", "wait 2", "tap SpinButton", "wait 2", "sent", "state");
+                string output = host.Run("tap SpinButton", "wait 2", "tap SpinButton", "wait 2", "tap SpinButton", "wait 2", "state",
+                    "tap SpinButton", "wait 2", "tap SpinButton", "wait 2", "sent");
 
                 Assert.Contains("\"SPINOUTPUT\":\"B\",", output);
                 Assert.Contains("\"SPINOUTPUT\":\"\",", output);
                 Assert.Contains("\"SPINOUTPUT\":\"BB\",", output);
+                Assert.Contains("\"SPINOUTPUT\":\"CBJ\",", output);
+                Assert.Contains("\"SPINOUTPUT\":\"CCC\",", output);
                 Assert.Contains("coins 9000, spins 47", output);
                 Assert.Contains("_RewardCoinText: 3,000", output);
             }
