@@ -234,12 +234,11 @@ public class DishDetails : MonoBehaviour {
         {
             SetDamgeDishColor();
             int levelDish = 0;
-            // Outside the enemy screen, the offset level is read from the user's own data again
-            // instead of from dishLevel. On the leaderboard screen, this means the user's level is
-            // used rather than the viewed restaurant's level.
+            // The offset level is the shown restaurant's own dish level, read above with the damage
+            // state: the enemy's, the leaderboard player's or the user's.
             if(ProfileManager.Instance.pScreenType != ProfileManager.ScreenType.EnemyAttack)
             {
-                levelDish = ProfileManager.Instance._UserProfile._UserScriptData.DishLevel(_Index);
+                levelDish = dishLevel;
 
             }
             else
@@ -303,19 +302,19 @@ public class DishDetails : MonoBehaviour {
     }
 
     /// <summary>
-    /// Unlike SetInfo, this refreshes the damage state before it overwrites _Index and the theme
-    /// data, so the damage pass uses the previous values.
+    /// The damage state is refreshed once _Index, the theme data and the dish's place are set, so
+    /// the damage pass uses the new values.
     /// </summary>
     public void UpdateInfo(int aIndex, ThemeData aThemeData, int aCurrentLevel, bool bSetDamageAnimation = true) {
-        if(bSetDamageAnimation)
-            SetDamageAnimation(true);
-
         _Index = aIndex;
         _CurrThemeData = aThemeData;
 
         gameObject.SetActive(true);
         transform.localScale = new Vector3(_CurrThemeData._RestaurantDishDetail[_Index]._DishScale.x, _CurrThemeData._RestaurantDishDetail[_Index]._DishScale.y, _CurrThemeData._RestaurantDishDetail[_Index]._DishScale.z);
         transform.localPosition = new Vector3(_CurrThemeData._RestaurantDishDetail[_Index]._DishPos.x, _CurrThemeData._RestaurantDishDetail[_Index]._DishPos.y, _CurrThemeData._RestaurantDishDetail[_Index]._DishPos.z);
+
+        if(bSetDamageAnimation)
+            SetDamageAnimation(true);
 
         SetSprite(aCurrentLevel);
     }

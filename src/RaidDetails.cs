@@ -231,6 +231,7 @@ public class RaidDetails : MonoBehaviour
                 // RaidingMonkeyAnimationExitEvent has not run yet.
                 StartCoroutine(ShowRaidPetPopUp(Raider.Instance._ChancesRemaining - 1));
 
+                _RefUiEnemyRaid._PfCoinEffect.SetActive(false);
                 yield break;
             }
             else

@@ -579,19 +579,23 @@ public class RestaurantManager : MonoBehaviour
 
     List<SpriteRenderer> mListCustomImg = new List<SpriteRenderer>();
     /// <summary>
-    /// Each call appends a new set of sprite objects to mListCustomImg without removing the old
-    /// ones, while SetInfoCustomImages only indexes from zero up to the theme's count, so it always
-    /// works on the first entries.
+    /// The sprite objects are kept across calls: only those the theme needs beyond the ones made
+    /// before are added, and those past the theme's count are hidden, since SetInfoCustomImages
+    /// only indexes from zero up to the theme's count.
     /// </summary>
     void InstantiateCustomImages()
     {       
-        for (int iCustomImg = 0; iCustomImg < mTempThemeData._ListRestoCustomImgaes.Count; iCustomImg++)
+        for (int iCustomImg = mListCustomImg.Count; iCustomImg < mTempThemeData._ListRestoCustomImgaes.Count; iCustomImg++)
         {
             SpriteRenderer aCustomImgGO = new GameObject("CustomImg"+ iCustomImg, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
             aCustomImgGO.transform.parent = _RestaurantItems.transform;
             aCustomImgGO.gameObject.layer = 24;
             aCustomImgGO.gameObject.SetActive(false);
             mListCustomImg.Add(aCustomImgGO);
+        }
+        for (int iCustomImg = mTempThemeData._ListRestoCustomImgaes.Count; iCustomImg < mListCustomImg.Count; iCustomImg++)
+        {
+            mListCustomImg[iCustomImg].gameObject.SetActive(false);
         }
 
         StartCoroutine(SetInfoCustomImages());

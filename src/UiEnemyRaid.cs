@@ -133,7 +133,7 @@ public class UiEnemyRaid : UIScreen
 		Sprite dishSprite = null;
 		for (int i = 0; i < _ArrayRaidDetails.Length; i++)
 		{
-			dishSprite = GetDishDetails(dishDetailIndex, out dishName);
+			dishSprite = GetDishDetails(dishDetailIndex, i, out dishName);
 			_ArrayRaidDetails[i].Init(sCard_DishBG[dishDetailIndex], dishName, dishSprite);
 			
 			dishDetailIndex++;
@@ -146,9 +146,10 @@ public class UiEnemyRaid : UIScreen
 	
 	/// <summary>
 	/// Uses the last entry of the dish's detail list, so that list must not be empty. The sprite is
-	/// set inside the load callback.
+	/// set inside the load callback, on card aCardIndex too, so a sprite that loads after this
+	/// returns still reaches the card.
 	/// </summary>
-	private Sprite GetDishDetails(int aIndex, out string sDishName)
+	private Sprite GetDishDetails(int aIndex, int aCardIndex, out string sDishName)
 	{
 		Sprite sDishSprite = null;
 		int detailCount = ProfileManager.Instance._RaidThemeData._RestaurantDishDetail[aIndex]._DishDetailList.Count;
@@ -157,6 +158,7 @@ public class UiEnemyRaid : UIScreen
 		StartCoroutine(ResourceManager.Instance.GetSprite(mTempThemeData._FolderPath, imgUrlToFetch, delegate(Sprite s)
 		{
 			sDishSprite = s;
+			_ArrayRaidDetails[aCardIndex]._Animator.GetComponent<RaidCardAnimation>().sren_RaidCard_Dish.sprite = s;
 		}
 		));
 		return sDishSprite;

@@ -221,7 +221,7 @@ public class UiMapScreen : MonoBehaviour
         if (_TotalNoOfLevel < (level + 1) || (level + 1) == 0)
         {
             Debug.LogError("Level  to be unlocked can't be larger that total level or level can't be 0");
-            yield return 0;
+            yield break;
         }
 
         for (int i = 0; i < m_LevelParent.childCount; i++)

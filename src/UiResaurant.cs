@@ -124,6 +124,7 @@ public class UiResaurant : UIScreen
     public void RestaurantScreen()
     {
         _UiAttack.SetActive(false);
+        _UiLeaderBoard.SetActive(false);
         _UiRestaurant.SetActive(true);
         _CanvasObject = _UiRestaurant;
         ProfileManager.Instance.pScreenType = ProfileManager.ScreenType.UserRestaurant;
@@ -137,6 +138,7 @@ public class UiResaurant : UIScreen
     {
         _UiAttack.SetActive(true);
         _UiRestaurant.SetActive(false);
+        _UiLeaderBoard.SetActive(false);
         _CanvasObject = _UiAttack;
         ProfileManager.Instance.pScreenType = ProfileManager.ScreenType.EnemyAttack;
         // The attack hint is shown only during the tutorial, on the first attack.

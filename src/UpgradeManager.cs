@@ -22,6 +22,7 @@ public class UpgradeManager : MonoBehaviour
 
     int fixOrUpgradeCost = 0;
     int iUpgradeCost = 0;
+    int iUpgradeIndex = 0;
 
     int lastDishStatus = 0;
     Fx_DishUpgrade SelecteddishFx;
@@ -91,9 +92,10 @@ public class UpgradeManager : MonoBehaviour
             fixOrUpgradeCost = ProfileManager.Instance._UserProfile._UserLoginData._DishInfo[index].UpgradeCosts[currValue].UC;
         }
 
-        // The cost is kept so the store popup's result handler can retry the same charge after the
-        // player buys coins.
+        // The cost and the dish are kept so the store popup's result handler can retry the same
+        // charge and build after the player buys coins.
         iUpgradeCost = fixOrUpgradeCost;
+        iUpgradeIndex = index;
 
         if (!InternetReachabilityVerifier.Instance.CheckForInternet())
         {
@@ -133,8 +135,8 @@ public class UpgradeManager : MonoBehaviour
             PopupManager.Instance.Hide(false);
         }
 
-        // Once the store closes, the same charge is tried again. A success here consumes the coins
-        // but starts no build animation; only a failure goes on to offer a rewarded ad.
+        // Once the store closes, the same charge is tried again. A success starts the build as a
+        // tap with enough coins does; only a failure goes on to offer a rewarded ad.
         if (!ProfileManager.Instance.AddOrConsumeCoins(-iUpgradeCost))
         {
             // The ad popup is shown only if an ad is ready for the placement tied to the player's
@@ -149,6 +151,14 @@ public class UpgradeManager : MonoBehaviour
                 var popup = PopupManager.Instance.ShowPopup("GenericPopup", lTitle, lDesc, ResultOnNotEnough, true) as GenericPopup;
                 popup.SetButtonText(I2Utility.Instance.GetTermValue("BUTTON_WATCH_AD"));
             }
+        }
+        else
+        {
+            if (_OnDishUpgrade != null)
+            {
+                _OnDishUpgrade(false, iUpgradeIndex);
+            }
+            StartCoroutine(PlayBuildAnimation(iUpgradeIndex));
         }
     }
     void ResultOnNotEnough(int aResult)
@@ -258,6 +268,8 @@ public class UpgradeManager : MonoBehaviour
         {
             Debug.Log("Internet not avilable aftre start fx");
             dishFx.Hide();
+            // Nothing reached the server, so the coins taken on the tap are given back.
+            ProfileManager.Instance.AddOrConsumeCoins(fixOrUpgradeCost);
             if (_OnDishUpgrade != null)
             {
                 // True re-enables whatever _OnDishUpgrade(false) disabled on the tap, so listeners
@@ -624,14 +636,13 @@ public class UpgradeManager : MonoBehaviour
             if (currLevel < 0)
             {
                 currLevel = 0;
-                // The sprite loads asynchronously and SetupAttackAnimation runs right after with
-                // the captured value, so spoiltDish can still be null there if loading has not
-                // finished.
-                StartCoroutine(ResourceManager.Instance.GetSprite(enemyThemeData._FolderPath, enemyThemeData._ZeroLevelDishDetail._ImageUrl, (s) => { spoiltDish = s; }));
+                // The sprite loads asynchronously, so the load is waited for before
+                // SetupAttackAnimation takes spoiltDish.
+                yield return StartCoroutine(ResourceManager.Instance.GetSprite(enemyThemeData._FolderPath, enemyThemeData._ZeroLevelDishDetail._ImageUrl, (s) => { spoiltDish = s; }));
             }
             else
             {
-                StartCoroutine(ResourceManager.Instance.GetSprite(enemyThemeData._FolderPath, enemyThemeData._RestaurantDishDetail[aIndex]._DishDetailList[currLevel]._ImageUrl, (s) => { spoiltDish = s; }));
+                yield return StartCoroutine(ResourceManager.Instance.GetSprite(enemyThemeData._FolderPath, enemyThemeData._RestaurantDishDetail[aIndex]._DishDetailList[currLevel]._ImageUrl, (s) => { spoiltDish = s; }));
             }
 
             RestaurantManager.Instance._RatBackJump.SetupAttackAnimation(RestaurantManager.Instance._DishDetails[aIndex].transform.position, 

@@ -1,3 +1,4 @@
+using System.IO;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -56,6 +57,24 @@ namespace Game.Tests
                 Assert.Contains("coins 1500, spins 50, shields 0, stars 1", output);
                 Assert.Contains("_BadgeText: 1", output);
                 Assert.Contains("Tile0/Cost: 2,000", output);
+            }
+        }
+
+        // Coins that arrive while the store is open (a wallet push) pay for the build tapped before.
+        [Fact]
+        public void CoinsGotInTheStoreBuildTheDishTappedBefore()
+        {
+            using (HostRun host = new HostRun())
+            {
+                host.Answer("gamesparks/DeviceAuthenticationRequest.json", Login(100, 1, new[] { 1, 1, 1, 1, 1 }));
+                host.Answer("gamesparks/LogEventRequest.UPGRADE_DISH.json", Upgrade("Dish0", 2, 1).ToString());
+                File.WriteAllText(Path.Combine(host.Folder, "wallet.json"), "{\"@class\":\".ScriptMessage\",\"extCode\":\"MSG_WALLET\",\"messageId\":\"m1\",\"data\":{\"COINS\":5000}}");
+
+                string output = host.Run("tap RestaurantButton", "tap Dish0", "tap Tile0/Buy", "push wallet.json", "tap Close", "wait 3", "state");
+
+                Assert.Contains("[Popup] PfStorePopup", output);
+                Assert.Contains("[GS] LogEventRequest.UPGRADE_DISH -> ok", output);
+                Assert.Contains("coins 4000, spins 50, shields 0, stars 1", output);
             }
         }
 
