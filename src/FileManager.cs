@@ -66,7 +66,7 @@ public class FileManager : MonoBehaviour
         sInstance = this;
         DontDestroyOnLoad(this);
 
-        _BaseURL = mBaseURL[0];
+        _BaseURL = mBaseURL[_ProductionBuild ? 1 : 0];
 
         InitFileManager();
     }
@@ -263,6 +263,7 @@ public class FileManager : MonoBehaviour
 
             BinaryFormatter formatter = new BinaryFormatter();
             binaryData = formatter.Deserialize(stream);
+            stream.Close();
         }
         else
         {
@@ -364,6 +365,7 @@ public class FileManager : MonoBehaviour
                 {
                     if (string.IsNullOrEmpty(errorMessage))
                     {
+                        tex.LoadImage(bytes);
                         tex.name = aName;
                         responseCallBack.Invoke(tex);
                     }
@@ -379,7 +381,7 @@ public class FileManager : MonoBehaviour
                             }));
                     }
 
-                    if (!_LoadedTexures.ContainsKey(aName))
+                    if (string.IsNullOrEmpty(errorMessage) && !_LoadedTexures.ContainsKey(aName))
                     {
                         _LoadedTexures.Add(aName, tex);
                     }

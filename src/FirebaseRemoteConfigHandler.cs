@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Events;
 using Firebase.RemoteConfig;
+using Firebase.Extensions;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using UnityEngine.UI;
@@ -93,6 +94,7 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
                 { "config_LastVer", "2.0.0" },
                 { "config_ForceUpdate_Enable", false },
                 { "config_System_Maintenance", string.Empty},
+                { "BuildSpaceModifier", "{\"GameVersions\":[]}" },
                 { "ADS_DATA", "{\"Items\":[{\"_CountryName\":\"DEFAULT\",\"_NetworkName\":[\"SUPERSONIC\"],\"_PriorityAndroid\":[1],\"_PriorityiOS\":[1],\"_AndroidRam\":[0],\"_iOSRam\":[0],\"_AndroidOS\":[\"0.0.0\"],\"_iOSOS\":[\"0.0.0\"]}]}"},
                 { "config_ForceUpdate", "{\"FU_QA\":{\"Android\":{\"currentVersion\":\"0.0.40\",\"lastUpdateVersion\":\"0.0.35\",\"forceUpdate\":false},\"iOS\":{\"currentVersion\":\"0.0.24\",\"lastUpdateVersion\":\"0.0.24\",\"forceUpdate\":false}},\"FU_DEV\":{\"Android\":{\"currentVersion\":\"0.0.41\",\"lastUpdateVersion\":\"0.0.39\",\"forceUpdate\":false},\"iOS\":{\"currentVersion\":\"0.0.24\",\"lastUpdateVersion\":\"0.0.24\",\"forceUpdate\":false}},\"FU_LIVE\":{\"Android\":{\"currentVersion\":\"0.0.0\",\"lastUpdateVersion\":\"0.0.0\",\"forceUpdate\":false},\"iOS\":{\"currentVersion\":\"0.0.24\",\"lastUpdateVersion\":\"0.0.24\",\"forceUpdate\":false}}}" },
 {"SettingsMenuLinks","{\"Link_TermsAndConditions\":\"https://www.gamestudio.example/tos\",\"Link_FBLike\":\"https://www.facebook.com/Sample-Game-Page/?\",\"Link_Tutorial\":\"\",\"Link_Support\":\"\",\"Link_PrivacyPolicy\":\"https://www.gamestudio.example/privacy\"}"}
@@ -112,7 +114,7 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
         // A zero cache expiry asks the service for fresh values on every call instead of reusing
         // cached ones, which makes the Throttled case below more likely.
         System.Threading.Tasks.Task fetchTask = FirebaseRemoteConfig.FetchAsync(TimeSpan.Zero);
-        return fetchTask.ContinueWith(FetchComplete);
+        return fetchTask.ContinueWithOnMainThread(FetchComplete);
     }
 
     private void ParseFetchedData()
@@ -250,15 +252,12 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
                 {
                     case FetchFailureReason.Error:
                         ParseFetchedData();
-                        instantiatedGSObject = Instantiate(gsObj);
 
                         Debug.Log("Fetch failed for unknown reason");
-                        onComplete(false);
                         break;
                     case FetchFailureReason.Throttled:
                         ParseFetchedData();
                         Debug.Log($"Fetch throttled until {info.ThrottledEndTime}");
-                        onComplete(false);
                         break;
                 }
                 onComplete(false);
@@ -428,7 +427,7 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
 
         // Only the Android section of the maintenance object is read, whatever the platform.
         bool SysMaint = false;
-        if(systemUnderMaintenanceObject.SystemUnderMaintenance.Android.Enable==1)
+        if(systemUnderMaintenanceObject != null && systemUnderMaintenanceObject.SystemUnderMaintenance.Android.Enable==1)
         {
             SysMaint = true;
         }

@@ -161,7 +161,8 @@ namespace CMSUtility
                     }
                     catch (Exception aEx)
                     {
-                        json = string.Empty + aEx;
+                        Debug.LogError("StartSyncFiles:" + aEx.Message + "url =" + url);
+                        json = string.Empty;
                     }
                 }
             }
@@ -677,12 +678,14 @@ namespace CMSUtility
                     Debug.Log(www.error + aURL);
                 }
                 aOnFinished(null, www.error);
+                www.Dispose();
                 yield break;
             }
 
             if (aSaveLocally == false)
             {
                 aOnFinished(www.bytes, string.Empty);
+                www.Dispose();
                 yield break;
             }
 
@@ -691,6 +694,7 @@ namespace CMSUtility
             dir_info.Create();
             File.WriteAllText(path + "/" + aName, ImageToString(www.bytes));
             aOnFinished(www.bytes, string.Empty);
+            www.Dispose();
         }
 
         private string ImageToString(byte[] imgBytes)

@@ -26,6 +26,12 @@ namespace UnityEngine
 
         private static readonly FrameTaskScheduler sScheduler = new FrameTaskScheduler();
 
+        // The frame loop's scheduler: Unity's main thread, for continuations that must run there.
+        internal static System.Threading.Tasks.TaskScheduler MainThread
+        {
+            get { return sScheduler; }
+        }
+
         public static void Step()
         {
             sScheduler.Run(StepFrame);

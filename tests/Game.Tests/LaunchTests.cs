@@ -22,6 +22,23 @@ namespace Game.Tests
             }
         }
 
+        // No remote config answer: the fetch fails and the start goes on with the defaults.
+        [Fact]
+        public void AFailedFetchStartsOnTheDefaults()
+        {
+            using (HostRun host = new HostRun())
+            {
+                System.IO.File.Delete(System.IO.Path.Combine(host.Answers, "firebase", "remoteconfig.json"));
+
+                string output = host.Run("state");
+
+                Assert.Contains("Remote config fetch failed, defaults in use", output);
+                Assert.DoesNotContain("NullReferenceException", output);
+                Assert.Contains("[GS] DeviceAuthenticationRequest -> ok", output);
+                Assert.Contains("[Screen] SlotMachine", output);
+            }
+        }
+
         [Fact]
         public void MaintenanceShowsItsPopupAndStopsTheLogin()
         {
