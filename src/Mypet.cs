@@ -103,7 +103,7 @@ public class Mypet : MonoBehaviour {
         if (ProfileManager.Instance.IsPetSelected(_PetType)) {
             return;
         }
-        GSHelper.Instance.SelectPet(_PetType.ToString().ToUpper(), (LogEventResponse response) => {
+        GSHelper.Instance.SelectPet(_PetType.ToString().ToUpperInvariant(), (LogEventResponse response) => {
             if (response.HasErrors) {
                 Debug.Log(response.Errors.JSON);
             }

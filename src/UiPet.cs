@@ -207,7 +207,7 @@ public class UiPet : MonoBehaviour
         }
 
         // The server expects the pet type in upper case, for example "ATTACK".
-        GSHelper.Instance.SelectPet(_PetType.ToString().ToUpper(), delegate(LogEventResponse response)
+        GSHelper.Instance.SelectPet(_PetType.ToString().ToUpperInvariant(), delegate(LogEventResponse response)
         {
             if(response.HasErrors)
             {
@@ -223,7 +223,7 @@ public class UiPet : MonoBehaviour
 
     public void OnUnLockPet()
     {
-        GSHelper.Instance.UnlockPet(_PetType.ToString().ToUpper(), delegate(LogEventResponse response) 
+        GSHelper.Instance.UnlockPet(_PetType.ToString().ToUpperInvariant(), delegate(LogEventResponse response) 
         {
             if(response.HasErrors)
             {
@@ -323,7 +323,7 @@ public class UiPet : MonoBehaviour
     {
         if ( _PetType == PetType.Attack )
         {
-            MasterAudioHelper.PlaySound ( "Upgrade Cat" ) ;
+            MasterAudioHelper.PlaySound ( "Upgrade Female Rat" ) ;
         }
         else if ( _PetType == PetType.Raid )
         {
@@ -331,7 +331,7 @@ public class UiPet : MonoBehaviour
         }
         else if ( _PetType == PetType.Shield )
         {
-            MasterAudioHelper.PlaySound ( "Upgrade Female Rat" ) ;
+            MasterAudioHelper.PlaySound ( "Upgrade Cat" ) ;
         }
     }
 

@@ -29,8 +29,7 @@ public class UiPetOnSlot : MonoBehaviour
     GameObject mPetGiftbox;
 
     /// <summary>
-    /// This flag is never reset to true, so after one enable that found a selected pet the gift box
-    /// never shows again.
+    /// Set again on every enable, and cleared when a selected pet is found.
     /// </summary>
     bool IsPetgift = true;
 
@@ -43,11 +42,12 @@ public class UiPetOnSlot : MonoBehaviour
     void OnEnable()
     {
         PetDetails[] PetData = ProfileManager.Instance._UserProfile._UserScriptData._PetData;
+        IsPetgift = true;
         for(int x = 0; x < PetData.Length; x++)
         {
             // Server pet types are upper-case strings, so each one is compared against the enum
             // name in upper case.
-            if(PetData[x].TYPE == PetType.Attack.ToString().ToUpper())
+            if(PetData[x].TYPE == PetType.Attack.ToString().ToUpperInvariant())
             {
                 // The animator is looked up once and reused on later enables.
                 if(null == mAnimatorPetAttack)
@@ -74,7 +74,7 @@ public class UiPetOnSlot : MonoBehaviour
                     _PfPetAttack.SetActive(false);
                 }
             }
-            else if(PetData[x].TYPE == PetType.Raid.ToString().ToUpper())
+            else if(PetData[x].TYPE == PetType.Raid.ToString().ToUpperInvariant())
             {
                 if(null == mAnimatorPetRaid)
                 {
@@ -105,7 +105,7 @@ public class UiPetOnSlot : MonoBehaviour
                     _PfPetRaid.SetActive(false);
                 }
             }
-            else if(PetData[x].TYPE == PetType.Shield.ToString().ToUpper())
+            else if(PetData[x].TYPE == PetType.Shield.ToString().ToUpperInvariant())
             {
                 if(null == mAnimatorPetShield)
                 {

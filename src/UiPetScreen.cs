@@ -164,7 +164,7 @@ public class UiPetScreen : UIScreen
                 mCurrentPetTimer = GetPetTimer(mCurrentPet.ToString());
             }
 
-            if(mCurrentPetTimer.mTimer != null)
+            if(mCurrentPetTimer != null && mCurrentPetTimer.mTimer != null)
             {
                 _PetTimerText.text = "<color=green>" + mCurrentPetTimer.GetFormattedRemainingTime() + "</color>";
             }
@@ -277,8 +277,8 @@ public class UiPetScreen : UIScreen
 
     public void OnPetFoodClicked()
     {
-        // The store also opens when food is available but a feed is already in progress, because
-        // that case falls into the same branch.
+        // The store opens only when there is no food; a tap while a feed is in progress does
+        // nothing.
         if(ProfileManager.Instance.pPetFood > 0 && IsFoodButtonTapable)
         {
             // Blocks repeated taps while the food effect plays; the flag is set back only in the
@@ -291,7 +291,7 @@ public class UiPetScreen : UIScreen
                 IsFoodButtonTapable = true;
             });
         }
-        else
+        else if(ProfileManager.Instance.pPetFood <= 0)
         {
             Debug.Log("<color=red>Not enough FOOD</color>");
             ShowStorePopUp();
@@ -333,7 +333,7 @@ public class UiPetScreen : UIScreen
             Debug.Log("upgradeCostLimit : " +upgradeCostLimit);
             int grabPetmilks = ProfileManager.Instance.pPetXp;
 
-            GSHelper.Instance.UpdatePetXp(mCurrentPet.ToString().ToUpper(),
+            GSHelper.Instance.UpdatePetXp(mCurrentPet.ToString().ToUpperInvariant(),
             (response) => 
             {
                if(response.HasErrors)
@@ -395,7 +395,7 @@ public class UiPetScreen : UIScreen
         {
             Debug.Log("<color=green>OnPetUpgradeClicked : UPGRADE</color>");
 
-            GSHelper.Instance.UpgradePet(mCurrentPet.ToString().ToUpper(),
+            GSHelper.Instance.UpgradePet(mCurrentPet.ToString().ToUpperInvariant(),
             (response) => 
             {
                if(response.HasErrors)
@@ -552,7 +552,7 @@ public class UiPetScreen : UIScreen
 
     public void ActivatePet()
     {
-        GSHelper.Instance.ActivatePet(mCurrentPet.ToString().ToUpper(),
+        GSHelper.Instance.ActivatePet(mCurrentPet.ToString().ToUpperInvariant(),
            (response) => 
            {
                if(response.HasErrors)
@@ -577,7 +577,7 @@ public class UiPetScreen : UIScreen
                     SetPetUpgradeButton();
                     
                     //start pet timer
-                    if (ProfileManager.Instance.IsActivePet(mCurrentPet))
+                    if (ProfileManager.Instance.IsActivePet(mCurrentPet) && mCurrentPetTimer != null)
                     {
                         long expTime = ProfileManager.Instance.pPetInfo(mCurrentPet).DEACTIVE_TIME;
                         long currTime = ProfileManager.Instance._UserProfile._UserScriptData._CurrentTime;

@@ -146,7 +146,7 @@ public class UiPetSwipeScroll : MonoBehaviour
             {
                 // Each instant move clears mIsScrolling before it returns, so the next call in
                 // this loop is not blocked.
-                for (int i = 0; i < _ListUiPet.Count-1; i++)
+                for (int i = 0; i < aPetIndex; i++)
                 {
                     MovePetLeft(true);
                 }

@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -53,6 +55,7 @@ namespace Game.Tests
                 Assert.Matches("Label: Select\\r?\\n.*Label: Select\\r?\\n.*Label: Selected\\r?\\n", fed);
                 Assert.Contains("PetFoodButton/Timer: <color=green>00:0", fed);
                 Assert.Contains("PetTimer_ValueChanged : Shield - END", output);
+                Assert.Contains("[MasterAudio] PlaySound Upgrade Cat", output);
                 string after = output.Substring(output.LastIndexOf("> state", StringComparison.Ordinal));
                 Assert.Contains("shields 0, stars 10", after);
                 Assert.Contains("LevelBar/PetLevel: 2", after);
@@ -104,6 +107,76 @@ namespace Game.Tests
 
                 Assert.DoesNotContain("- END", output);
                 Assert.Contains("PetFoodButton/Timer: <color=green>01:", output);
+            }
+        }
+
+        // On a device set to Turkish the pet types still go to the server as RAID and SHIELD.
+        [Fact]
+        public void PetRequestsNameThePetTheSameWayOnATurkishDevice()
+        {
+            using (HostRun host = new HostRun())
+            {
+                host.Settings["LC_ALL"] = "tr_TR.UTF-8";
+                host.Answer("gamesparks/DeviceAuthenticationRequest.json", Login(1, 10, pets =>
+                {
+                    pets[0]["LOCK"] = 0;
+                    pets[0]["SELECTED"] = 1;
+                    pets[2]["LOCK"] = 0;
+                    pets[2]["PET_XP"] = 100;
+                }));
+
+                string output = host.Run("tap PetButton", "swipe left", "tap UnlockPetButton", "swipe left", "tap SelectPetButton", "tap PetFoodButton",
+                    "tap PetXPButton", "tap UpgradePetButton", "tap MyPetsButton", "tap MyPetSelectButton", "sent");
+
+                Assert.Contains("UNLOCK_PET {\"TYPE\":\"RAID\"}", output);
+                Assert.Equal(2, Regex.Matches(output, "SELECT_PET \\{\"TYPE\":\"SHIELD\"}").Count);
+                Assert.Contains("ACTIVATE_PET {\"TYPE\":\"SHIELD\"}", output);
+                Assert.Contains("UPGRADE_XP {\"TYPE\":\"SHIELD\"}", output);
+                Assert.Contains("UPGRADE_PET {\"TYPE\":\"SHIELD\"}", output);
+            }
+        }
+
+        // The slot screen shows the selected pet (awake, here the raid pet, on a Turkish device too),
+        // and the gift box again on a later enable that finds no pet selected.
+        [Fact]
+        public void TheSlotScreenShowsTheSelectedPetOrElseTheGiftBoxOnEachEnable()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("tr-TR");
+                ProfileManager profile = new GameObject("ProfileManager").AddComponent<ProfileManager>();
+                profile._UserProfile._UserScriptData = new Mango.UserScriptData();
+                profile._UserProfile._UserScriptData._PetData = new[]
+                {
+                    new PetDetails { TYPE = "ATTACK" },
+                    new PetDetails { TYPE = "RAID", SELECTED = 1, ACTIVE = 1 },
+                    new PetDetails { TYPE = "SHIELD" },
+                };
+                GameObject slot = new GameObject("PetOnSlot");
+                slot.SetActive(false);
+                UiPetOnSlot onSlot = slot.AddComponent<UiPetOnSlot>();
+                onSlot._PfPetAttack = new GameObject("PetAttack", typeof(Animator));
+                onSlot._PfPetRaid = new GameObject("PetRaid", typeof(Animator));
+                onSlot._PfPetShield = new GameObject("PetShield", typeof(Animator));
+                onSlot._PfPetGiftbox = new GameObject("Giftbox");
+                onSlot._ParentBasket = new GameObject("Basket").transform;
+
+                slot.SetActive(true);
+                Assert.True(onSlot._PfPetRaid.activeSelf);
+                Assert.True(onSlot._PfPetRaid.GetComponent<Animator>().GetBool("Activate"));
+                Assert.Equal(0, onSlot._ParentBasket.childCount);
+
+                slot.SetActive(false);
+                profile._UserProfile._UserScriptData._PetData[1].SELECTED = 0;
+                slot.SetActive(true);
+                Assert.False(onSlot._PfPetRaid.activeSelf);
+                Assert.True(onSlot._ParentBasket.GetChild(0).gameObject.activeSelf);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+                StubRuntime.Reset();
             }
         }
 
