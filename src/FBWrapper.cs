@@ -477,8 +477,14 @@ public class FBWrapper : MonoBehaviour
 
 	public void UserFriendsCallback(IGraphResult aResult)
 	{
-		// Expects a "data" list; a response without it throws here.
+		// Each login's friends replace the last one's; an error or a response without a "data"
+		// list leaves the list empty.
+		userFriendsList.Clear();
 		var resultDict = aResult.ResultDictionary;
+		if (aResult.Error != null || resultDict.ContainsKey("data") == false)
+		{
+			return;
+		}
 
 		// Friends
 		var friends = (List<object>)resultDict["data"];
@@ -549,8 +555,8 @@ public class ImageConverter : MonoBehaviour
 		lTexture.LoadImage(bytes);
 		lTexture.Apply();
 
-		// Pivot is in pixels relative to the rect, so 64 gives (32, 32), the centre.
-		Sprite lProfilePic = Sprite.Create(lTexture, new Rect(0, 0, ProfilePicScale, ProfilePicScale), new Vector2(ProfilePicScale / 2, ProfilePicScale / 2));
+		// Pivot is normalized to the rect, so (0.5, 0.5) is the centre.
+		Sprite lProfilePic = Sprite.Create(lTexture, new Rect(0, 0, ProfilePicScale, ProfilePicScale), new Vector2(0.5f, 0.5f));
 
 		if (aCallback != null)
 		{

@@ -684,7 +684,8 @@ public class GSHelper : MonoBehaviour
         }
 
         // Global, Country and League use the plain leaderboard request with 25 entries. Social
-        // and Friends use the social request with 20 entries.
+        // and Friends use the social request with 20 entries. An answer without script data (an
+        // error) empties the list, and the caller is still told.
         if (aLBType == Mango.Leaderboard.LBType.Global || aLBType == Mango.Leaderboard.LBType.Country || aLBType == Mango.Leaderboard.LBType.League)
         {
             new LeaderboardDataRequest()
@@ -692,7 +693,7 @@ public class GSHelper : MonoBehaviour
                 .SetEntryCount(25)
                 .SetLeaderboardShortCode(shortCode)
                 .Send((response) => {
-                    List<GSData> lbData = response.ScriptData.GetGSDataList("LB_PLAYER_LIST");
+                    List<GSData> lbData = response.ScriptData == null ? null : response.ScriptData.GetGSDataList("LB_PLAYER_LIST");
                     Mango.Leaderboard.Instance.UpdateLBData(aLBType, lbData);
                     aResponseLeaderboardFetched(aLBType);
                 });
@@ -704,7 +705,7 @@ public class GSHelper : MonoBehaviour
                 .SetEntryCount(20)
                 .SetLeaderboardShortCode(shortCode)
                 .Send((response) => {
-                    List<GSData> lbData = response.ScriptData.GetGSDataList("LB_PLAYER_LIST");
+                    List<GSData> lbData = response.ScriptData == null ? null : response.ScriptData.GetGSDataList("LB_PLAYER_LIST");
                     Mango.Leaderboard.Instance.UpdateLBData(aLBType, lbData);
                     aResponseLeaderboardFetched(aLBType);
                 });

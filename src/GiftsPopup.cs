@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class GiftsPopup : GenericPopup
 {
     public GameObject _PfItemPopup;
+    List<GameObject> mListItems = new List<GameObject>();
     void OnEnable()
     {
         // Friends are only requested when Facebook login is active; otherwise the popup stays
@@ -13,10 +15,16 @@ public class GiftsPopup : GenericPopup
             {
                 var list = ProfileManager.Instance._UserProfile._UserScriptData._FriendsList;
 
-                // Every enable instantiates a new row per friend.
+                // Every enable replaces the rows of the last one with a new row per friend.
+                for (int i = 0; i < mListItems.Count; i++)
+                {
+                    Destroy(mListItems[i]);
+                }
+                mListItems.Clear();
                 for (int i = 0; i < list.Count; i++)
                 {
                     GameObject _obj= Instantiate(_PfItemPopup, this.transform);
+                    mListItems.Add(_obj);
                     _obj.GetComponent<GiftItems>().SetDP(list[i].DP, list[i].NAME);
                 }
             });

@@ -54,6 +54,9 @@ public class LeaderBoardItem : MonoBehaviour {
         mLBData = aLBData;
         aLBData.RANK = aIndex + 1;
         _TextNumber.text = aLBData.RANK.ToString();
+        // A reused row may carry the badge panel and outline that a rank above 3 turned off.
+        _BadgePanel.SetActive(true);
+        _OutLineTextNumber.enabled = true;
         if (aLBData.RANK == 1) {
             _TextNumber.color = ColorTextNumber1;
             _OutLineTextNumber.effectColor = ColorOutlineTextNumber1;
@@ -70,8 +73,6 @@ public class LeaderBoardItem : MonoBehaviour {
             _ImageBadge.sprite = SpriteBadge3;
         }
         else {
-            // The badge panel and outline are turned off for ranks above 3 but never turned back
-            // on in the top-3 branches, so a reused row keeps them hidden.
             _BadgePanel.SetActive(false);
             _TextNumber.color = ColorNormalTextNumber;
             _OutLineTextNumber.enabled = false;
@@ -122,9 +123,11 @@ public class LeaderBoardItem : MonoBehaviour {
             }
             if (aLBData.PLAYER_ID == GSHelper.Instance._DeviceId) {
                 myIndex = aIndex;
-                // The suffix is written into the shared data, so each further call on the same
-                // entry appends it again.
-                aLBData.PLAYER_NAME = aLBData.PLAYER_NAME + " (ME)";
+                // The suffix is written into the shared data, once: a further call on the same
+                // entry keeps the name as it is.
+                if (aLBData.PLAYER_NAME == null || aLBData.PLAYER_NAME.EndsWith(" (ME)") == false) {
+                    aLBData.PLAYER_NAME = aLBData.PLAYER_NAME + " (ME)";
+                }
                 SetSelfTag(aLBData);
             }
             else {
@@ -193,8 +196,8 @@ public class LeaderBoardItem : MonoBehaviour {
     }
 
     private void SetSelfTag(Leaderboard.LBData aLBData = null) {
-        // Multiplies the current x scale, so calling this twice without a reset widens the row
-        // twice.
+        // Widens the row by 5% from its normal scale, so calling this again keeps the same width.
+        transform.localScale = Vector3.one;
         transform.localScale = new Vector3(transform.localScale.x * 1.05f, transform.localScale.y, transform.localScale.z);
         GetComponent<Image>().color = ColorSelfBG;
         // The self tag and self number colour apply only outside the top 3, where the badge

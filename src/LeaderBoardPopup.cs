@@ -28,6 +28,7 @@ public class LeaderBoardPopup : GenericPopup {
     private LeaderBoardItem mLeaderBoardItem = null;
     List<LeaderBoardItem> mListLeaderBoardItem = new List<LeaderBoardItem>();
     private Leaderboard.LBType currentLeaderBoardType;
+    private bool mIsLeagueRows = false;
 
     // Use this for initialization
     void Start() {
@@ -110,11 +111,18 @@ public class LeaderBoardPopup : GenericPopup {
     }
 
     /// <summary>
-    /// Rows are only ever added, never destroyed, and extras are hidden. The prefab is chosen only
-    /// for rows created in this call, so older rows keep the type they were built with.
+    /// Rows are added as needed and extras are hidden. Rows built from the other prefab (League
+    /// or normal) are destroyed first, so every row shown has the list's row type.
     /// </summary>
     public void SetLeaderBoardInfo(List<Leaderboard.LBData> aListLBData, bool bIsLeageLBItem = false) {
         int aLBDataSize = aListLBData.Count;
+        if (mIsLeagueRows != bIsLeageLBItem) {
+            for (int i = 0; i < mListLeaderBoardItem.Count; i++) {
+                Destroy(mListLeaderBoardItem[i].gameObject);
+            }
+            mListLeaderBoardItem.Clear();
+            mIsLeagueRows = bIsLeageLBItem;
+        }
         if (mListLeaderBoardItem.Count < aLBDataSize) {
             for (int i = mListLeaderBoardItem.Count; i < aLBDataSize; i++) {
                 LeaderBoardItem lLBItemPrefab = bIsLeageLBItem ? _PfLeagueLeaderBoardItem : _PfLeaderBoardItem;
@@ -197,9 +205,9 @@ public class LeaderBoardPopup : GenericPopup {
     }
 
     float GetScrollPosition(int myIndex) {
-        // Top rows keep the list at the top, so myIndex 10 of 40 children gives 1 - 11/40 = 0.725.
-        // The count includes hidden pooled rows.
-        float value = (float)(myIndex + 1) / _ParentLeaderBoardItem.childCount;
+        // Top rows keep the list at the top, so myIndex 10 of 40 shown rows gives 1 - 11/40 = 0.725.
+        // Hidden pooled rows are not counted.
+        float value = (float)(myIndex + 1) / mListLeaderBoardItem.FindAll(lItem => lItem.gameObject.activeSelf).Count;
         value = myIndex < 3 ? 0 : value;
         return 1 - value;
     }

@@ -67,7 +67,9 @@ public class UiLeaderBoardRestoScreen : MonoBehaviour
         _TextNumber.text = mLBData.RANK.ToString();
 
         // Ranks 1 to 3 get their own text colour, outline and badge. Other ranks hide the badge
-        // panel and outline, and no branch turns them back on.
+        // panel and outline, so both are turned on first for a top-3 row shown after such a rank.
+        _BadgePanel.SetActive(true);
+        _OutLineTextNumber.enabled = true;
         if (mLBData.RANK == 1)
         {
             _TextNumber.color = ColorTextNumber1;

@@ -1,4 +1,7 @@
 using System.Text.RegularExpressions;
+using Facebook.Unity;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -94,6 +97,29 @@ namespace Game.Tests
                 Assert.Contains("FB LogoutSuccess", second);
                 Assert.Contains("[Sent] DeviceAuthenticationRequest", third);
                 Assert.DoesNotContain("FacebookConnectRequest", third);
+            }
+        }
+
+        // In-process: the friends answer of a second login in the same session replaces the first
+        // one's friends (no picture answers: each friend gets the default picture).
+        [Fact]
+        public void ASecondLoginsFriendsReplaceTheFirstOnes()
+        {
+            try
+            {
+                FBWrapper wrapper = new GameObject("FBWrapper").AddComponent<FBWrapper>();
+                FBResult friends = FBResult.FromAnswer(JToken.Parse("{\"data\":[{\"id\":\"2002\",\"name\":\"Bob Ray\"},{\"id\":\"3003\",\"name\":\"Cy Dee\"}]}"));
+
+                wrapper.UserFriendsCallback(friends);
+                StubRuntime.Step();
+                wrapper.UserFriendsCallback(friends);
+                StubRuntime.Step();
+
+                Assert.Equal(new[] { "2002", "3003" }, wrapper.UserFriendsList.ConvertAll(f => f.id));
+            }
+            finally
+            {
+                StubRuntime.Reset();
             }
         }
 
