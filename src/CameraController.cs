@@ -317,6 +317,7 @@ public class CameraController : MonoBehaviour {
         // The daily bonus canvas replaces whatever canvas was showing. The incoming canvas is only
         // turned on when the move completes.
         _CurrentUiCanvas.SetActive(false);
+        ProfileManager.Instance.pScreenType = aScreenType;
         // The restaurant and the leaderboard sit on a different horizontal offset. A Y-only tween
         // would keep their X, so the camera jumps there instead.
         if(_PrevScreenType == ProfileManager.ScreenType.UserRestaurant || _PrevScreenType == ProfileManager.ScreenType.LeaderboardMain) {
@@ -325,7 +326,6 @@ public class CameraController : MonoBehaviour {
         else {
           StartCoroutine(SetCamera(_RefUiDailyBonus.transform, aScreenType, _RefUiDailyBonus._UiCanvasObject, "DAILYBONUS"));
         }
-        ProfileManager.Instance.pScreenType = aScreenType;
         break;
       case ProfileManager.ScreenType.SlotMachine:
         // This flag is reset to 0 only by the attack and raid screens. The slot music restarts
@@ -361,8 +361,8 @@ public class CameraController : MonoBehaviour {
           _RefUiRestaurant._UiCanvasObject = (_RefUiRestaurant._UiRestaurant);
           // Coming from the daily bonus, which is offset vertically, the camera jumps because the
           // X-only tween would keep the wrong Y.
-          StartCoroutine(SetCameraRandom(restaurantManagerTranspform, aScreenType, _RefUiRestaurant._UiCanvasObject, "RESTAURANT"));
           ProfileManager.Instance.pScreenType = aScreenType;
+          StartCoroutine(SetCameraRandom(restaurantManagerTranspform, aScreenType, _RefUiRestaurant._UiCanvasObject, "RESTAURANT"));
         }
         else {
           _RefUiRestaurant._UiCanvasObject = (_RefUiRestaurant._UiRestaurant);
@@ -371,13 +371,13 @@ public class CameraController : MonoBehaviour {
         }
         break;
       case ProfileManager.ScreenType.LeaderboardMain:
+        ProfileManager.Instance.pScreenType = aScreenType;
         if(_PrevScreenType == ProfileManager.ScreenType.DailyBonus) {
           StartCoroutine(SetCameraRandom(leaderboardMainTranspform, aScreenType, _RefUiLeaderboardMain._UiCanvasObject, "LEADERBOARDMAIN"));
         }
         else {
           StartCoroutine(SetCameraLeft(_RefUiLeaderboardMain.transform, aScreenType, _RefUiLeaderboardMain._UiCanvasObject, "LEADERBOARDMAIN"));
         }
-        ProfileManager.Instance.pScreenType = aScreenType;
         break;
       case ProfileManager.ScreenType.EnemyAttack:
         MasterAudioHelper.ChangeBGSound("Attack&RaidBG");

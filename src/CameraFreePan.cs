@@ -50,7 +50,7 @@ public class CameraFreePan : CameraState
 		// only x is used.
 		var worldPositionDelta = _ScreenDepth.ConvertDelta(oldScreenCenter, newScreenCenter, mCarnivalCamera._camera, gameObject);
 
-		PanCamera(worldPositionDelta.x);
+		PanCamera(worldPositionDelta.x * _Sensitivity);
     }
 
 }

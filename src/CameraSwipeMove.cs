@@ -71,7 +71,7 @@ public class CameraSwipeMove : CameraState
 	private void FingerDown(LeanFinger finger)
 	{
 		// Ignore?
-		if (_IgnoreStartedOverGui == true && finger.IsOverGui == true)
+		if ((_IgnoreStartedOverGui == true && finger.StartedOverGui == true) || (_IgnoreIsOverGui == true && finger.IsOverGui == true))
 		{
 			return;
 		}

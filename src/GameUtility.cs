@@ -37,10 +37,10 @@ public class GameUtility
             }
 
             // Puts the remaining 1 or 2 leading digits in front once the loop can no longer take a
-            // full group of three.
+            // full group of three; a lone minus sign takes no comma.
             if (i != 0 && (i - 3) < 0)
             {
-                result = result.Insert(0, stringNumber.Substring(0, i) + ",");
+                result = result.Insert(0, stringNumber.Substring(0, i) + ((i == 1 && num < 0) ? "" : ","));
             }
         }
 
@@ -189,9 +189,16 @@ public class GameUtility
 
         string[] suffix = { "", "k", "M", "B", "T" };
         // Picks the power of a thousand from the digit count: 999 gives 0, 1000 gives 1 and 1e12
-        // gives 4. From 1e15 up, i runs past the suffix table and no suffix is added.
-        int i = (int)(Math.Log10(aValue) / 3);
+        // gives 4. From 1e15 up, i runs past the suffix table and no suffix is added. A negative
+        // value is sized by its digits alone.
+        int i = (int)(Math.Log10(Math.Abs((double)aValue)) / 3);
         double dblS = Math.Pow(10, i * 3);
+        // 999.95 of a unit and up would show as 1000.0, so 999999 takes the next suffix instead.
+        if (Math.Abs(aValue / dblS) >= 999.95 && i + 1 < suffix.Length)
+        {
+            i++;
+            dblS *= 1000;
+        }
         string result = string.Empty;
 
         if ((aValue % dblS) == 0)

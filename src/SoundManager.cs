@@ -316,6 +316,7 @@ public class SoundManager : MonoBehaviour
         if (null != audioSource)
         {
             audioSource.loop = loop_;            
+            audioSource.volume = pSoundVolume * volume_;
             audioSource.clip = GetSfxAudioClip(soundName_);
             audioSource.Play();
         }
@@ -329,6 +330,7 @@ public class SoundManager : MonoBehaviour
         if (null != audioSource)
         {
             audioSource.loop = false;
+            audioSource.volume = pSoundVolume * volume_;
             audioSource.clip = clip;
             audioSource.Play();
         }
@@ -340,8 +342,8 @@ public class SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The fade target is the source's current volume times aVolume. Example: channel volume 0.8
-    /// and aVolume 0.5 fade toward 0.4.
+    /// The fade target is the saved sound volume times aVolume. Example: sound volume 0.8 and
+    /// aVolume 0.5 fade toward 0.4.
     /// </summary>
     public AudioSource PlaySFXSound(SFX soundName, float duration, float aVolume, AUDIOFADETYPE fadetype, bool loop = false)
     {
@@ -354,7 +356,7 @@ public class SoundManager : MonoBehaviour
             audioSource.loop = loop;
             audioSource.clip = clip;
             audioSource.Play();
-            StartCoroutine(FadeAudio(audioSource, duration, audioSource.volume * aVolume, fadetype));
+            StartCoroutine(FadeAudio(audioSource, duration, pSoundVolume * aVolume, fadetype));
         }
         return audioSource;
     }
@@ -366,7 +368,8 @@ public class SoundManager : MonoBehaviour
 
     /// <summary>
     /// Any fadetype other than FADE_IN, NONE included, fades from aVolume down to 0. The volume is
-    /// set to the start value straight away, before the first frame.
+    /// set to the start value straight away, before the first frame. The fade ends early once
+    /// something else sets the volume, such as a new sound played on the channel.
     /// </summary>
     private IEnumerator FadeAudio(AudioSource asr, float duration, float aVolume, AUDIOFADETYPE fadetype)
     {
@@ -374,14 +377,16 @@ public class SoundManager : MonoBehaviour
         var endVol = (fadetype == AUDIOFADETYPE.FADE_IN) ? aVolume : 0f;
 
         asr.volume = startVol;
+        float lastVol = asr.volume;
         float i = 0;
         // duration is a divisor, so 0 gives an infinite step and the first frame jumps straight to
         // the end volume.
         float step = 1f / duration;
-        while (i < 1.0f)
+        while (i < 1.0f && asr.volume == lastVol)
         {
             i += step * Time.deltaTime;
             asr.volume = Mathf.Lerp(startVol, endVol, i);
+            lastVol = asr.volume;
             // Example: duration 2 at 60 fps adds about 0.0083 to i per frame, so the fade takes
             // about 2 s.
             yield return new WaitForSeconds(step * Time.deltaTime);
@@ -395,6 +400,7 @@ public class SoundManager : MonoBehaviour
         if (null != audioSource && null != clip)
         {
             audioSource.loop = loop_;
+            audioSource.volume = pMusicVolume * volume_;
             audioSource.clip = clip;
             // Overrides the group set at pool creation, and the override stays on this pooled
             // source for later plays.
@@ -415,6 +421,7 @@ public class SoundManager : MonoBehaviour
         if (null != audioSource && null != clip)
         {
             audioSource.loop = loop_;
+            audioSource.volume = pSoundVolume * volume_;
             audioSource.clip = clip;
             audioSource.Play();
         }

@@ -96,5 +96,13 @@ namespace Game.Tests
                 Assert.Matches("FreeSpinIn: Free Spin in (02:59:[0-9]{2}|03:00:00)", after);
             }
         }
+
+        // In-process: the wheel's short number text takes a negative value by its size.
+        [Fact]
+        public void ANegativeValueShortensAsItsSizeDoes()
+        {
+            Assert.Equal("-1.5k", GameUtility.FormatLongNumber(-1500));
+            Assert.Equal("-2M", GameUtility.FormatLongNumber(-2000000));
+        }
     }
 }

@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.IO;
+using Host;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -41,6 +44,42 @@ namespace Game.Tests
                 Assert.Contains("[MasterAudio] TriggerPlaylistClip BM 1", output);
                 Assert.Contains("[Audio] ThreeDSound plays SOUND1", output);
                 Assert.Contains("> tap Button1\n[Audio] SoundManager plays BUTTON_CLICK volume 0.4", output);
+            }
+        }
+
+        // In-process: a sound played on a channel after its fade out, or over a running fade, plays
+        // at the saved volume and stays there.
+        [Fact]
+        public void ASoundOnAFadedChannelPlaysAtTheSavedVolume()
+        {
+            try
+            {
+                SoundManager sound = new GameObject("SoundManager").AddComponent<SoundManager>();
+                SceneKit.Set(sound, "_Num_Sfx_AudioSource_Pool", 1);
+                SceneKit.Set(sound, "_AudioMixerContainer", new List<SoundManager.AudioMixerGroupContainer>
+                {
+                    new SoundManager.AudioMixerGroupContainer(null, SoundManager.AudioMixerGroupType.MIXER_SFX),
+                });
+                StubRuntime.Step();
+                sound.SetSoundVolume(0.8f);
+                AudioSource channel = sound.GetComponent<AudioSource>();
+                AudioClip clip = AudioClip.Create("Coin", 22050, 1, 44100, false);
+
+                sound.PlaySFXClip(clip);
+                sound.FadeOffSound(channel, 0.2f);
+                StubRuntime.RunSeconds(1f);
+                sound.PlaySFXClip(clip);
+                Assert.Equal(0.8f, channel.volume);
+
+                sound.FadeOffSound(channel, 1f);
+                StubRuntime.RunSeconds(0.3f);
+                sound.PlaySFXClip(clip);
+                StubRuntime.RunSeconds(1f);
+                Assert.Equal(0.8f, channel.volume);
+            }
+            finally
+            {
+                StubRuntime.Reset();
             }
         }
     }

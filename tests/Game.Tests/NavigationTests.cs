@@ -1,5 +1,7 @@
 using System;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -82,6 +84,29 @@ namespace Game.Tests
                 Assert.Contains("[Reel] Reel2 stopped by StopAnim 1 on JackPot", output);
                 Assert.Contains("[Reel] Reel3 stopped by StopAnim 3 on Coin", output);
                 Assert.Contains("JackpotButton/Label: JackPot Enabled", output);
+            }
+        }
+
+        // In-process: a looping slideshow starts again from its first image after its last.
+        [Fact]
+        public void ALoopingSlideshowShowsItsFirstImageAgain()
+        {
+            try
+            {
+                SwitchImages slideshow = new GameObject("Slideshow").AddComponent<SwitchImages>();
+                slideshow._BGImage = slideshow.gameObject.AddComponent<Image>();
+                slideshow._BgSprites = new[] { Sprite.CreateBlank("Loading1"), Sprite.CreateBlank("Loading2") };
+                slideshow._ChangeDuration = 1;
+                slideshow._Loop = true;
+                slideshow.loadingBarLogo = new GameObject("Logo");
+
+                StubRuntime.RunSeconds(3.5f);
+
+                Assert.Equal("Loading1", slideshow._BGImage.sprite.name);
+            }
+            finally
+            {
+                StubRuntime.Reset();
             }
         }
     }
