@@ -57,7 +57,7 @@ public class AdsManager : MonoBehaviour
 	}
 	#endregion
 
-	UnityAction<IronSourceError> _mAdFailedCallBack;
+	UnityAction<IronSourceError> mAdFailedCallBack;
 
 	public enum AdsNetworkPriority
 	{
@@ -81,15 +81,14 @@ public class AdsManager : MonoBehaviour
 		/// </summary>
 		int pMemorySize = SystemInfo.systemMemorySize;
 
-		public bool ShouldInit(AdsNetworkPriority mAdsNetworkName)
+		public bool ShouldInit(AdsNetworkPriority aAdsNetworkPriority)
 		{
-			AdsNetworkPriority aAdsNetworkPriority = mAdsNetworkName;
 			// Index of this network's row in the remote (unsorted) list, which holds its RAM and OS;
 			// -1 when no row has this network, so the lookup below throws.
-			int mapValue = FillAdsRelatedData.Instance.pAdsPriorityData.FindIndex(p => p._NetworkName == aAdsNetworkPriority.ToString());
+			int dataIndex = FillAdsRelatedData.Instance.pAdsPriorityData.FindIndex(p => p._NetworkName == aAdsNetworkPriority.ToString());
 			// The remote RAM value must be strictly below device memory, the OS must pass
 			// CheckAdAllow, and a priority of -1 turns the network off.
-			if ((FillAdsRelatedData.Instance.pAdsPriorityData[mapValue]._Ram < pMemorySize) && AdsManager.Instance.CheckAdAllow(AdsManager.Instance.GetOsValues(), AdsManager.Instance.GetDBValues(mapValue), 0) && mPriority != -1)
+			if ((FillAdsRelatedData.Instance.pAdsPriorityData[dataIndex]._Ram < pMemorySize) && AdsManager.Instance.CheckAdAllow(AdsManager.Instance.GetOsValues(), AdsManager.Instance.GetDBValues(dataIndex), 0) && mPriority != -1)
 			{
 				return true;
 			}
@@ -98,16 +97,16 @@ public class AdsManager : MonoBehaviour
 	}
 	#endregion
 
-	private List<IAdNetworksBaseClass> aAdsNetworkList = new List<IAdNetworksBaseClass>();
+	private List<IAdNetworksBaseClass> mAdsNetworkList = new List<IAdNetworksBaseClass>();
 
 	private bool isShowAdsCalled = false, isListFilled = false;
 
 	private int mAdIndex = 0;
 
-	IAdNetworksBaseClass aZAPRClassObj;
-	IAdNetworksBaseClass aFBClassObj;
-	IAdNetworksBaseClass aIronSourceClassObj;
-	IAdNetworksBaseClass aZedoClassObj;
+	IAdNetworksBaseClass mZAPRClassObj;
+	IAdNetworksBaseClass mFBClassObj;
+	IAdNetworksBaseClass mIronSourceClassObj;
+	IAdNetworksBaseClass mZedoClassObj;
 
 
 	bool isAdAllow = true;
@@ -162,38 +161,38 @@ public class AdsManager : MonoBehaviour
 
 	public void InitializeAdsNetwork()
 	{
-		// Throws if the remote config has no SUPERSONIC entry, because mapValue is then -1.
-		int mapValue = mAdsData.IndexOf(mAdsData.Find(p => p.mAdNetworkPriority == AdsNetworkPriority.SUPERSONIC));
-		if (mAdsData[mapValue].ShouldInit(AdsNetworkPriority.SUPERSONIC))
+		// Throws if the remote config has no SUPERSONIC entry, because dataIndex is then -1.
+		int dataIndex = mAdsData.IndexOf(mAdsData.Find(p => p.mAdNetworkPriority == AdsNetworkPriority.SUPERSONIC));
+		if (mAdsData[dataIndex].ShouldInit(AdsNetworkPriority.SUPERSONIC))
 		{
 			Debug.Log("Get Ads Related Data :: network name :: Supersonic :: Meets Config of RAM & OS and Priority");
-			aIronSourceClassObj = this.gameObject.AddComponent<IronSourceVideoAdsWrapper>();
+			mIronSourceClassObj = this.gameObject.AddComponent<IronSourceVideoAdsWrapper>();
 		}
 		else
 		{
 			Debug.Log("Get Ads Related Data :: network name :: supersonic :: does not Meet Config of RAM & OS and Priority");
 		}
 
-		// Walking the sorted mAdsData makes aAdsNetworkList follow ascending mPriority, which is
+		// Walking the sorted mAdsData makes mAdsNetworkList follow ascending mPriority, which is
 		// the fallback order. Calling this again appends duplicates.
 		for (int i = 0; i < mAdsData.Count; i++)
 		{
-			if (aZAPRClassObj != null && mAdsData[i].mAdNetworkPriority == aZAPRClassObj.GetIdentifierForAdsNetwork())
-				aAdsNetworkList.Add(aZAPRClassObj);
-			if (aFBClassObj != null && mAdsData[i].mAdNetworkPriority == aFBClassObj.GetIdentifierForAdsNetwork())
-				aAdsNetworkList.Add(aFBClassObj);
-			if (aIronSourceClassObj != null && mAdsData[i].mAdNetworkPriority == aIronSourceClassObj.GetIdentifierForAdsNetwork())
-				aAdsNetworkList.Add(aIronSourceClassObj);
-			if (aZedoClassObj != null && mAdsData[i].mAdNetworkPriority == aZedoClassObj.GetIdentifierForAdsNetwork())
-				aAdsNetworkList.Add(aZedoClassObj);
+			if (mZAPRClassObj != null && mAdsData[i].mAdNetworkPriority == mZAPRClassObj.GetIdentifierForAdsNetwork())
+				mAdsNetworkList.Add(mZAPRClassObj);
+			if (mFBClassObj != null && mAdsData[i].mAdNetworkPriority == mFBClassObj.GetIdentifierForAdsNetwork())
+				mAdsNetworkList.Add(mFBClassObj);
+			if (mIronSourceClassObj != null && mAdsData[i].mAdNetworkPriority == mIronSourceClassObj.GetIdentifierForAdsNetwork())
+				mAdsNetworkList.Add(mIronSourceClassObj);
+			if (mZedoClassObj != null && mAdsData[i].mAdNetworkPriority == mZedoClassObj.GetIdentifierForAdsNetwork())
+				mAdsNetworkList.Add(mZedoClassObj);
 		}
-		Debug.Log("Get Ads Related Data :: " + aAdsNetworkList.Count);
-		for (int i = 0; i < aAdsNetworkList.Count; i++)
+		Debug.Log("Get Ads Related Data :: " + mAdsNetworkList.Count);
+		for (int i = 0; i < mAdsNetworkList.Count; i++)
 		{
-			aAdsNetworkList[i].InitMethod();
+			mAdsNetworkList[i].InitMethod();
 		}
 
-		Debug.Log("Get Ads Related Data :: " + aAdsNetworkList.Count);
+		Debug.Log("Get Ads Related Data :: " + mAdsNetworkList.Count);
 	}
 
 	IEnumerator InitalizeAdsRelatedInfo()
@@ -208,10 +207,10 @@ public class AdsManager : MonoBehaviour
 		{
 			// A null argument keeps the callback from an earlier call, so failures can still be
 			// reported to an older caller.
-			_mAdFailedCallBack = aAdFailedCallBack;
+			mAdFailedCallBack = aAdFailedCallBack;
 		}
 
-		if (aAdsNetworkList.Count <= 0)
+		if (mAdsNetworkList.Count <= 0)
 		{
 			isShowAdsCalled = false;
 			Debug.LogError("no ads");
@@ -226,12 +225,12 @@ public class AdsManager : MonoBehaviour
 		{
 			isShowAdsCalled = true;
 
-			while (mAdIndex < aAdsNetworkList.Count)
+			while (mAdIndex < mAdsNetworkList.Count)
 			{
-				if (aAdsNetworkList[mAdIndex].DoesAdsMeetConfig())
+				if (mAdsNetworkList[mAdIndex].DoesAdsMeetConfig())
 				{
 					Debug.Log("Mira value of adNetworkIndex DoesAdsMeetConfig()" + mAdIndex);
-					aAdsNetworkList[mAdIndex].ShowMethod(aAdCompletedCallback, aPlacementName);
+					mAdsNetworkList[mAdIndex].ShowMethod(aAdCompletedCallback, aPlacementName);
 					isShowAdsCalled = false;
 					break;
 				}
@@ -250,7 +249,7 @@ public class AdsManager : MonoBehaviour
 		}
 		// Past the last network, the index wraps to 0 so the next call starts again from the top
 		// priority.
-		if (mAdIndex >= aAdsNetworkList.Count)
+		if (mAdIndex >= mAdsNetworkList.Count)
 		{
 			isShowAdsCalled = false;
 			Debug.Log("Mira of adNetworkIndex after increment set zero " + mAdIndex);
@@ -262,22 +261,22 @@ public class AdsManager : MonoBehaviour
 
 	public bool CanShowAds()
 	{
-		for (int i = 0; i < aAdsNetworkList.Count; i++)
+		for (int i = 0; i < mAdsNetworkList.Count; i++)
 		{
-			Debug.Log("aAdsNetworkList[j].DoesAdsMeetConfig()" + aAdsNetworkList[i].DoesAdsMeetConfig());
-			if (aAdsNetworkList[i].DoesAdsMeetConfig())
+			Debug.Log("aAdsNetworkList[j].DoesAdsMeetConfig()" + mAdsNetworkList[i].DoesAdsMeetConfig());
+			if (mAdsNetworkList[i].DoesAdsMeetConfig())
 			{
-				Debug.Log("aAdsNetworkList[j].DoesAdsMeetConfig()" + aAdsNetworkList[i].DoesAdsMeetConfig());
+				Debug.Log("aAdsNetworkList[j].DoesAdsMeetConfig()" + mAdsNetworkList[i].DoesAdsMeetConfig());
 				return true;
 			}
 		}
 		return false;
 	}
 
-	public bool iSAdsPlacementCapped(string aplacementName)
+	public bool iSAdsPlacementCapped(string aPlacementName)
 	{
-		// Always asks the IronSource wrapper, whatever is in aAdsNetworkList.
-		if (IronSourceVideoAdsWrapper.Instance.iSAdsPlacementCapped(aplacementName))
+		// Always asks the IronSource wrapper, whatever is in mAdsNetworkList.
+		if (IronSourceVideoAdsWrapper.Instance.iSAdsPlacementCapped(aPlacementName))
 		{
 			return true;
 		}
@@ -294,15 +293,15 @@ public class AdsManager : MonoBehaviour
 		List<CAdData> l_UnsortedAdsData = new List<CAdData>();
 		for (int i = 0; i < FillAdsRelatedData.Instance.pAdsPriorityData.Count; i++)
 		{
-			AdsPriority mAds = FillAdsRelatedData.Instance.pAdsPriorityData[i];
-			CAdData mData = new CAdData();
+			AdsPriority adsPriority = FillAdsRelatedData.Instance.pAdsPriorityData[i];
+			CAdData adData = new CAdData();
 			// Names must match the enum exactly, including case. An unknown name throws
 			// ArgumentException.
-			mData.mAdNetworkPriority = (AdsNetworkPriority)Enum.Parse(typeof(AdsNetworkPriority), mAds._NetworkName);
-			mData.mPriority = mAds._Priority;
-			mData.mRam = mAds._Ram;
-			Debug.Log("Get Ads Related Data :: " + mData.mAdNetworkPriority + " :: priority : " + mData.mPriority + " :: " + "Ram : " + mData.mRam);
-			l_UnsortedAdsData.Add(mData);
+			adData.mAdNetworkPriority = (AdsNetworkPriority)Enum.Parse(typeof(AdsNetworkPriority), adsPriority._NetworkName);
+			adData.mPriority = adsPriority._Priority;
+			adData.mRam = adsPriority._Ram;
+			Debug.Log("Get Ads Related Data :: " + adData.mAdNetworkPriority + " :: priority : " + adData.mPriority + " :: " + "Ram : " + adData.mRam);
+			l_UnsortedAdsData.Add(adData);
 			// This is set before the sort below, but nothing yields in between, so the waiting
 			// coroutine sees the sorted list. OrderBy is stable, so equal priorities keep their
 			// remote order.
@@ -459,8 +458,8 @@ public class AdsManager : MonoBehaviour
 				{
 					string title = I2Utility.Instance.GetTermValue("TITLE_GENERAL_ERROR");
 					string message = I2Utility.Instance.GetTermValue("DES_ADS_NOT_AVAILABLE");
-					GenericPopup itemExchangedPopup = PopupManager.Instance.ShowPopup("GenericPopup", title, message, ((result)=> { callBack?.Invoke(result); PopupManager.Instance.HideAll();})) as GenericPopup;
-					itemExchangedPopup.SetButtonText(I2Utility.Instance.GetTermValue("BUTTON_OKAY"));
+					GenericPopup popup = PopupManager.Instance.ShowPopup("GenericPopup", title, message, ((result)=> { callBack?.Invoke(result); PopupManager.Instance.HideAll();})) as GenericPopup;
+					popup.SetButtonText(I2Utility.Instance.GetTermValue("BUTTON_OKAY"));
 				}
 				return false;
 			}
@@ -469,8 +468,8 @@ public class AdsManager : MonoBehaviour
 		{
 			if (showPopUp)
 			{
-				GenericPopup itemExchangedPopup = PopupManager.Instance.ShowPopup("GenericPopup", "ERROR", "No Ads catched. Try again later.", ((result) => { PopupManager.Instance.Hide(); callBack?.Invoke(result); })) as GenericPopup;
-				itemExchangedPopup.SetButtonText("Okay");
+				GenericPopup popup = PopupManager.Instance.ShowPopup("GenericPopup", "ERROR", "No Ads catched. Try again later.", ((result) => { PopupManager.Instance.Hide(); callBack?.Invoke(result); })) as GenericPopup;
+				popup.SetButtonText("Okay");
 			}
 			return false;
 		}
@@ -478,9 +477,9 @@ public class AdsManager : MonoBehaviour
 
 	private void RewardedVideoAdShowFailedEvent(IronSourceError error)
 	{
-		if (_mAdFailedCallBack != null)
+		if (mAdFailedCallBack != null)
 		{
-			_mAdFailedCallBack(error);
+			mAdFailedCallBack(error);
 		}
 	}
 
