@@ -93,12 +93,12 @@ public class FillAdsRelatedData : MonoBehaviour
 		{
 			for(int i=0; i < fillData[0]._NetworkName.Length; i++)
             {
-				AdsPriority mPriorityData = new AdsPriority();
-				mPriorityData._NetworkName = fillData[0]._NetworkName[i];
+				AdsPriority priorityData = new AdsPriority();
+				priorityData._NetworkName = fillData[0]._NetworkName[i];
 				if (isAndroidDevice)
 				{
-					mPriorityData._Priority = fillData[0]._PriorityAndroid[i];
-					mPriorityData._Ram = fillData[0]._AndroidRam[i];
+					priorityData._Priority = fillData[0]._PriorityAndroid[i];
+					priorityData._Ram = fillData[0]._AndroidRam[i];
 					// For example, "5.1" gives [5,1]. A non-numeric part makes int.Parse throw.
 					string[] stringArray = fillData[0]._AndroidOS[i].Trim().Split('.');
 
@@ -108,13 +108,13 @@ public class FillAdsRelatedData : MonoBehaviour
 					{
 						intArray[p] = int.Parse(stringArray[p]);
 					}
-					mPriorityData._OS = intArray;
+					priorityData._OS = intArray;
 
 				}
 				else
 				{
-					mPriorityData._Priority = fillData[0]._PriorityiOS[i];
-					mPriorityData._Ram = fillData[0]._iOSRam[i];
+					priorityData._Priority = fillData[0]._PriorityiOS[i];
+					priorityData._Ram = fillData[0]._iOSRam[i];
 					string[] stringArray = fillData[0]._iOSOS[i].Trim().Split('.');
 
 					int[] intArray = new int[stringArray.Length];
@@ -123,9 +123,9 @@ public class FillAdsRelatedData : MonoBehaviour
 					{
 						intArray[p] = int.Parse(stringArray[p]);
 					}
-					mPriorityData._OS = intArray;
+					priorityData._OS = intArray;
 				}
-			   mList_AdsPriority.Add(mPriorityData);		
+			   mList_AdsPriority.Add(priorityData);		
 			}
 			// Throws KeyNotFoundException unless this ran through AddDownloadedData with
 			// _AdsPriorityDBURL.
