@@ -46,7 +46,7 @@ public class FreeSpinRotator : MonoBehaviour {
 	private int mChanceCalculationCount = 100;
 	private TimedProperty mSpinTimer;
 	public Button _PurchaseButton;
-	private int aAgnleIndex;
+	private int mAngleIndex;
 	private bool mResponseReceived = false;
 
 	int rotationCount;
@@ -95,8 +95,8 @@ public class FreeSpinRotator : MonoBehaviour {
 		// device clock. The Update countdown uses the device clock instead.
 		long duration = deactiveTime - CT;
 		Debug.Log ("SpinTimer - deactiveTime : " + deactiveTime + " | CT : " + CT + " | duration : " + duration);
-		int duration1 = ProfileManager.Instance._UserProfile._UserScriptData._FreeDailySpinRegenTime - GameUtility.CurrentEpochTime ();
-		Debug.Log ("SpinTimer - deactiveTime : " + ProfileManager.Instance._UserProfile._UserScriptData._FreeDailySpinRegenTime + " | CT : " + GameUtility.CurrentEpochTime () + " | duration : " + duration1 + "Free Spin in " + GameUtility.GetFormattedTime (duration1));
+		int deviceDuration = ProfileManager.Instance._UserProfile._UserScriptData._FreeDailySpinRegenTime - GameUtility.CurrentEpochTime ();
+		Debug.Log ("SpinTimer - deactiveTime : " + ProfileManager.Instance._UserProfile._UserScriptData._FreeDailySpinRegenTime + " | CT : " + GameUtility.CurrentEpochTime () + " | duration : " + deviceDuration + "Free Spin in " + GameUtility.GetFormattedTime (deviceDuration));
 		// A zero or negative duration starts no timer. A timer that is already running is left
 		// alone rather than restarted.
 		if (duration > 0) {
@@ -228,7 +228,7 @@ public class FreeSpinRotator : MonoBehaviour {
 				// The server picks the winning slot. The same index selects both the wheel angle
 				// and the entry in SpinRewardValue that is shown and credited, so both lists must
 				// share one ordering.
-				aAgnleIndex = (int)GSDataList_DailySpin [0].GetNumber ("RESULT_INDEX").Value;
+				mAngleIndex = (int)GSDataList_DailySpin [0].GetNumber ("RESULT_INDEX").Value;
 				GSHelper.Instance.SpinRewardValue = response.ScriptData.GetGSDataList ("SpinRewardValue");
 				ProfileManager.Instance._UserProfile._UserLoginData.OnDailySpinDataReceived (GSHelper.Instance.SpinRewardValue);
 				// The regen time and server time are only overwritten while a free spin is still
@@ -242,9 +242,9 @@ public class FreeSpinRotator : MonoBehaviour {
 			// Integer division runs first, so the slice angle is truncated. With 8 rewards and
 			// index 3 this gives 360 / 8 = 45, times 3 = 135 degrees. With 7 rewards it gives 51 *
 			// 3 = 153 rather than about 154.3.
-			targetRotation = 360 / _RewardCount * aAgnleIndex;
+			targetRotation = 360 / _RewardCount * mAngleIndex;
 			mResponseReceived = true;
-			Debug.Log ("targetRotation : " + targetRotation + " | aAgnleIndex : " + aAgnleIndex);
+			Debug.Log ("targetRotation : " + targetRotation + " | aAgnleIndex : " + mAngleIndex);
 			LeanTween.rotateAround (_SpinWheelChild, Vector3.forward, targetRotation, 0);
 		});
 	}
@@ -273,13 +273,13 @@ public class FreeSpinRotator : MonoBehaviour {
 		if (_CurrSpinType == DailySpinController.DailySpinType.Free) {
 			FreeSpinPanel.SetActive (false);
 			CollectFreeSpinRewardPanel.SetActive (true);
-			_TextFreeSpinCoin.text = GameUtility.GetTextInInterantionalNumberSystem (ProfileManager.Instance._UserProfile._UserLoginData._FreeDailySpinValues.SpinRewardValue [aAgnleIndex]);
+			_TextFreeSpinCoin.text = GameUtility.GetTextInInterantionalNumberSystem (ProfileManager.Instance._UserProfile._UserLoginData._FreeDailySpinValues.SpinRewardValue [mAngleIndex]);
 		} else {
 			// The paid branch writes to _TextFreeSpinCoin as well, so both collect panels share
 			// that one label.
 			PurchaseSpinPanel.SetActive (false);
 			CollectPaidSpinRewardPanel.SetActive (true);
-			_TextFreeSpinCoin.text = GameUtility.GetTextInInterantionalNumberSystem (ProfileManager.Instance._UserProfile._UserLoginData._PaidDailySpinValues.SpinRewardValue [aAgnleIndex]);
+			_TextFreeSpinCoin.text = GameUtility.GetTextInInterantionalNumberSystem (ProfileManager.Instance._UserProfile._UserLoginData._PaidDailySpinValues.SpinRewardValue [mAngleIndex]);
 		}
 	}
 
@@ -301,14 +301,14 @@ public class FreeSpinRotator : MonoBehaviour {
 			// from the stored regen time.
 			DailySpinTimer.Instance.OnActivateTimerClicked ();
 			// The wheel is switched to the paid layout before the coins are credited. The free
-			// reward is read by aAgnleIndex, which InitializeWheel does not touch.
+			// reward is read by mAngleIndex, which InitializeWheel does not touch.
 			InitializeWheel (DailySpinController.DailySpinType.Purchase);
-			ProfileManager.Instance._UserProfile._UserWallet.UpdateCoins (ProfileManager.Instance._UserProfile._UserWallet._Coins + ProfileManager.Instance._UserProfile._UserLoginData._FreeDailySpinValues.SpinRewardValue [aAgnleIndex]);
+			ProfileManager.Instance._UserProfile._UserWallet.UpdateCoins (ProfileManager.Instance._UserProfile._UserWallet._Coins + ProfileManager.Instance._UserProfile._UserLoginData._FreeDailySpinValues.SpinRewardValue [mAngleIndex]);
 			Dictionary<string, string> FB_Event_Params = FireBaseAnalytics.Instance.DefaultParams ();
 			FB_Event_Params.Add ("spin_type", "free");
 			FB_Event_Params.Add ("day_number", ProfileManager.Instance._UserProfile._UserScriptData._FreeDailySpinDayCounter.ToString ());
 			FB_Event_Params.Add ("currency_name", "Coins");
-			FB_Event_Params.Add ("quantity", ProfileManager.Instance._UserProfile._UserLoginData._FreeDailySpinValues.SpinRewardValue [aAgnleIndex].ToString ());
+			FB_Event_Params.Add ("quantity", ProfileManager.Instance._UserProfile._UserLoginData._FreeDailySpinValues.SpinRewardValue [mAngleIndex].ToString ());
 			FB_Event_Params.Add ("type", "source");
 			FireBaseAnalytics.Instance.SendEvent ("spin_wheel", FB_Event_Params);
 
@@ -320,13 +320,13 @@ public class FreeSpinRotator : MonoBehaviour {
 			} else {
 				toShow = DailySpinController.DailySpinType.Purchase;
 			}
-			ProfileManager.Instance._UserProfile._UserWallet.UpdateCoins (ProfileManager.Instance._UserProfile._UserWallet._Coins + ProfileManager.Instance._UserProfile._UserLoginData._PaidDailySpinValues.SpinRewardValue [aAgnleIndex]);
+			ProfileManager.Instance._UserProfile._UserWallet.UpdateCoins (ProfileManager.Instance._UserProfile._UserWallet._Coins + ProfileManager.Instance._UserProfile._UserLoginData._PaidDailySpinValues.SpinRewardValue [mAngleIndex]);
 			InitializeWheel (toShow);
 			Dictionary<string, string> FB_Event_Params = FireBaseAnalytics.Instance.DefaultParams ();
 			FB_Event_Params.Add ("spin_type", "paid");
 			FB_Event_Params.Add ("day_number", ProfileManager.Instance._UserProfile._UserScriptData._FreeDailySpinDayCounter.ToString ());
 			FB_Event_Params.Add ("currency_name", "Coins");
-			FB_Event_Params.Add ("quantity", ProfileManager.Instance._UserProfile._UserLoginData._PaidDailySpinValues.SpinRewardValue [aAgnleIndex].ToString ());
+			FB_Event_Params.Add ("quantity", ProfileManager.Instance._UserProfile._UserLoginData._PaidDailySpinValues.SpinRewardValue [mAngleIndex].ToString ());
 			FB_Event_Params.Add ("type", "source");
 			FireBaseAnalytics.Instance.SendEvent ("spin_wheel", FB_Event_Params);
 		}
