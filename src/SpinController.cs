@@ -235,11 +235,11 @@ public class SpinController : MonoBehaviour
         UpdateSpinCountText(_FreeSpinCount, _ExtraSpinCount);
     }
 
-    private void UpdateSpinCountText(int mDummyFreeSpin, int mDummyExtraSpin)
+    private void UpdateSpinCountText(int aFreeSpinCount, int aExtraSpinCount)
     {
         // At or above max, the display is clamped to max/max and any running refill timer is
         // dropped, since nothing is regenerating. Extra spins show separately as "+N spins".
-        if (mDummyFreeSpin >= _SpinMaxValue)
+        if (aFreeSpinCount >= _SpinMaxValue)
         {
             if (mSpinTimer != null)
             {
@@ -250,23 +250,23 @@ public class SpinController : MonoBehaviour
             // Bar width scales linearly with the count. With a full width of 5.8 and 25 of 50
             // spins, the width is 2.9. Shifting by minus half the missing width (-1.45) keeps the
             // bar anchored on one side as it shrinks.
-            float aVieProgressSizeX = (spins * mSpinBarPos) / _SpinMaxValue;
-            _SpriteRforSpinBar.size = new Vector2(aVieProgressSizeX, _SpriteRforSpinBar.size.y);
-            float aDiff = mSpinBarPos - aVieProgressSizeX;
+            float aProgressSizeX = (spins * mSpinBarPos) / _SpinMaxValue;
+            _SpriteRforSpinBar.size = new Vector2(aProgressSizeX, _SpriteRforSpinBar.size.y);
+            float aDiff = mSpinBarPos - aProgressSizeX;
             _SpriteRforSpinBar.transform.position = new Vector3(-aDiff / 2, _SpriteRforSpinBar.transform.position.y, _SpriteRforSpinBar.transform.position.z);
 
-            if (mDummyExtraSpin > 0)
+            if (aExtraSpinCount > 0)
             {
-                _ExtraSpinCountText.text = "+" + GameUtility.GetTextInInterantionalNumberSystem(mDummyExtraSpin) + " spins";
+                _ExtraSpinCountText.text = "+" + GameUtility.GetTextInInterantionalNumberSystem(aExtraSpinCount) + " spins";
             }
             else { _ExtraSpinCountText.text = string.Empty; }
         }
         else
         {
-            _FreeSpinCountText.text = mDummyFreeSpin + "/" + _SpinMaxValue;
-            float aVieProgressSizeX = (mDummyFreeSpin * mSpinBarPos) / _SpinMaxValue;
-            _SpriteRforSpinBar.size = new Vector2(aVieProgressSizeX, _SpriteRforSpinBar.size.y);
-            float aDiff = mSpinBarPos - aVieProgressSizeX;
+            _FreeSpinCountText.text = aFreeSpinCount + "/" + _SpinMaxValue;
+            float aProgressSizeX = (aFreeSpinCount * mSpinBarPos) / _SpinMaxValue;
+            _SpriteRforSpinBar.size = new Vector2(aProgressSizeX, _SpriteRforSpinBar.size.y);
+            float aDiff = mSpinBarPos - aProgressSizeX;
             _SpriteRforSpinBar.transform.position = new Vector3(-aDiff / 2, _SpriteRforSpinBar.transform.position.y, _SpriteRforSpinBar.transform.position.z);
             _ExtraSpinCountText.text = string.Empty;
         }
@@ -317,7 +317,7 @@ public class SpinController : MonoBehaviour
         {
             string aTitle = I2Utility.Instance.GetTermValue("TITLE_NO_ENOUGH_SPINS");
             string aMsg = "It looks like you're all out of energy.  Log into Facebook to keep playing or come back in a few hours after your energy recharges.";
-            GenericPopup aPopup = PopupManager.Instance.ShowPopup("GenericPopup", aTitle, aMsg, ZeroSpinsAdResponse, false) as GenericPopup;
+            PopupManager.Instance.ShowPopup("GenericPopup", aTitle, aMsg, ZeroSpinsAdResponse, false);
         }
         else
         {
@@ -714,7 +714,7 @@ public class SpinController : MonoBehaviour
 
         // The hold timer starts only after a spin was actually requested, so holding with no spins
         // never enters autospin.
-        SpinHoldTime = 0.0f;
+        mSpinHoldTime = 0.0f;
         isButtonDown = true;
     }
 
@@ -731,7 +731,7 @@ public class SpinController : MonoBehaviour
             {
                 ResetSpinButton();
                 SlotSpinningHandler.Instance._IsSpining = false;
-                __IsContinueSpinStop = false;
+                mIsContinueSpinStop = false;
             }
             else
             {
@@ -749,10 +749,10 @@ public class SpinController : MonoBehaviour
         {
             // A STOP press during autospin takes effect here, at the end of the current cycle, by
             // clearing the spinning flag.
-            if (__IsContinueSpinStop)
+            if (mIsContinueSpinStop)
             {
                 SlotSpinningHandler.Instance._IsSpining = false;
-                __IsContinueSpinStop = false;
+                mIsContinueSpinStop = false;
             }
         }
     }
@@ -779,18 +779,18 @@ public class SpinController : MonoBehaviour
     {
         if (isButtonDown && ProfileManager.Instance._IsFTUEComplete)
         {
-            SpinHoldTime += Time.deltaTime;
+            mSpinHoldTime += Time.deltaTime;
             // Holding for more than 1 second switches to autospin. This happens only once FTUE is
             // complete, and the hold hint is hidden.
-            if (SpinHoldTime > 1.0f)
+            if (mSpinHoldTime > 1.0f)
             {
-                SpinHoldTime = 0.0f;
+                mSpinHoldTime = 0.0f;
                 _IsContinueSpin = true;
                 if (OnContinueSpinStatusChanged != null)
                 {
                     OnContinueSpinStatusChanged(_IsContinueSpin);
                 }
-                __IsContinueSpinStop = true;
+                mIsContinueSpinStop = true;
                 mSpinButtonText = _TextSpinButton.text;
                 _TextSpinButton.text = "STOP";
                 isButtonDown = false;
@@ -819,14 +819,14 @@ public class SpinController : MonoBehaviour
 
     public static UnityAction<bool> OnContinueSpinStatusChanged;
     public bool _IsContinueSpin = false;
-    bool __IsContinueSpinStop = false;
+    bool mIsContinueSpinStop = false;
     string mSpinButtonText;
-    float SpinHoldTime;
+    float mSpinHoldTime;
     bool isButtonDown = false;
 
-    private void MoveButton(float aVar)
+    private void MoveButton(float aPositionY)
     {
-        LeanTween.moveLocalY(_ButtonSpin, aVar, 0.1f).setOnComplete(() =>
+        LeanTween.moveLocalY(_ButtonSpin, aPositionY, 0.1f).setOnComplete(() =>
           {
               // If the button was already released and no autospin started, it springs back right
               // after the press animation.
@@ -913,12 +913,12 @@ public class SpinController : MonoBehaviour
             defaultParams.Add("quantity", "1");
             FireBaseAnalytics.Instance.SendEvent("earn_spin", defaultParams);
 
-            Dictionary<string, string> defaultParams_1 = FireBaseAnalytics.Instance.DefaultParams();
-            defaultParams_1.Add("requested/served", "requested");
-            defaultParams_1.Add("placement_name", IronSourceVideoAdsWrapper.Instance.GetSpinPlacementName());
-            defaultParams_1.Add("currency_name", "Spin");
-            defaultParams_1.Add("quantity", IronSourceVideoAdsWrapper.Instance.iSpinReward.ToString());
-            FireBaseAnalytics.Instance.SendEvent("ad_watch", defaultParams_1);
+            Dictionary<string, string> adWatchParams = FireBaseAnalytics.Instance.DefaultParams();
+            adWatchParams.Add("requested/served", "requested");
+            adWatchParams.Add("placement_name", IronSourceVideoAdsWrapper.Instance.GetSpinPlacementName());
+            adWatchParams.Add("currency_name", "Spin");
+            adWatchParams.Add("quantity", IronSourceVideoAdsWrapper.Instance.iSpinReward.ToString());
+            FireBaseAnalytics.Instance.SendEvent("ad_watch", adWatchParams);
 
             Dictionary<string, string> earnParams = FireBaseAnalytics.Instance.DefaultParams();
             earnParams.Add("currency_name", "Spin");
