@@ -210,8 +210,8 @@ public class UiSlot : UIScreen
         GameKeys.SwipeFunctionality = false;
         GameKeys.SpriteTouchable = false;
         MasterAudioHelper.PlaySound("Raid opportunity", 1);
-        Fx_Raid mRefFxrAId = (Fx_Raid)FxManager.Instance.GetFxInstance(FxKeys.FxRaid.ToString());
-        mRefFxrAId.ShowRaidFx(() => { StartCoroutine(ShowRaidScreen()); });
+        Fx_Raid mRefFxRaid = (Fx_Raid)FxManager.Instance.GetFxInstance(FxKeys.FxRaid.ToString());
+        mRefFxRaid.ShowRaidFx(() => { StartCoroutine(ShowRaidScreen()); });
     }
 
     public IEnumerator ShowRaidScreen()
@@ -303,9 +303,9 @@ public class UiSlot : UIScreen
         parameters.Add("type", "source");
         FireBaseAnalytics.Instance.SendEvent("spin_slot", parameters);
 
-        Dictionary<string, string> parameter2 = FireBaseAnalytics.Instance.DefaultParams();
-        parameter2.Add("slot", lSpinCount + string.Empty);
-        FireBaseAnalytics.Instance.SendEvent("earn_alarms", parameter2);
+        Dictionary<string, string> earnParameters = FireBaseAnalytics.Instance.DefaultParams();
+        earnParameters.Add("slot", lSpinCount + string.Empty);
+        FireBaseAnalytics.Instance.SendEvent("earn_alarms", earnParameters);
     }
 
     private void ShowSheild(UnityAction aCallBack = null)
@@ -334,9 +334,9 @@ public class UiSlot : UIScreen
         parameters.Add("type", "source");
         FireBaseAnalytics.Instance.SendEvent("spin_slot", parameters);
 
-        Dictionary<string, string> parameter2 = FireBaseAnalytics.Instance.DefaultParams();
-        parameter2.Add("slot", ProfileManager.Instance.pBetMultiplier + " ALARMS");
-        FireBaseAnalytics.Instance.SendEvent("earn_alarms", parameter2);
+        Dictionary<string, string> earnParameters = FireBaseAnalytics.Instance.DefaultParams();
+        earnParameters.Add("slot", ProfileManager.Instance.pBetMultiplier + " ALARMS");
+        FireBaseAnalytics.Instance.SendEvent("earn_alarms", earnParameters);
     }
 
 
@@ -700,7 +700,7 @@ public class UiSlot : UIScreen
                 mListCustomImg[i].sortingOrder = ProfileManager.Instance._CurrThemeData._ListSlotCustomImgaes[i]._SlotCustomImgLayerOrder;
                 mListCustomImg[i].gameObject.SetActive(true);
                 isSpritLoad = true;
-                yield return new WaitUntil(() => { bool lbool = true; return isSpritLoad == lbool; });
+                yield return new WaitUntil(() => { return isSpritLoad == true; });
             }
             else
             {
