@@ -46,7 +46,7 @@ public class SlotAnimation : MonoBehaviour
     /// Builds a reel of 6 distinct symbols with the result at position 1. The list is then tripled
     /// to 18 by repeating the first 6, and the reel icons are filled from it.
     /// </summary>
-    public List<int> GetSuffleSlotSpriteList(int _aItemResultSlot)
+    public List<int> GetSuffleSlotSpriteList(int aItemResultSlot)
     {
         if(_ListSlotSprite.Count == 0)
         {
@@ -62,7 +62,7 @@ public class SlotAnimation : MonoBehaviour
                 _ListSlotSprite[i] = -1;
             }
         }
-        _ListSlotSprite[1] = _aItemResultSlot;
+        _ListSlotSprite[1] = aItemResultSlot;
         for(int i = 0; i < 6; i++)
         {
             if (i != 1)

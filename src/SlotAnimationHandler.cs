@@ -143,9 +143,8 @@ public class SlotAnimationHandler : MonoBehaviour
             // A dropdown value of 7 goes past the seven symbols and is reset to 0.
             if (indexValue == 7)
             {
-                int ZeroIndex = 0;
-                _Dropdown[0].value = ZeroIndex;
-                indexValue = ZeroIndex;
+                _Dropdown[0].value = 0;
+                indexValue = 0;
             }
 
             print(_Items[indexValue]);
@@ -156,9 +155,8 @@ public class SlotAnimationHandler : MonoBehaviour
 
             if (indexValue == 7)
             {
-                int ZeroIndex = 0;
-                _Dropdown[1].value = ZeroIndex;
-                indexValue = ZeroIndex;
+                _Dropdown[1].value = 0;
+                indexValue = 0;
             }
 
 			print(_Items[indexValue]);
@@ -169,9 +167,8 @@ public class SlotAnimationHandler : MonoBehaviour
 
             if (indexValue == 7)
             {
-                int ZeroIndex = 0;
-                _Dropdown[2].value = ZeroIndex;
-                indexValue = ZeroIndex;
+                _Dropdown[2].value = 0;
+                indexValue = 0;
             }
 
 			print(_Items[indexValue]);

@@ -61,7 +61,7 @@ public class SlotSpinningAnimation : MonoBehaviour
     /// entries and applies them to the renderers. Example: result 3 might give 4,3,0,5,1,2 three
     /// times over.
     /// </summary>
-    public List<int> GetSuffleSlotSpriteList(int _aItemResultSlot)
+    public List<int> GetSuffleSlotSpriteList(int aItemResultSlot)
     {
         if (_ListSlotSprite.Count == 0)
         {
@@ -78,7 +78,7 @@ public class SlotSpinningAnimation : MonoBehaviour
             }
         }
 
-        _ListSlotSprite[1] = _aItemResultSlot;
+        _ListSlotSprite[1] = aItemResultSlot;
 
         for (int i = 0; i < 6; i++)
         {
@@ -115,24 +115,24 @@ public class SlotSpinningAnimation : MonoBehaviour
             }
         }
 
-        int _aLoopCount = 6;
+        int symbolCount = 6;
 
         for (int i = 0; i < 2; i++)
         {
             // The first call grows the list from 6 to 12 to 18; later calls find 18 and overwrite
             // the copies in place.
-            if (_ListSlotSprite.Count != _aLoopCount * 3)
+            if (_ListSlotSprite.Count != symbolCount * 3)
             {
-                for (int j = 0; j < _aLoopCount; j++)
+                for (int j = 0; j < symbolCount; j++)
                 {
                     _ListSlotSprite.Add(_ListSlotSprite[j]);
                 }
             }
             else
             {
-                for (int j = _aLoopCount * (i + 1); j < _aLoopCount * (i + 2); j++)
+                for (int j = symbolCount * (i + 1); j < symbolCount * (i + 2); j++)
                 {
-                    _ListSlotSprite[j] = _ListSlotSprite[j - (_aLoopCount * (i + 1))];
+                    _ListSlotSprite[j] = _ListSlotSprite[j - (symbolCount * (i + 1))];
                 }
             }
         }

@@ -189,30 +189,30 @@ public class SlotSpinningHandler : MonoBehaviour
         _PrevSpinAmount = ProfileManager.Instance._UserProfile._UserWallet._FreeSpins + ProfileManager.Instance._UserProfile._UserWallet._ExtraSpins;
         _IsSpining = true;
         mSlotResult = string.Empty;
-        string _GetSlotOutput = string.Empty;
+        string slotOutput = string.Empty;
         for (int i = 0; i < _ListSlotAnimation.Count; i++)
         {
             _ListSlotAnimation[i].PlayLoopAnimation();
             yield return new WaitForSeconds(_WaitStart);
         }
 
-        _GetSlotOutput = ProfileManager.Instance._UserProfile._UserScriptData._SlotOutput;
-        _PrevSlotOutput = _GetSlotOutput;
-        Debug.Log("CURRENT SLOT OUTPUT : " + _GetSlotOutput);
+        slotOutput = ProfileManager.Instance._UserProfile._UserScriptData._SlotOutput;
+        _PrevSlotOutput = slotOutput;
+        Debug.Log("CURRENT SLOT OUTPUT : " + slotOutput);
         FTUEManager.Instance.StopGestureAnimation();
-        if (string.IsNullOrEmpty(_GetSlotOutput))
+        if (string.IsNullOrEmpty(slotOutput))
         {
             Debug.Log("<color=red>SLOT OUTPUT IS NULL. GIVING FAKE OUTPUT</color>");
-            _GetSlotOutput = "BAR";
+            slotOutput = "BAR";
         }
         // The output needs at least three characters, each a slotItems name, or Enum.Parse throws.
         for (int i = 0; i < 3; i++)
         {
-            int aItemResultSlot = (int)Enum.Parse(typeof(slotItems), _GetSlotOutput[i].ToString());
+            int aItemResultSlot = (int)Enum.Parse(typeof(slotItems), slotOutput[i].ToString());
             _ListSlotAnimation[i].GetSuffleSlotSpriteList(aItemResultSlot);
         }
 
-        mSlotResult = _GetSlotOutput;
+        mSlotResult = slotOutput;
 
         // AAA and RRR skip the payout request and stop at once.
         if (string.CompareOrdinal(mSlotResult, "AAA") != 0 && string.CompareOrdinal(mSlotResult, "RRR") != 0)
@@ -398,13 +398,13 @@ public class SlotSpinningHandler : MonoBehaviour
     
     public void GetNextSpinResponse()
     {
-        string _GetSlotOutput = mSlotResult;
+        string slotOutput = mSlotResult;
         // SSS and EEE are sent whole; other outputs are trimmed as in TrimAndFormResult.
-        if (string.CompareOrdinal(_GetSlotOutput, "SSS") != 0 && string.CompareOrdinal(_GetSlotOutput, "EEE") != 0)
+        if (string.CompareOrdinal(slotOutput, "SSS") != 0 && string.CompareOrdinal(slotOutput, "EEE") != 0)
         {
-            _GetSlotOutput = TrimAndFormResult(_GetSlotOutput);
+            slotOutput = TrimAndFormResult(slotOutput);
         }
-        GSHelper.Instance.SpinPayout(_GetSlotOutput, ProfileManager.Instance.pBetMultiplier, 0, string.Empty, 0, 0, -1,
+        GSHelper.Instance.SpinPayout(slotOutput, ProfileManager.Instance.pBetMultiplier, 0, string.Empty, 0, 0, -1,
             new Action<LogEventResponse>((LogEventResponse response) =>
             {
                 InteruptionHandler.Instance.type = IntreputionTYPE.NONE;
