@@ -29,9 +29,9 @@ public class RewardDropPopup : GenericPopup {
         LeanTween.moveLocalY(mPanel.gameObject, -1.5f * Screen.height, 0f);
     }
 
-    public void SetInfo(Sprite aSprite, UnityAction<Sprite> unityAction) {
+    public void SetInfo(Sprite aSprite, UnityAction<Sprite> aCallback) {
         _ImageRewardDrop.sprite = aSprite;
         // The callback receives the sprite just assigned and may be null.
-        unityAction?.Invoke(_ImageRewardDrop.sprite);
+        aCallback?.Invoke(_ImageRewardDrop.sprite);
     }
 }

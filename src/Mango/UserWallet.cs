@@ -50,7 +50,7 @@ namespace Mango
         {
 			_ExtraSpins = currencies.EXTRA_SPINS;
 			_FreeSpins = currencies.FREE_SPINS;
-			_Coins = (long)currencies.COINS;
+			_Coins = currencies.COINS;
 			_Hats = currencies.HATS;
 			_Shields = currencies.SHIELDS;
 			_Stars = currencies.STARS;
@@ -101,7 +101,7 @@ namespace Mango
 		/// </summary>
 		public void UpdateFields(string aStr, bool isCallByUpgradeDish = false)
         {
-			int receivedStars = _Stars;
+			int previousStars = _Stars;
             Dictionary<string, object> dict;
             dict = (Dictionary<string, object>)Json.Deserialize(aStr);
 
@@ -173,7 +173,7 @@ namespace Mango
 			{ 
 			  // Star gain from this update, for example 40 before and 55 after gives 15. Coin,
 			  // shield and star listeners fire only on this upgrade path.
-			  SlotSpinningHandler.Instance._StarToHold  =_Stars - receivedStars;
+			  SlotSpinningHandler.Instance._StarToHold  =_Stars - previousStars;
 			  	// Update the Previus state when stars added
 		    SlotSpinningHandler.Instance._PrevCoinAmount = _Coins;
 			   if (ProfileManager._CoinUpdate != null)
