@@ -256,7 +256,7 @@ public class GSHelper : MonoBehaviour
     #endregion
 
     #region GET-PUT FB IMAGE
-    //<<src> Sets the FBImage to Gamesparks
+    // Sets the FBImage to Gamesparks
     public void SetFBImageToGS(string aImageData)
     {
         // The image string is sent as-is, and the result is only logged.
@@ -276,7 +276,7 @@ public class GSHelper : MonoBehaviour
         });
     }
 
-    //<<src> Gets the FBImage from Gamesparks
+    // Gets the FBImage from Gamesparks
     public void GetFBImageFromGS(string aFbId, UnityAction<string> aCallBack)
     {
         new LogEventRequest().SetEventKey("GET_FB_IMAGE")
@@ -303,11 +303,11 @@ public class GSHelper : MonoBehaviour
 
     #region GLOBAL METHODS
 
-    public void UpdgradeDish(int aDishId, int dishStatus, Action<LogEventResponse> responseCallback)
+    public void UpdgradeDish(int aDishId, int aDishStatus, Action<LogEventResponse> responseCallback)
     {
         new LogEventRequest().SetEventKey("UPGRADE_DISH")
         .SetEventAttribute("DISH_ID", aDishId)
-        .SetEventAttribute("DISH_STATUS", dishStatus)
+        .SetEventAttribute("DISH_STATUS", aDishStatus)
         .SetEventAttribute("INTERUPT_UID", InteruptionHandler.UID)
         .Send((response) =>
         {
@@ -509,22 +509,22 @@ public class GSHelper : MonoBehaviour
                     {
                         // Only the first REWARD_RETURN entry is read. Any missing key leaves its
                         // reward at 0 and adds nothing to CardSetCompletion.
-                        Dictionary<string, object> GSKeys = (Dictionary<string, object>)MiniJSON.Json.Deserialize(rewardReturn[0].JSON);
-                        if (GSKeys.ContainsKey("SPINS_REWARD"))
+                        Dictionary<string, object> rewardValues = (Dictionary<string, object>)MiniJSON.Json.Deserialize(rewardReturn[0].JSON);
+                        if (rewardValues.ContainsKey("SPINS_REWARD"))
                         {
-                            SpinsReward = int.Parse(GSKeys["SPINS_REWARD"].ToString());
+                            SpinsReward = int.Parse(rewardValues["SPINS_REWARD"].ToString());
                             CardSetCompletion.Instance._SpinRewards.Add(SpinsReward);
                         }
 
-                        if (GSKeys.ContainsKey("XP_REWARD"))
+                        if (rewardValues.ContainsKey("XP_REWARD"))
                         {
-                            PetXpReward = int.Parse(GSKeys["XP_REWARD"].ToString());
+                            PetXpReward = int.Parse(rewardValues["XP_REWARD"].ToString());
                             CardSetCompletion.Instance._PetXPRewards.Add(PetXpReward);
                         }
 
-                        if (GSKeys.ContainsKey("FOOD_REWARD"))
+                        if (rewardValues.ContainsKey("FOOD_REWARD"))
                         {
-                            PetFoodReward = int.Parse(GSKeys["FOOD_REWARD"].ToString());
+                            PetFoodReward = int.Parse(rewardValues["FOOD_REWARD"].ToString());
                             CardSetCompletion.Instance._PetFoodRewards.Add(PetFoodReward);
                         }
                     }
@@ -753,12 +753,11 @@ public class GSHelper : MonoBehaviour
 
     private void RegisterFBUserSuccessCallback(AuthenticationResponse aResponse)
     {
-		bool isNewPlayer = true;
         Debug.Log("<color=green>FB LoginSuccess | UserId : " + aResponse.UserId + "</color>");
         Debug.Log("<color=yellow>Device - LoginSuccess | UserId : " + aResponse.UserId + "</color>");
 
         // NewPlayer is nullable, so this comparison is false when the server leaves it unset.
-        if (aResponse.NewPlayer == isNewPlayer)
+        if (aResponse.NewPlayer == true)
         {
 			Debug.Log("<color=green>NEW PLAYER</color>");
         }
@@ -917,22 +916,22 @@ public class GSHelper : MonoBehaviour
             // entry then updates both the fields and the wallet.
             if (rewardReturn != null && cardRewardData != null)
             {
-                Dictionary<string, object> GSKeys = (Dictionary<string, object>)MiniJSON.Json.Deserialize(rewardReturn[0].JSON);
-                if (GSKeys.ContainsKey("SPINS_REWARD"))
+                Dictionary<string, object> rewardValues = (Dictionary<string, object>)MiniJSON.Json.Deserialize(rewardReturn[0].JSON);
+                if (rewardValues.ContainsKey("SPINS_REWARD"))
                 {
-                    SpinsReward = int.Parse(GSKeys["SPINS_REWARD"].ToString());
+                    SpinsReward = int.Parse(rewardValues["SPINS_REWARD"].ToString());
                     CardSetCompletion.Instance._SpinRewards.Add(SpinsReward);
                 }
 
-                if (GSKeys.ContainsKey("XP_REWARD"))
+                if (rewardValues.ContainsKey("XP_REWARD"))
                 {
-                    PetXpReward = int.Parse(GSKeys["XP_REWARD"].ToString());
+                    PetXpReward = int.Parse(rewardValues["XP_REWARD"].ToString());
                     CardSetCompletion.Instance._PetXPRewards.Add(PetXpReward);
                 }
 
-                if (GSKeys.ContainsKey("FOOD_REWARD"))
+                if (rewardValues.ContainsKey("FOOD_REWARD"))
                 {
-                    PetFoodReward = int.Parse(GSKeys["FOOD_REWARD"].ToString());
+                    PetFoodReward = int.Parse(rewardValues["FOOD_REWARD"].ToString());
                     CardSetCompletion.Instance._PetFoodRewards.Add(PetFoodReward);
                 }
 
@@ -958,12 +957,12 @@ public class GSHelper : MonoBehaviour
 			Fx_CardCollection _FxCardCollection = FxManager.Instance.GetFxInstance("FxCard") as Fx_CardCollection;
 			_FxCardCollection.ShowFx(ProfileManager.Instance._UserProfile._UserScriptData._CardsRewardData, null);
 
-			Dictionary<string, string> _SpinRequestEventParams = FireBaseAnalytics.Instance.DefaultParams();
-			_SpinRequestEventParams.Add("currency_name", "Coins");
-			_SpinRequestEventParams.Add("quantity", coinsSpent.ToString());
-			_SpinRequestEventParams.Add("type", "sink");
-            _SpinRequestEventParams.Add("source_name", "buy chest");
-			FireBaseAnalytics.Instance.SendEvent("spend_virtual_currency", _SpinRequestEventParams);
+			Dictionary<string, string> _BuyChestEventParams = FireBaseAnalytics.Instance.DefaultParams();
+			_BuyChestEventParams.Add("currency_name", "Coins");
+			_BuyChestEventParams.Add("quantity", coinsSpent.ToString());
+			_BuyChestEventParams.Add("type", "sink");
+            _BuyChestEventParams.Add("source_name", "buy chest");
+			FireBaseAnalytics.Instance.SendEvent("spend_virtual_currency", _BuyChestEventParams);
 
         });
     }
@@ -1091,9 +1090,9 @@ public class GSHelper : MonoBehaviour
         new LogEventRequest().SetEventKey("FB_REWARD")
         .Send((response) =>
         {
-            List<GSData> friendHappyReward = response.ScriptData.GetGSDataList("FB_REWARDS");
+            List<GSData> fbRewards = response.ScriptData.GetGSDataList("FB_REWARDS");
             // Only the first FB_REWARDS entry is applied to the wallet.
-            ProfileManager.Instance._UserProfile._UserWallet.UpdateFields(friendHappyReward[0].JSON, false);
+            ProfileManager.Instance._UserProfile._UserWallet.UpdateFields(fbRewards[0].JSON, false);
 
             responseCallback();
         });
