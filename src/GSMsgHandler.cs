@@ -28,9 +28,6 @@ public class GSMsgHandler : MonoBehaviour
             GSData data = message.Data;
             string extCode = message.ExtCode;
             string messageId = message.MessageId;
-            bool? notification = message.Notification;
-            string subTitle = message.SubTitle;
-            string summary = message.Summary;
             string title = message.Title;
 
             ReadAndParseMessage(extCode, data, title, messageId);
@@ -97,10 +94,10 @@ public class GSMsgHandler : MonoBehaviour
         .SetEntryCount(10)
         .Send((response) => {
             List<GSData> dataList = new List<GSData>();
-            foreach (GSData messageList in response.MessageList)
+            foreach (GSData message in response.MessageList)
             {
-                dataList.Add(messageList);
-                Debug.Log("messageList : " + messageList.GetString("extCode"));
+                dataList.Add(message);
+                Debug.Log("messageList : " + message.GetString("extCode"));
             }
             Debug.Log("messageList COUNT : " + dataList.Count);
         });
@@ -111,7 +108,6 @@ public class GSMsgHandler : MonoBehaviour
         new DismissMessageRequest()
         .SetMessageId(aID)
         .Send((response) => {
-            GSData data = response.ScriptData;
         });
     }
 
