@@ -23,9 +23,9 @@ public class GiftsPopup : GenericPopup
                 mListItems.Clear();
                 for (int i = 0; i < list.Count; i++)
                 {
-                    GameObject _obj= Instantiate(_PfItemPopup, this.transform);
-                    mListItems.Add(_obj);
-                    _obj.GetComponent<GiftItems>().SetDP(list[i].DP, list[i].NAME);
+                    GameObject item= Instantiate(_PfItemPopup, this.transform);
+                    mListItems.Add(item);
+                    item.GetComponent<GiftItems>().SetDP(list[i].DP, list[i].NAME);
                 }
             });
         }

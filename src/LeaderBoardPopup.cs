@@ -115,7 +115,7 @@ public class LeaderBoardPopup : GenericPopup {
     /// or normal) are destroyed first, so every row shown has the list's row type.
     /// </summary>
     public void SetLeaderBoardInfo(List<Leaderboard.LBData> aListLBData, bool bIsLeageLBItem = false) {
-        int aLBDataSize = aListLBData.Count;
+        int lLBDataSize = aListLBData.Count;
         if (mIsLeagueRows != bIsLeageLBItem) {
             for (int i = 0; i < mListLeaderBoardItem.Count; i++) {
                 Destroy(mListLeaderBoardItem[i].gameObject);
@@ -123,8 +123,8 @@ public class LeaderBoardPopup : GenericPopup {
             mListLeaderBoardItem.Clear();
             mIsLeagueRows = bIsLeageLBItem;
         }
-        if (mListLeaderBoardItem.Count < aLBDataSize) {
-            for (int i = mListLeaderBoardItem.Count; i < aLBDataSize; i++) {
+        if (mListLeaderBoardItem.Count < lLBDataSize) {
+            for (int i = mListLeaderBoardItem.Count; i < lLBDataSize; i++) {
                 LeaderBoardItem lLBItemPrefab = bIsLeageLBItem ? _PfLeagueLeaderBoardItem : _PfLeaderBoardItem;
                 mLeaderBoardItem = Instantiate(lLBItemPrefab, _ParentLeaderBoardItem);
                 mListLeaderBoardItem.Add(mLeaderBoardItem);
@@ -140,7 +140,7 @@ public class LeaderBoardPopup : GenericPopup {
         int tempMyIndex = -1;
         int tempSelfIndex = -1;
         for (int i = 0; i < mListLeaderBoardItem.Count; i++) {
-            if (i < aLBDataSize) {
+            if (i < lLBDataSize) {
                 // If the currently iterated player doesn't exist in the dictionary,
                 // Save the player_id and the rank in the dictionary
                 if (!ProfileManager.Instance.lbPlayerPositions.ContainsKey(aListLBData[i].PLAYER_ID)) {
@@ -177,12 +177,12 @@ public class LeaderBoardPopup : GenericPopup {
     }
 
     public void ShowFBConnectPopup() {
-        GenericPopup popup = (PopupManager.Instance.ShowPopup(
+        GenericPopup popup = PopupManager.Instance.ShowPopup(
             PopupManager.PopupType.PfConnectFBPopup.ToString(),
             I2Utility.Instance.GetTermValue(LocalizeKey.K_FB_CONNECT_LEADERBOARD_TITLE.ToString()),
             I2Utility.Instance.GetTermValue(LocalizeKey.K_FB_CONNECT_LEADERBOARD_INFO.ToString()),
             ResultConnectFBPopup,
-            false) as GenericPopup);
+            false);
         popup.SetButtonText(I2Utility.Instance.GetTermValue(LocalizeKey.K_LOGIN_WITH_FACEBOOK.ToString()));
     }
 

@@ -318,8 +318,7 @@ public class UiLeaderboardMain : UIScreen
         {
             for (int i = 0; i < itemsCount; i++)
             {
-                LeaderBoardItem go = _PfLeagueLeaderBoardItem;
-                mLeaderBoardItem = GameObject.Instantiate(go, _ParentLeaderBoardItem) as LeaderBoardItem;
+                mLeaderBoardItem = GameObject.Instantiate(_PfLeagueLeaderBoardItem, _ParentLeaderBoardItem);
                 mListLeaderBoardItem.Add(mLeaderBoardItem);
             }
         }

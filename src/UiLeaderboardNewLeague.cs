@@ -15,16 +15,16 @@ public class UiLeaderboardNewLeague : MonoBehaviour
     /// </summary>
     public void SetInfo(string sNewLeagueName)
     {
-        LocalizeKey mTempKEy1 = (LocalizeKey)System.Enum.Parse(typeof(LocalizeKey), LocalizeKey.K_Next_Season.ToString());
-        string _TempData1 = I2Utility.Instance.GetTermValue(mTempKEy1.ToString());
+        LocalizeKey nextSeasonKey = (LocalizeKey)System.Enum.Parse(typeof(LocalizeKey), LocalizeKey.K_Next_Season.ToString());
+        string nextSeasonTitle = I2Utility.Instance.GetTermValue(nextSeasonKey.ToString());
 
         // Enum.Parse throws if no LocalizeKey is named "K_" plus the theme. pLevel must be from 1
         // to the theme list count.
-        LocalizeKey mTempKEy2 = (LocalizeKey)System.Enum.Parse(typeof(LocalizeKey), ("K_" + StaticGameData.Instance._ThemeOrderDataList[(ProfileManager.Instance.pLevel - 1)]));
-        string _TempData2 = I2Utility.Instance.GetTermValue(mTempKEy2.ToString());
+        LocalizeKey leagueKey = (LocalizeKey)System.Enum.Parse(typeof(LocalizeKey), ("K_" + StaticGameData.Instance._ThemeOrderDataList[(ProfileManager.Instance.pLevel - 1)]));
+        string leagueName = I2Utility.Instance.GetTermValue(leagueKey.ToString());
 
-        tNewLeagueTitle.text = _TempData1;
-        tNewLeagueName.text = _TempData2;
+        tNewLeagueTitle.text = nextSeasonTitle;
+        tNewLeagueName.text = leagueName;
 
         tEndStateTitle.text = string.Empty;
         tEndStateBody.text = string.Empty;
