@@ -291,10 +291,10 @@ public class FBHandler : MonoBehaviour
 	/// The cancel callback is stored until the popup answers, and a second call replaces an earlier
 	/// one that never fired.
 	/// </summary>
-	public void ShowFBPopup(UnityAction LoginCancelCallBack = null)
+	public void ShowFBPopup(UnityAction aLoginCancelCallBack = null)
 	{
-		FBCancelLoginCallBack = LoginCancelCallBack;
-		GenericPopup lPopUp = PopupManager.Instance.ShowPopup("PfConnectFBPopup","GET MORE SPINS!","Play with friends!\nSave your progress!",ResultConnectFBPopup) as GenericPopup;
+		FBCancelLoginCallBack = aLoginCancelCallBack;
+		GenericPopup lPopUp = PopupManager.Instance.ShowPopup("PfConnectFBPopup","GET MORE SPINS!","Play with friends!\nSave your progress!",ResultConnectFBPopup);
 		lPopUp.SetButtonText(I2Utility.Instance.GetTermValue(LocalizeKey.K_LOGIN_WITH_FACEBOOK.ToString()));
 	}
 

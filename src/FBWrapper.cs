@@ -299,13 +299,12 @@ public class FBWrapper : MonoBehaviour
 		inviteAppFailCallback = failCallback;
 
 
-		string message = _message;
 		// Limits the request dialog to the "app_request" filter.
 		List<object> filters = new List<object>() { "app_request" };
 
 
 		FB.AppRequest(
-			message,
+			_message,
 			null, filters,
 			null,
 			null,
