@@ -482,8 +482,7 @@ public class SpinController : MonoBehaviour
     public void IncreaseSpinTimer(int aSpins)
     {
         if (aSpins <= 0) { return; }
-        int distance = 0;
-        distance = mSpinTimer.IncreaseLevel(aSpins);
+        int distance = mSpinTimer.IncreaseLevel(aSpins);
         Debug.Log("IncreaseSpinTimer : " + aSpins + " | Increased to... " + distance);
     }
 

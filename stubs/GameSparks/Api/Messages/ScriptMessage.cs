@@ -30,21 +30,6 @@ namespace GameSparks.Api.Messages
             get { return mData.GetString("messageId"); }
         }
 
-        public bool? Notification
-        {
-            get { return mData.GetBoolean("notification"); }
-        }
-
-        public string SubTitle
-        {
-            get { return mData.GetString("subTitle"); }
-        }
-
-        public string Summary
-        {
-            get { return mData.GetString("summary"); }
-        }
-
         public string Title
         {
             get { return mData.GetString("title"); }
