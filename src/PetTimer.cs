@@ -15,7 +15,7 @@ public class PetTimer
 
     string mTimerId;
 
-    private UnityAction<PetType> _mTimerEndCallback;
+    private UnityAction<PetType> mTimerEndCallback;
 
     public PetTimer(PetInfo aPetInfo, UnityAction<PetTimer> aTimerStartCallback, UnityAction<PetType> aTimerEndCallback = null)
     {
@@ -27,7 +27,7 @@ public class PetTimer
         // negative gets none and is left for other code to handle.
         if (ProfileManager.Instance.IsActivePet(mPetInfo._Type))
         {
-            long deactiveTime = (long)ProfileManager.Instance.pPetInfo(aPetInfo._Type).DEACTIVE_TIME;
+            long deactiveTime = ProfileManager.Instance.pPetInfo(aPetInfo._Type).DEACTIVE_TIME;
             long crtTime = GlobalTimer.Instance.GetRunningTime();
             long duration = deactiveTime - crtTime;
 
@@ -45,7 +45,7 @@ public class PetTimer
         // The end callback is stored after StartTimer, so it must be set before the timer can fire
         // for it to be called.
         if (aTimerEndCallback != null)
-            _mTimerEndCallback = aTimerEndCallback;
+            mTimerEndCallback = aTimerEndCallback;
     }
 
     public string pTimerId
@@ -78,8 +78,8 @@ public class PetTimer
         Debug.Log("<color=red>PetTimer_ValueChanged : " + mPetInfo._Type + " - END</color>");
         ProfileManager.Instance.ActivatePet(mPetInfo._Type, false);
 
-        if (_mTimerEndCallback != null)
-            _mTimerEndCallback(mPetInfo._Type);
+        if (mTimerEndCallback != null)
+            mTimerEndCallback(mPetInfo._Type);
 
         DestroyTimer();
 
