@@ -193,7 +193,7 @@ public class UiPetScreen : UIScreen
             // Each PetTimer hands itself back through the first callback, and only then is it
             // added to mListPetTimer. The second callback runs when a pet's active time ends and
             // plays the inactive animation.
-            PetTimer pPetTimer = new PetTimer(StaticGameData.Instance._ListPetInfo[i],
+            new PetTimer(StaticGameData.Instance._ListPetInfo[i],
                                         (pTimer) => 
                                         { 
                                             mListPetTimer.Add(pTimer);
@@ -331,7 +331,6 @@ public class UiPetScreen : UIScreen
             upgradeCostLimit = mCurrPetDetails.NEXT_XP - currXP;
             
             Debug.Log("upgradeCostLimit : " +upgradeCostLimit);
-            int grabPetmilks = ProfileManager.Instance.pPetXp;
 
             GSHelper.Instance.UpdatePetXp(mCurrentPet.ToString().ToUpperInvariant(),
             (response) => 
@@ -446,16 +445,16 @@ public class UiPetScreen : UIScreen
 
     IEnumerator ShowStarFx()
     {
-        Fx_Star _StarEffect  = null;
+        Fx_Star pStarEffect  = null;
 
         // Plays one star effect per star earned, one second apart; lastStar is captured before the
         // request goes out, so a count of zero or less plays nothing.
         for (int i = 0; i < lastStar ; i++)
         {
-            _StarEffect =FxManager.Instance.GetFxInstance("FxStar") as Fx_Star ;
-            _StarEffect.transform.localPosition = new Vector3(0f,0f,0f);
-            _StarEffect.transform.localScale = Vector3.one * 100;
-            _StarEffect.gameObject.SetActive(true);
+            pStarEffect =FxManager.Instance.GetFxInstance("FxStar") as Fx_Star ;
+            pStarEffect.transform.localPosition = new Vector3(0f,0f,0f);
+            pStarEffect.transform.localScale = Vector3.one * 100;
+            pStarEffect.gameObject.SetActive(true);
             yield return new WaitForSeconds(1f);
         }
     }
@@ -599,8 +598,6 @@ public class UiPetScreen : UIScreen
 
     private PetTimer GetPetTimer(string aPet)
     {
-        PetTimer pTimer = null;
-
         for (int i = 0; i < mListPetTimer.Count; i++)
         {
             // Timers are matched by the id "K_TIMER_" plus the pet type name, using an ordinal
@@ -612,7 +609,7 @@ public class UiPetScreen : UIScreen
             }
         }
 
-        return pTimer;
+        return null;
     }
 
     #region PetInfo
