@@ -193,7 +193,7 @@ public class UiCard : MonoBehaviour
 
         if (aStrTitle != null)
         {
-            GenericPopup lPopup = PopupManager.Instance.ShowPopup("GenericPopup", aStrTitle, aStrMessage, ResultGenericPopup) as GenericPopup;
+            PopupManager.Instance.ShowPopup("GenericPopup", aStrTitle, aStrMessage, ResultGenericPopup);
         }
     }
 

@@ -149,13 +149,13 @@ public class UiCardScreen : MonoBehaviour
         CreateOrSetCardSets();
         _RefUiGamePlay._CameraController._CurrentUiCanvas.SetActive(false);
         _RefUiGamePlay._TopBar.gameObject.SetActive(false);
-        StartCoroutine(ShowUiCardScreen1(aX));
+        StartCoroutine(ShowUiCardScreenAfterClouds(aX));
     }
     /// <summary>
     /// Waits for the cloud animation before moving the panel and the camera so the jump is hidden
     /// behind it.
     /// </summary>
-    IEnumerator ShowUiCardScreen1(float aX)
+    IEnumerator ShowUiCardScreenAfterClouds(float aX)
     {
         yield return new WaitForSeconds(_RefUiGamePlay._RefAnimationClouds._TimeForAnimation);
         LeanTween.moveLocalX(_MainPanel, aX, 0).setEaseLinear();

@@ -23,7 +23,7 @@ public class UiCardset : MonoBehaviour
 
     private UiCardScreen mUiCardScreen;
     private int mIndex;
-    private StringBuilder mCardCount = new StringBuilder();
+    private StringBuilder mCardCountText = new StringBuilder();
 
     public CardData _CardData;
 
@@ -88,15 +88,15 @@ public class UiCardset : MonoBehaviour
             aCardCountValue = _CardData.UniqueCards;
         }
 
-        if (mCardCount.Length > 0)
+        if (mCardCountText.Length > 0)
         {
-            mCardCount.Remove(0, mCardCount.Length);
+            mCardCountText.Remove(0, mCardCountText.Length);
         }
 
-        mCardCount.Append(aCardCountValue);
-        mCardCount.Append("/");
-        mCardCount.Append(_RefCardSetData._ListCardsData.Count);
-        _TextLevelBar.text = mCardCount.ToString();
+        mCardCountText.Append(aCardCountValue);
+        mCardCountText.Append("/");
+        mCardCountText.Append(_RefCardSetData._ListCardsData.Count);
+        _TextLevelBar.text = mCardCountText.ToString();
 
         _SliderLevelBar.value = aCardCountValue;
 
