@@ -9,14 +9,14 @@ public class MyPetInfoPopup : GenericPopup {
     public Mypet _PfMyPet;
     public Transform _ParentMypet;
     private int mPetCount;
-    private List<Mypet> _ListUiPet = new List<Mypet>();
+    private List<Mypet> mListMyPet = new List<Mypet>();
 
     public void SetInfo(UiPetScreen aPetScreen) {
         // Existing cards are refreshed by index, so the pet list must not have grown since they
         // were created.
-        if (_ListUiPet.Count > 0) {
-            for (int i = 0; i < _ListUiPet.Count; i++) {
-                _ListUiPet[i].SetInfo(StaticGameData.Instance._ListPetInfo[i]._Type, StaticGameData.Instance._ListPetInfo[i]._Name, aPetScreen);
+        if (mListMyPet.Count > 0) {
+            for (int i = 0; i < mListMyPet.Count; i++) {
+                mListMyPet[i].SetInfo(StaticGameData.Instance._ListPetInfo[i]._Type, StaticGameData.Instance._ListPetInfo[i]._Name, aPetScreen);
             }
         }
         else {
@@ -24,7 +24,7 @@ public class MyPetInfoPopup : GenericPopup {
             for (int i = 0; i < mPetCount; i++) {
                 Mypet tempPet = Instantiate(_PfMyPet, _ParentMypet);
                 tempPet.SetInfo(StaticGameData.Instance._ListPetInfo[i]._Type, StaticGameData.Instance._ListPetInfo[i]._Name, aPetScreen);
-                _ListUiPet.Add(tempPet);
+                mListMyPet.Add(tempPet);
             }
         }
     }

@@ -17,7 +17,7 @@ public class Mypet : MonoBehaviour {
     public Text _TextBtnSelect;
     public Text _LockText;
     public PetType _PetType;
-    private Animator _PetAnimator;
+    private Animator mPetAnimator;
 
     public Transform _ParentPet;
     private GameObject mPet;
@@ -51,7 +51,7 @@ public class Mypet : MonoBehaviour {
             else {
                 mPet = Instantiate(aPetScreen._PfPetRaid, _ParentPet);
             }
-            _PetAnimator = mPet.GetComponentInChildren<Animator>();
+            mPetAnimator = mPet.GetComponentInChildren<Animator>();
         }
         if (ProfileManager.Instance.IsActivePet(_PetType)) {
             TriggerPetActiveAnimation();
@@ -130,10 +130,10 @@ public class Mypet : MonoBehaviour {
     /// When the idle loop ends, the animation switches to match whether the pet is now active.
     /// </summary>
     private void ExitIdleLoopEvent() {
-        _PetAnimator.SetTrigger(ProfileManager.Instance.IsActivePet(_PetType) ? "Activate" : "Deactivate");
+        mPetAnimator.SetTrigger(ProfileManager.Instance.IsActivePet(_PetType) ? "Activate" : "Deactivate");
     }
 
     private void TriggerPetActiveAnimation() {
-        _PetAnimator.SetTrigger("Activate");
+        mPetAnimator.SetTrigger("Activate");
     }
 }

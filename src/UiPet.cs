@@ -239,10 +239,10 @@ public class UiPet : MonoBehaviour
             GSData scriptdata   = response.ScriptData.GetGSData("PET_DATA");
             ProfileManager.Instance._UserProfile._UserScriptData.UpdatePetData(scriptdata.JSON);
 
-            List<GSData> FIELDS = response.ScriptData.GetGSDataList ("PET_UNLOCK_RETURN") ;
+            List<GSData> fields = response.ScriptData.GetGSDataList ("PET_UNLOCK_RETURN") ;
 
             // Only the first entry of PET_UNLOCK_RETURN is applied; an empty list throws here.
-            ProfileManager.Instance._UserProfile._UserScriptData.UpdateFields ( FIELDS[0].JSON ) ; 
+            ProfileManager.Instance._UserProfile._UserScriptData.UpdateFields ( fields[0].JSON ) ; 
 
             _CrewAnimator.SetTrigger("OpenDoor");
             SetIdleFx(false);
@@ -400,7 +400,7 @@ public class UiPet : MonoBehaviour
         }
     }
 
-    void SetIdleFx(bool b)
+    void SetIdleFx(bool aShow)
     {
     }
 }
