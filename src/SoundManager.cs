@@ -109,23 +109,23 @@ public class SoundManager : MonoBehaviour
         //SFX
         for (int i = 0; i < _Num_Sfx_AudioSource_Pool; i++)
         {
-            AudioSourceContainer mAudioSourceContainer = new AudioSourceContainer(gameObject.AddComponent<AudioSource>(), 0f);
-            AudioSource mAudioSource = mAudioSourceContainer.Asr;
-            mAudioSource.loop = false;
-            mAudioSource.playOnAwake = false;
-            mAudioSource.outputAudioMixerGroup = GetAudiioMixerGroup(AudioMixerGroupType.MIXER_SFX);
-            mSFXAudioSourcePoolList.Add(mAudioSourceContainer);
+            AudioSourceContainer audioSourceContainer = new AudioSourceContainer(gameObject.AddComponent<AudioSource>(), 0f);
+            AudioSource audioSource = audioSourceContainer.Asr;
+            audioSource.loop = false;
+            audioSource.playOnAwake = false;
+            audioSource.outputAudioMixerGroup = GetAudiioMixerGroup(AudioMixerGroupType.MIXER_SFX);
+            mSFXAudioSourcePoolList.Add(audioSourceContainer);
         }
 
         //MUSIC
         for (int i = 0; i < _Num_Music_AudioSource_Pool; i++)
         {
-            AudioSourceContainer mAudioSourceContainer = new AudioSourceContainer(gameObject.AddComponent<AudioSource>(), 0f);
-            AudioSource mAudioSource = mAudioSourceContainer.Asr;
-            mAudioSource.loop = false;
-            mAudioSource.playOnAwake = false;
-            mAudioSource.outputAudioMixerGroup = GetAudiioMixerGroup(AudioMixerGroupType.MIXER_MUSIC);
-            mMusicAudioSourcePoolList.Add(mAudioSourceContainer);
+            AudioSourceContainer audioSourceContainer = new AudioSourceContainer(gameObject.AddComponent<AudioSource>(), 0f);
+            AudioSource audioSource = audioSourceContainer.Asr;
+            audioSource.loop = false;
+            audioSource.playOnAwake = false;
+            audioSource.outputAudioMixerGroup = GetAudiioMixerGroup(AudioMixerGroupType.MIXER_MUSIC);
+            mMusicAudioSourcePoolList.Add(audioSourceContainer);
         }
     }
 
@@ -160,25 +160,25 @@ public class SoundManager : MonoBehaviour
         {
             for (int i = 0; i < mSFXAudioSourcePoolList.Count; i++)
             {
-                AudioSourceContainer mASC = mSFXAudioSourcePoolList[i];
+                AudioSourceContainer audioSourceContainer = mSFXAudioSourcePoolList[i];
                 // Only channels that were handed out need checking; free ones already read 0.
-                if (mASC.PlayTime > 0f)
+                if (audioSourceContainer.PlayTime > 0f)
                 {
-                    if (mASC.Asr.isPlaying == false)
+                    if (audioSourceContainer.Asr.isPlaying == false)
                     {
-                        mASC.PlayTime = 0f;                                                
+                        audioSourceContainer.PlayTime = 0f;                                                
                     }
                 }
             }
 
             for (int i = 0; i < mMusicAudioSourcePoolList.Count; i++)
             {
-                AudioSourceContainer mASC = mMusicAudioSourcePoolList[i];
-                if (mASC.PlayTime > 0f)
+                AudioSourceContainer audioSourceContainer = mMusicAudioSourcePoolList[i];
+                if (audioSourceContainer.PlayTime > 0f)
                 {
-                    if (mASC.Asr.isPlaying == false)
+                    if (audioSourceContainer.Asr.isPlaying == false)
                     {
-                        mASC.PlayTime = 0f;
+                        audioSourceContainer.PlayTime = 0f;
                     }
                 }
             }
@@ -246,26 +246,26 @@ public class SoundManager : MonoBehaviour
     /// Linear scan for the smallest PlayTime; on a tie the earliest index wins. Example: times 3.0,
     /// 1.5, 1.5 give index 1.
     /// </summary>
-    AudioSourceContainer GetMinTimeAudioSourceContainer(List<AudioSourceContainer> asr_)
+    AudioSourceContainer GetMinTimeAudioSourceContainer(List<AudioSourceContainer> audioSourceContainerList_)
     {
-        if(asr_.Count == 0)
+        if(audioSourceContainerList_.Count == 0)
         {
             return null;
         }
 
-        int minTimeflag = 0;
-        float minTime = asr_[0].PlayTime;
+        int minTimeIndex = 0;
+        float minTime = audioSourceContainerList_[0].PlayTime;
 
-        for (int i = 1; i < asr_.Count; i++)
+        for (int i = 1; i < audioSourceContainerList_.Count; i++)
         {
-            if (asr_[i].PlayTime < minTime)
+            if (audioSourceContainerList_[i].PlayTime < minTime)
             {
-                minTime = asr_[i].PlayTime;
-                minTimeflag = i;
+                minTime = audioSourceContainerList_[i].PlayTime;
+                minTimeIndex = i;
             }
         }
 
-        return asr_[minTimeflag];
+        return audioSourceContainerList_[minTimeIndex];
     }
 
     /// <summary>
@@ -746,10 +746,10 @@ public class SoundManager : MonoBehaviour
     [System.Serializable]
     public class AudioMixerGroupContainer
     {
-        public AudioMixerGroupContainer(AudioMixerGroup amix_, AudioMixerGroupType mAudioMixerGroupType_)
+        public AudioMixerGroupContainer(AudioMixerGroup audioMixerGroup_, AudioMixerGroupType audioMixerGroupType_)
         {
-            mAudioMixerGroup = amix_;
-            mAudioMixerGroupType = mAudioMixerGroupType_;
+            mAudioMixerGroup = audioMixerGroup_;
+            mAudioMixerGroupType = audioMixerGroupType_;
         }
 
         public AudioMixerGroup AudioMixerGroupComponent
