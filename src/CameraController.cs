@@ -30,7 +30,7 @@ public class CameraController : MonoBehaviour {
   public GameObject slidePanel;
   public Transform restaurantManagerTranspform;
   public Transform leaderboardMainTranspform;
-  float mScreenWidth, mfactor;
+  float mScreenWidth, mSideMargin;
   void Awake() {
     sInstance = this;
     // The slot canvas counts as the active one until the first move replaces it.
@@ -83,8 +83,8 @@ public class CameraController : MonoBehaviour {
     mScreenWidth = lRuntimeCamera.orthographicSize * Screen.width / Screen.height * 2;
     // This is half the spare width beside the menu background. With a background 9 units wide:
     // (11.25 − 9) / 2 = 1.125, and mMenuPosX = 11.25 − 1.125 = 10.125.
-    mfactor = ((mScreenWidth) - _RefUiMenu._BgSR.size.x) / 2;
-    mMenuPosX = mScreenWidth - mfactor;
+    mSideMargin = ((mScreenWidth) - _RefUiMenu._BgSR.size.x) / 2;
+    mMenuPosX = mScreenWidth - mSideMargin;
   }
 
   public bool IsBlockSwiping() {
@@ -198,8 +198,8 @@ public class CameraController : MonoBehaviour {
 
     ReturningBonus retBonus = ProfileManager.Instance._UserProfile._UserLoginData._ReturningBonus;
     if(retBonus.REWARDED_COINS > 0) {
-      string Desc = I2Utility.Instance.GetTermValue("DES_REWARD_COINS");
-      GenericPopup lPopup = PopupManager.Instance.ShowPopup("GenericPopup", I2Utility.Instance.GetTermValue("TITLE_COINS"), Desc.Replace("##", retBonus.REWARDED_COINS.ToString()),
+      string desc = I2Utility.Instance.GetTermValue("DES_REWARD_COINS");
+      GenericPopup lPopup = PopupManager.Instance.ShowPopup("GenericPopup", I2Utility.Instance.GetTermValue("TITLE_COINS"), desc.Replace("##", retBonus.REWARDED_COINS.ToString()),
         (int res) => {
           var lEventParams = FireBaseAnalytics.Instance.DefaultParams();
           lEventParams.Add("currency_name", "Coins");
@@ -425,12 +425,12 @@ public class CameraController : MonoBehaviour {
   /// Tweens X only; Y stays as it is. Handlers and listeners run when the tween completes.
   /// </summary>
   IEnumerator SetCameraLeft(Transform aToTrans, ProfileManager.ScreenType aScreenType, GameObject aUiCanvas = null, string aScreen = null, bool isMoveX = true) {
-    float tempX = _CameraTransform.localPosition.x;
+    float targetX = _CameraTransform.localPosition.x;
     if(isMoveX) {
-      tempX = aToTrans.localPosition.x;
+      targetX = aToTrans.localPosition.x;
     }
 
-    LeanTween.moveLocalX(_CameraTransform.gameObject, tempX, mMoveSpeed).setOnComplete(() => {
+    LeanTween.moveLocalX(_CameraTransform.gameObject, targetX, mMoveSpeed).setOnComplete(() => {
       if(ProfileManager.Instance.pScreenType == ProfileManager.ScreenType.PetScreen) {
         GameKeys.SwipeFunctionality = false;
       }
@@ -503,11 +503,11 @@ public class CameraController : MonoBehaviour {
     }
   }
   IEnumerator SetCameraRight(Transform aToTrans, ProfileManager.ScreenType aScreenType, GameObject aUiCanvas = null, string aScreen = null, bool isMoveX = true) {
-    float tempX = _CameraTransform.localPosition.x;
+    float targetX = _CameraTransform.localPosition.x;
     if(isMoveX) {
-      tempX = aToTrans.localPosition.x;
+      targetX = aToTrans.localPosition.x;
     }
-    LeanTween.moveLocalX(_CameraTransform.gameObject, tempX, mMoveSpeed).setOnComplete(() => {
+    LeanTween.moveLocalX(_CameraTransform.gameObject, targetX, mMoveSpeed).setOnComplete(() => {
       if(ProfileManager.Instance.pScreenType == ProfileManager.ScreenType.PetScreen) {
         GameKeys.SwipeFunctionality = false;
       }
@@ -553,11 +553,11 @@ public class CameraController : MonoBehaviour {
   /// the pet screen.
   /// </summary>
   IEnumerator SetCamera(Transform aToTrans, ProfileManager.ScreenType aScreenType, GameObject aUiCanvas = null, string aScreen = null, bool isMoveY = true) {
-    float tempY = _CameraTransform.localPosition.y;
+    float targetY = _CameraTransform.localPosition.y;
     if(isMoveY) {
-      tempY = aToTrans.localPosition.y;
+      targetY = aToTrans.localPosition.y;
     }
-    LeanTween.moveLocalY(_CameraTransform.gameObject, tempY, mMoveSpeed).setOnComplete(() => {
+    LeanTween.moveLocalY(_CameraTransform.gameObject, targetY, mMoveSpeed).setOnComplete(() => {
       // The pet screen keeps swiping turned off after it arrives, which matches the check in
       // IsBlockSwiping.
       if(ProfileManager.Instance.pScreenType == ProfileManager.ScreenType.PetScreen) {
@@ -589,26 +589,26 @@ public class CameraController : MonoBehaviour {
     GameKeys.SwipeFunctionality = false;
 
     float x = 0f;
-    float Devicefactor = 0f;
+    float deviceFactor = 0f;
     // h is the height-to-width ratio and picks the camera overshoot for the menu. For 1080×2340, h
     // = 2.17 and the factor is 2.17. For 1080×1920, h = 1.78 and the factor is 3.56. For 768×1024,
     // h = 1.33 and the factor is 5.33.
-    float h = (float)Screen.height / (float)Screen.width;
+    float h = (float)Screen.height / Screen.width;
     if(h >= 2f) {
-      Devicefactor = h;
+      deviceFactor = h;
     }
     else if(h >= 1.5) {
-      Devicefactor = h * 2f;
+      deviceFactor = h * 2f;
     }
     else if(h < 1.5) {
-      Devicefactor = h * 4f;
+      deviceFactor = h * 4f;
     }
     if(aShowMenu) {
       _RefUiMenu.gameObject.SetActive(aShowMenu);
 
       // The camera stops short of the menu transform by the side margin plus the device factor.
-      // For example, menu x 20, mfactor 1.125 and factor 3.56 give 15.32.
-      x = aToTrans.localPosition.x - mfactor - Devicefactor;
+      // For example, menu x 20, mSideMargin 1.125 and factor 3.56 give 15.32.
+      x = aToTrans.localPosition.x - mSideMargin - deviceFactor;
       LeanTween.moveLocalX(_CameraTransform.gameObject, x, mMenuMoveSpeed).setEaseOutBack().setOnComplete(() => {
         _RefUiMenu.gameObject.SetActive(aShowMenu);
         GameKeys.SwipeFunctionality = true;

@@ -25,17 +25,17 @@ public class CameraFocusedRestaurant : CameraState
 		
 		// Subscribed only while this state is active; OnExit removes the handler so taps in other
 		// states never reach it.
-		LeanTouch.OnFingerTap += FingerDown;
+		LeanTouch.OnFingerTap += FingerTap;
 	}
 
 	public override void OnExit()
 	{
 		base.OnExit();
 		
-		LeanTouch.OnFingerTap -= FingerDown;
+		LeanTouch.OnFingerTap -= FingerTap;
 	}
 
-	private void FingerDown(LeanFinger finger)
+	private void FingerTap(LeanFinger finger)
 	{
 		// Ignore?
 		if ((_IgnoreStartedOverGui == true && finger.StartedOverGui == true) || (_IgnoreIsOverGui == true && finger.IsOverGui == true))

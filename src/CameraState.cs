@@ -48,21 +48,21 @@ public class CameraState : State
 		nextPos.x += xDelta;
 
 		// Half of the visible width: size 5 at aspect 1.6 gives 8 world units.
-		float ortoWidth = mCarnivalCamera._camera.orthographicSize * mCarnivalCamera._camera.aspect;
+		float halfWidth = mCarnivalCamera._camera.orthographicSize * mCarnivalCamera._camera.aspect;
 
-		if (nextPos.x < ( mCarnivalCamera._CameraLimitMin.position.x + ortoWidth) ||
-			nextPos.x >= (mCarnivalCamera._CameraLimitMax.position.x - ortoWidth)) {
+		if (nextPos.x < ( mCarnivalCamera._CameraLimitMin.position.x + halfWidth) ||
+			nextPos.x >= (mCarnivalCamera._CameraLimitMax.position.x - halfWidth)) {
 			
 			nextPos.x = Mathf.Clamp (nextPos.x, 
-				mCarnivalCamera._CameraLimitMin.position.x + ortoWidth, 
-				mCarnivalCamera._CameraLimitMax.position.x - ortoWidth);
+				mCarnivalCamera._CameraLimitMin.position.x + halfWidth, 
+				mCarnivalCamera._CameraLimitMax.position.x - halfWidth);
 			mCarnivalCamera.mTransform.position = nextPos;
 			return false;
 		}
 
 		nextPos.x = Mathf.Clamp (nextPos.x,
-			mCarnivalCamera._CameraLimitMin.position.x + ortoWidth, 
-			mCarnivalCamera._CameraLimitMax.position.x - ortoWidth); 
+			mCarnivalCamera._CameraLimitMin.position.x + halfWidth, 
+			mCarnivalCamera._CameraLimitMax.position.x - halfWidth); 
 		mCarnivalCamera.mTransform.position = nextPos;
 		return true;
 		

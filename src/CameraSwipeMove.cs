@@ -43,7 +43,7 @@ public class CameraSwipeMove : CameraState
 		base.OnEnter();
 
 		LeanTouch.OnFingerSwipe += FingerSwipe;
-		LeanTouch.OnFingerTap += FingerDown;
+		LeanTouch.OnFingerTap += FingerTap;
 	}
 
 	public override void OnExit()
@@ -51,7 +51,7 @@ public class CameraSwipeMove : CameraState
 		base.OnExit();
 
 		LeanTouch.OnFingerSwipe -= FingerSwipe;
-		LeanTouch.OnFingerTap -= FingerDown;
+		LeanTouch.OnFingerTap -= FingerTap;
 	}
 
 	public override void DoUpdate()
@@ -68,7 +68,7 @@ public class CameraSwipeMove : CameraState
 		PanCamera(dx<0f?-1 * deltaX: deltaX);
 	}
 
-	private void FingerDown(LeanFinger finger)
+	private void FingerTap(LeanFinger finger)
 	{
 		// Ignore?
 		if ((_IgnoreStartedOverGui == true && finger.StartedOverGui == true) || (_IgnoreIsOverGui == true && finger.IsOverGui == true))
@@ -84,11 +84,11 @@ public class CameraSwipeMove : CameraState
 			if (Physics.Raycast(ray, out hit, float.PositiveInfinity, _LayerMask) == true)
 			{
 				// GetComponentInParent lets child colliders of a restaurant count as hits on it.
-				Restaurant dish = hit.collider.GetComponentInParent<Restaurant>();
-				if (dish != null) {
-					mCarnivalCamera.mRestaurantToFocus = dish;
+				Restaurant restaurant = hit.collider.GetComponentInParent<Restaurant>();
+				if (restaurant != null) {
+					mCarnivalCamera.mRestaurantToFocus = restaurant;
 					mCarnivalCamera.RequestState ("Focus");
-					dish.RequestState ("Focus");
+					restaurant.RequestState ("Focus");
 				}
 			}
 		}
