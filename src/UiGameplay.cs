@@ -45,9 +45,9 @@ public class UiGameplay : UIScreen {
 		_ShowTopBar -= ShowTopBar;
 	}
 	
-	void ShowTopBar(bool aVar)
+	void ShowTopBar(bool aShow)
 	{
-		_TopBar.gameObject.SetActive(aVar);	
+		_TopBar.gameObject.SetActive(aShow);	
 	}
 	#endregion
 }

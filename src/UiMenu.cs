@@ -288,7 +288,7 @@ public class UiMenu : MonoBehaviour
     {
         mRefGamePlay._CameraController.RemoveSideMenu();
         Debug.LogError("ShowSetting");
-        SettingsPopup tPopUp = PopupManager.Instance.ShowPopup("pfSettingsPopup", I2Utility.Instance.GetTermValue("SETTINGS".ToString()), "", ResultSettingsPopup) as SettingsPopup;
+        PopupManager.Instance.ShowPopup("pfSettingsPopup", I2Utility.Instance.GetTermValue("SETTINGS"), "", ResultSettingsPopup);
     }
     private void ResultSettingsPopup(int aResult)
     {
@@ -298,9 +298,9 @@ public class UiMenu : MonoBehaviour
 
     #region FB STAT
 
-    private void OnGSLogin(GameSparks.Api.Responses.AuthenticationResponse rResponse, bool bSuccess)
+    private void OnGSLogin(GameSparks.Api.Responses.AuthenticationResponse aResponse, bool aSuccess)
     {
-        FadeFBButton(bSuccess ? 1 : 0);
+        FadeFBButton(aSuccess ? 1 : 0);
     }
 
     void ShowFbLogin()
@@ -447,7 +447,7 @@ public class UiMenu : MonoBehaviour
 
     private void ShowStorePopup()
     {
-        StorePopup tPopUp = PopupManager.Instance.ShowPopup("PfStorePopup", I2Utility.Instance.GetTermValue(LocalizeKey.K_STORE.ToString()), "", ResultStorePopup) as StorePopup;
+        PopupManager.Instance.ShowPopup("PfStorePopup", I2Utility.Instance.GetTermValue(LocalizeKey.K_STORE.ToString()), "", ResultStorePopup);
     }
 
     private void ShowLeaderBoardPopup()

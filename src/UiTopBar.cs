@@ -29,9 +29,9 @@ public class UiTopBar : MonoBehaviour
     public static UnityAction<bool> _HideSlotMachineButton;
     public static UnityAction<bool> _HideShowMenuButton;
 
-    private long tempLastCoin;
+    private long prevCoin;
     private int prevStar;
-    private int tempRank;
+    private int prevRank;
 
 	// Use this for initialization
     private void Awake()
@@ -77,9 +77,9 @@ public class UiTopBar : MonoBehaviour
 
     public void ShowStorePopUp()
     {
-        StorePopup _Popup = PopupManager.Instance.ShowPopup("PfStorePopup", I2Utility.Instance.GetTermValue(LocalizeKey.K_STORE.ToString()), string.Empty,
+        StorePopup popup = PopupManager.Instance.ShowPopup("PfStorePopup", I2Utility.Instance.GetTermValue(LocalizeKey.K_STORE.ToString()), string.Empty,
                             ResultStorePopup, false) as StorePopup;
-        _Popup.ShowList(1);
+        popup.ShowList(1);
     }
 
     private void ResultStorePopup(int aResult)
@@ -163,14 +163,14 @@ public class UiTopBar : MonoBehaviour
 
     void CoinUpdate()
     {
-        if (tempLastCoin != ProfileManager.Instance.pCoin)
+        if (prevCoin != ProfileManager.Instance.pCoin)
         {
-            // The displayed coins exclude the returning-bonus coins, and tempLastCoin keeps that
+            // The displayed coins exclude the returning-bonus coins, and prevCoin keeps that
             // same net value as the next count-up start. For example, pCoin 1500 with a bonus of
             // 500 counts up to 1000.
-            GameUtility.ScoreIncrementor(_TextCoins, tempLastCoin, ProfileManager.Instance.pCoin
+            GameUtility.ScoreIncrementor(_TextCoins, prevCoin, ProfileManager.Instance.pCoin
                                       - ProfileManager.Instance._UserProfile._UserLoginData._ReturningBonus.REWARDED_COINS, .5f, true);
-            tempLastCoin = ProfileManager.Instance.pCoin - ProfileManager.Instance._UserProfile._UserLoginData._ReturningBonus.REWARDED_COINS;
+            prevCoin = ProfileManager.Instance.pCoin - ProfileManager.Instance._UserProfile._UserLoginData._ReturningBonus.REWARDED_COINS;
         }
     }
 
@@ -196,10 +196,10 @@ public class UiTopBar : MonoBehaviour
         {
             ProfileManager.Instance._UserProfile._UserScriptData.UpdatePlayerRank(5);
         }
-        if (tempRank != ProfileManager.Instance.pRank)
+        if (prevRank != ProfileManager.Instance.pRank)
         {
-            tempRank = ProfileManager.Instance.pRank;
-            _TextRank.text = tempRank.ToString();
+            prevRank = ProfileManager.Instance.pRank;
+            _TextRank.text = prevRank.ToString();
             LeanTween.scale(_TextRank.gameObject, new Vector3(1.5f, 1.5f, 1.5f), 1f).setEasePunch().setOnCompleteOnStart(true);
         }
     }
@@ -217,8 +217,8 @@ public class UiTopBar : MonoBehaviour
             }
         }
 
-        var dummy = _ShieldList.Length - ProfileManager.Instance.pShield;
-        if (dummy != 0)
+        var iconsToHide = _ShieldList.Length - ProfileManager.Instance.pShield;
+        if (iconsToHide != 0)
         {
             for (int k = ProfileManager.Instance.pShield; k < _ShieldList.Length; k++)
             {
@@ -227,18 +227,18 @@ public class UiTopBar : MonoBehaviour
         }
     }
 
-    void HideShowLeagueButton(bool b)
+    void HideShowLeagueButton(bool show)
     {
-        _ButtonLeague.SetActive(b);
+        _ButtonLeague.SetActive(show);
     }
 
-    void HideShowSlotButton(bool b)
+    void HideShowSlotButton(bool show)
     {
-        _ButtonSlotMachine.SetActive(b);
+        _ButtonSlotMachine.SetActive(show);
     }
 
-    void HideShowMenuButton(bool b)
+    void HideShowMenuButton(bool show)
     {
-        _ButtonShowMenu.interactable = b;
+        _ButtonShowMenu.interactable = show;
     }
 }
