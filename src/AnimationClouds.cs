@@ -48,12 +48,12 @@ public class AnimationClouds : MonoBehaviour
 	/// </summary>
 	void OpenAnimation()
 	{
-		float pos = leftDoor.GetComponent<RectTransform>().anchoredPosition.x + distanceTotravel;
-		LeanTween.moveX(leftDoor.GetComponent<RectTransform>(), pos, _TimeForAnimation).setOnComplete(() => {
+		float leftPos = leftDoor.GetComponent<RectTransform>().anchoredPosition.x + distanceTotravel;
+		LeanTween.moveX(leftDoor.GetComponent<RectTransform>(), leftPos, _TimeForAnimation).setOnComplete(() => {
 			});
 
-		float pos1 = rightDoor.GetComponent<RectTransform>().anchoredPosition.x - distanceTotravel;
-		LeanTween.moveX(rightDoor.GetComponent<RectTransform>(), pos1, _TimeForAnimation).setOnComplete(() => {
+		float rightPos = rightDoor.GetComponent<RectTransform>().anchoredPosition.x - distanceTotravel;
+		LeanTween.moveX(rightDoor.GetComponent<RectTransform>(), rightPos, _TimeForAnimation).setOnComplete(() => {
 			// The close is chained to the right door only; both tweens share the same duration.
 			StartCoroutine(CloseAnimation());
 			});
@@ -66,15 +66,15 @@ public class AnimationClouds : MonoBehaviour
 	IEnumerator CloseAnimation()
 	{
 		yield return new WaitForSeconds(1f);
-		float pos = leftDoor.GetComponent<RectTransform>().anchoredPosition.x - distanceTotravel;
-		LeanTween.moveX(leftDoor.GetComponent<RectTransform>(), pos, _TimeForAnimation).setOnComplete(() => {
+		float leftPos = leftDoor.GetComponent<RectTransform>().anchoredPosition.x - distanceTotravel;
+		LeanTween.moveX(leftDoor.GetComponent<RectTransform>(), leftPos, _TimeForAnimation).setOnComplete(() => {
 			leftDoor.GetComponent<RectTransform>().anchoredPosition = new Vector2(-650 - (leftDoor.GetComponent<RectTransform>().rect.width / 2),
 			                                                                      leftDoor.GetComponent<RectTransform>().anchoredPosition.y);
 			leftDoor.SetActive(false);
 			});
 
-		float pos1 = rightDoor.GetComponent<RectTransform>().anchoredPosition.x + distanceTotravel;
-		LeanTween.moveX(rightDoor.GetComponent<RectTransform>(), pos1, _TimeForAnimation).setOnComplete(() => {
+		float rightPos = rightDoor.GetComponent<RectTransform>().anchoredPosition.x + distanceTotravel;
+		LeanTween.moveX(rightDoor.GetComponent<RectTransform>(), rightPos, _TimeForAnimation).setOnComplete(() => {
 			rightDoor.GetComponent<RectTransform>().anchoredPosition = new Vector2(650 + (rightDoor.GetComponent<RectTransform>().rect.width / 2),
 			                                                                       rightDoor.GetComponent<RectTransform>().anchoredPosition.y);
 			rightDoor.SetActive(false);

@@ -25,14 +25,14 @@ public class PfGlobalNav : MonoBehaviour {
 			}
 		}
 
-		float tempY;
+		float restY;
 		public GameObject _PanelRef;
 
 		void Awake()
 		{
 				// The first base's height is the rest height for all tabs, so all bases are
 				// expected to share it.
-				tempY = _Base[0].transform.localPosition.y;
+				restY = _Base[0].transform.localPosition.y;
 		}
 
 		void OnEnable()
@@ -65,7 +65,7 @@ public class PfGlobalNav : MonoBehaviour {
 
 				LeanTween.scale( _Pivot[i], Vector3.one * 1.1f, 0.2f );
 
-				LeanTween.moveLocalY( _Base[i], tempY + 10f, 0f );
+				LeanTween.moveLocalY( _Base[i], restY + 10f, 0f );
 
 				_Shadow[i].effectColor = _Green;
 
@@ -76,7 +76,7 @@ public class PfGlobalNav : MonoBehaviour {
 				// Covers exactly three tabs; each array needs at least three entries.
 				for( int i = 0; i < 3; i++ )
 				{
-						LeanTween.moveLocalY( _Base[i], tempY, 0f );
+						LeanTween.moveLocalY( _Base[i], restY, 0f );
 
 						LeanTween.scale( _Pivot[i], Vector3.one, 0f );
 

@@ -84,16 +84,16 @@ public class UIScreen : MonoBehaviour
         if (_Parent == null)
             return;
 
-        string CurrScreenId = Id;
-        int Count = _Parent._Screens.Count;
-        for (int i = 0; i < Count; i++)
+        string currScreenId = Id;
+        int count = _Parent._Screens.Count;
+        for (int i = 0; i < count; i++)
         {
-            if (string.CompareOrdinal(_Parent._Screens[i].Id, CurrScreenId) == 0)
+            if (string.CompareOrdinal(_Parent._Screens[i].Id, currScreenId) == 0)
             {
                 _Parent._Screens[i].gameObject.SetActive(false);
                 if (_Parent._RememberHistory && _Parent._History.Count > 0)
                 {
-                    string lastOpened = _Parent._History.Pop();
+                    _Parent._History.Pop();
                     DisplayLastOpenedScreen();
                 }
             }
@@ -107,8 +107,8 @@ public class UIScreen : MonoBehaviour
     /// </summary>
     public virtual void ShowScreen(string id)
     {
-        int Count = _Screens.Count;
-        for (int i = 0; i < Count; i++)
+        int count = _Screens.Count;
+        for (int i = 0; i < count; i++)
         {
             if (string.CompareOrdinal(_Screens[i].Id, id) == 0)
             {
@@ -135,8 +135,8 @@ public class UIScreen : MonoBehaviour
     /// </summary>
     public void DisplayLastOpenedScreen()
     {
-        int Count = _Parent._Screens.Count;
-        for (int i = 0; i < Count; i++)
+        int count = _Parent._Screens.Count;
+        for (int i = 0; i < count; i++)
         {
             if (_Parent._History.Count > 0 &&
                 string.CompareOrdinal(_Parent._Screens[i].Id, _Parent._History.Peek()) == 0)
