@@ -65,22 +65,22 @@ public class GameUtility
         // completion step always writes the exact aTo.
         LeanTween.value(aText.gameObject, aFrom, aTo, aTime).setEase(LeanTweenType.easeOutQuad).
             setOnUpdate(
-            (float obj) =>
+            (float value) =>
             {
                 if (aIsCommaSeperated)
                 {
-                    aText.text = GetTextInInterantionalNumberSystem((long)obj);
+                    aText.text = GetTextInInterantionalNumberSystem((long)value);
                 }
                 else
                 {
-                    aText.text = ((long)obj).ToString();
+                    aText.text = ((long)value).ToString();
                 }
             })
             .setOnComplete(() =>
             {
                 if (aIsCommaSeperated)
                 {
-                    aText.text = GetTextInInterantionalNumberSystem(aTo); ;
+                    aText.text = GetTextInInterantionalNumberSystem(aTo);
                 }
                 else
                 {
@@ -89,30 +89,30 @@ public class GameUtility
             });
     }
 
-    public static void ScoreIncrementor(TextMeshProUGUI aText, string sPrefix, long aFrom, long aTo, float aTime = 1.0f, bool aIsCommaSeperated = true)
+    public static void ScoreIncrementor(TextMeshProUGUI aText, string aPrefix, long aFrom, long aTo, float aTime = 1.0f, bool aIsCommaSeperated = true)
     {
         LeanTween.value(aText.gameObject, aFrom, aTo, aTime).setEase(LeanTweenType.easeOutQuad).
             setOnUpdate(
-            (float obj) =>
+            (float value) =>
             {
                 if (aIsCommaSeperated)
                 {
-                    aText.text = sPrefix + GetTextInInterantionalNumberSystem((long)obj);
+                    aText.text = aPrefix + GetTextInInterantionalNumberSystem((long)value);
                 }
                 else
                 {
-                    aText.text = sPrefix + ((long)obj).ToString();
+                    aText.text = aPrefix + ((long)value).ToString();
                 }
             })
             .setOnComplete(() =>
             {
                 if (aIsCommaSeperated)
                 {
-                    aText.text = sPrefix + GetTextInInterantionalNumberSystem(aTo); ;
+                    aText.text = aPrefix + GetTextInInterantionalNumberSystem(aTo);
                 }
                 else
                 {
-                    aText.text = sPrefix + aTo.ToString();
+                    aText.text = aPrefix + aTo.ToString();
                 }
             });
     }  
@@ -120,22 +120,22 @@ public class GameUtility
     {
         LeanTween.value(aText.gameObject, aFrom, aTo, aTime).setEase(LeanTweenType.easeOutQuad).
             setOnUpdate(
-            (float obj) =>
+            (float value) =>
             {
                 if (aIsCommaSeperated)
                 {
-                    aText.text = GetTextInInterantionalNumberSystem((long)obj);
+                    aText.text = GetTextInInterantionalNumberSystem((long)value);
                 }
                 else
                 {
-                    aText.text = ((long)obj).ToString();
+                    aText.text = ((long)value).ToString();
                 }
             })
             .setOnComplete(() =>
             {
                 if (aIsCommaSeperated)
                 {
-                    aText.text = GetTextInInterantionalNumberSystem(aTo); ;
+                    aText.text = GetTextInInterantionalNumberSystem(aTo);
                 }
                 else
                 {
@@ -174,9 +174,8 @@ public class GameUtility
     /// </summary>
     public static int CurrentEpochTime()
     {
-        DateTime sCurrentDateTime = (new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc));
-        int sEpochTime = (int)(DateTime.UtcNow - sCurrentDateTime).TotalSeconds;
-        return sEpochTime;
+        DateTime epochStart = (new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc));
+        return (int)(DateTime.UtcNow - epochStart).TotalSeconds;
     }
 
     #region Formatting Long Values
@@ -192,22 +191,22 @@ public class GameUtility
         // gives 4. From 1e15 up, i runs past the suffix table and no suffix is added. A negative
         // value is sized by its digits alone.
         int i = (int)(Math.Log10(Math.Abs((double)aValue)) / 3);
-        double dblS = Math.Pow(10, i * 3);
+        double unit = Math.Pow(10, i * 3);
         // 999.95 of a unit and up would show as 1000.0, so 999999 takes the next suffix instead.
-        if (Math.Abs(aValue / dblS) >= 999.95 && i + 1 < suffix.Length)
+        if (Math.Abs(aValue / unit) >= 999.95 && i + 1 < suffix.Length)
         {
             i++;
-            dblS *= 1000;
+            unit *= 1000;
         }
         string result = string.Empty;
 
-        if ((aValue % dblS) == 0)
+        if ((aValue % unit) == 0)
         {
-            result = (aValue / dblS).ToString();
+            result = (aValue / unit).ToString();
         }
         else
         {
-            result = (aValue / dblS).ToString("F1");
+            result = (aValue / unit).ToString("F1");
         }
 
         if (i < suffix.Length)
