@@ -8,15 +8,15 @@ public class TweenEffects
 {
 	#region Variables
 	private GameObject mGameobject;
-	private float timeToAchieve;
-	private float destYpos;
+	private float mTimeToAchieve;
+	private float mDestYPos;
 	#endregion
 	#region Predefined Methods
 	public void EaseOutJerkStop (GameObject go, float destYPos, float t)
 	{
 		mGameobject = go;
-		timeToAchieve = t;
-		destYpos = destYPos;
+		mTimeToAchieve = t;
+		mDestYPos = destYPos;
 		// Drops 1.2 units below the target, then eases back over 0.4 seconds.
 		float aJerkedYPos = destYPos - 1.2f;
 		LeanTween.moveY (go, aJerkedYPos, t)
@@ -26,16 +26,16 @@ public class TweenEffects
 
 	private void OnCompleteEaseOutJerkStop ()
 	{
-		timeToAchieve = 0.4f;
-		LeanTween.moveY (mGameobject, destYpos, timeToAchieve).setEaseOutBack ()
+		mTimeToAchieve = 0.4f;
+		LeanTween.moveY (mGameobject, mDestYPos, mTimeToAchieve).setEaseOutBack ()
 			.setIgnoreTimeScale (true);
 	}
 
 	public void SlowEaseOutJerkStop (GameObject go, float destYPos, float t, bool aJerk = false)
 	{
 		mGameobject = go;
-		timeToAchieve = t;
-		destYpos = destYPos;
+		mTimeToAchieve = t;
+		mDestYPos = destYPos;
 		// Movement takes 0.9 seconds whatever t was passed.
 		t = 0.9f;
 		float aJerkedYPos = aJerk ? destYPos - 0.5f : destYPos;
@@ -55,8 +55,8 @@ public class TweenEffects
 
 	private void OnCompleteSlowEaseOutJerkStop ()
 	{
-		timeToAchieve = 1.6f;
-		LeanTween.moveY (mGameobject, destYpos, timeToAchieve).setEaseOutExpo ()
+		mTimeToAchieve = 1.6f;
+		LeanTween.moveY (mGameobject, mDestYPos, mTimeToAchieve).setEaseOutExpo ()
 			.setIgnoreTimeScale (true);
 	}
 	#endregion	
