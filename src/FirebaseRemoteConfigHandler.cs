@@ -18,7 +18,7 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
 
     private string _CurrVersionValue;
     private string _LastForceUpdateVersion;
-    private string _SystemMaintenanace;
+    private string _SystemMaintenance;
     private string _ForceUpdateText;
     private string _SkipUpdateText;
     public SettingsMenuLinks settingsMenuLinks;
@@ -29,7 +29,7 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
     private int[] LastVersionValueFromFirebase;
 
     public bool _isForceUpdateEnabled { get; private set; }
-    private bool isForceUpadteAllow = true;
+    private bool isForceUpdateAllowed = true;
 
     public string AdsData { get; private set; }
 
@@ -124,10 +124,10 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
 
         // The build type must be set before SetForceUpdateData below, because that method picks
         // its data section from BuildMeta's current build type.
-        string buildSpacemodifier = FirebaseRemoteConfig.GetValue("BuildSpaceModifier").StringValue;
+        string buildSpaceModifierJson = FirebaseRemoteConfig.GetValue("BuildSpaceModifier").StringValue;
        
-        BuildSpaceModifier buildSpaceModifier = JsonUtility.FromJson<BuildSpaceModifier>(buildSpacemodifier);
-        _SystemMaintenanace = FirebaseRemoteConfig.GetValue("config_System_Maintenance").StringValue;
+        BuildSpaceModifier buildSpaceModifier = JsonUtility.FromJson<BuildSpaceModifier>(buildSpaceModifierJson);
+        _SystemMaintenance = FirebaseRemoteConfig.GetValue("config_System_Maintenance").StringValue;
         // Only the entry whose Version exactly matches Application.version applies. If none
         // matches, the build type is left as it was.
         for (int i = 0; i < buildSpaceModifier.GameVersions.Length; i++)
@@ -177,8 +177,8 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
             }
         }
 
-        string ForceUpdateData = FirebaseRemoteConfig.GetValue("config_ForceUpdate").StringValue;
-        ForceUpdateData forceUpdateData = JsonUtility.FromJson<ForceUpdateData>(ForceUpdateData);
+        string forceUpdateJson = FirebaseRemoteConfig.GetValue("config_ForceUpdate").StringValue;
+        ForceUpdateData forceUpdateData = JsonUtility.FromJson<ForceUpdateData>(forceUpdateJson);
         SetForceUpdateData(forceUpdateData);
 
         // This runs after SetForceUpdateData because it parses _CurrVersionValue, which that
@@ -245,7 +245,7 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
                 Debug.Log("Remote data loaded and ready (last fetch time {0}).");
                 ParseFetchedData();
                 onComplete(true);
-                Debug.LogError(_CurrVersionValue + " App Version :" + Application.version + " _isForceUpdateEnabled :" + _isForceUpdateEnabled + " sysMaintenance :" + _SystemMaintenanace+" ADsData "+ AdsData);
+                Debug.LogError(_CurrVersionValue + " App Version :" + Application.version + " _isForceUpdateEnabled :" + _isForceUpdateEnabled + " sysMaintenance :" + _SystemMaintenance+" ADsData "+ AdsData);
                 break;
             case LastFetchStatus.Failure:
                 switch (info.LastFetchFailureReason)
@@ -344,28 +344,28 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
         switch (GetCompareValue(FireBaseValue[index], AppValue[index]))
         {
             case 0:
-                isForceUpadteAllow = true;
+                isForceUpdateAllowed = true;
                 break;
             case 1:
-                isForceUpadteAllow = false;
+                isForceUpdateAllowed = false;
                 break;
             case 2:
                 index = index + 1;
                 if (index < FireBaseValue.Length && index < AppValue.Length)
                 {
                     // The recursive result is not read. The outcome travels back through the
-                    // isForceUpadteAllow field, which this call sets before the outer return.
+                    // isForceUpdateAllowed field, which this call sets before the outer return.
                     CheckForceUpdateAllow(FireBaseValue, AppValue, index);
                 }
                 else
                 {
                     if (index < FireBaseValue.Length)
                     {
-                        isForceUpadteAllow = true;
+                        isForceUpdateAllowed = true;
                     }
                     else
                     {
-                        isForceUpadteAllow = false;
+                        isForceUpdateAllowed = false;
                     }
                 }
                 break;
@@ -373,7 +373,7 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
                 break;
         }
 
-        return isForceUpadteAllow;
+        return isForceUpdateAllowed;
     }
 
     private int GetCompareValue(int x, int y)
@@ -422,7 +422,7 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
        // one. The last-update version is never consulted here.
        bool isForceUpdateAllow=  Instance.CheckForceUpdateAllow(Instance.GetFirebaseCurrForceUpdateValues(), Instance.getApplicationVersion(), 0);
         Debug.LogError("(SystemInfo.deviceUniqueIdentifier:" + SystemInfo.deviceUniqueIdentifier);
-        systemUnderMaintenanceObject = JsonUtility.FromJson<SystemUnderMaintenanceObject>(_SystemMaintenanace);
+        systemUnderMaintenanceObject = JsonUtility.FromJson<SystemUnderMaintenanceObject>(_SystemMaintenance);
 
 
         // Only the Android section of the maintenance object is read, whatever the platform.
@@ -441,15 +441,14 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
             {
                 // Hiding the close button leaves OK as the only way out, and OK opens the store
                 // page.
-                var genericPopup = PopupManager.Instance.ShowPopup("GenericPopup", "UPDATE", "New update available, please update", OnForcedUpdateOkClicked) as GenericPopup;
+                var genericPopup = PopupManager.Instance.ShowPopup("GenericPopup", "UPDATE", "New update available, please update", OnForcedUpdateOkClicked);
 
                 genericPopup.GetComponent<GenericPopup>().HideCloseButton();
             }
             else if (SysMaint)
             {
-                SystemUnderMaintenancePopup genericPopup = PopupManager.Instance.ShowPopup("pfSystemUnderMaintenance", systemUnderMaintenanceObject.SystemUnderMaintenance.Android.Popup_Title,
-                        systemUnderMaintenanceObject.SystemUnderMaintenance.Android.Popup_Des, OnForcedUpdateOkClicked)
-                        as SystemUnderMaintenancePopup;
+                PopupManager.Instance.ShowPopup("pfSystemUnderMaintenance", systemUnderMaintenanceObject.SystemUnderMaintenance.Android.Popup_Title,
+                        systemUnderMaintenanceObject.SystemUnderMaintenance.Android.Popup_Des, OnForcedUpdateOkClicked);
 
 
                 // Devices listed in the maintenance DeviceIds see the popup and still get the
@@ -516,7 +515,7 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
 
     public string GetSystemUpdateMessage()
     {
-        return _SystemMaintenanace;
+        return _SystemMaintenance;
     }
 
     public string GetForceUpdateMessage()
