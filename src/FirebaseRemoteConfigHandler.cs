@@ -614,10 +614,10 @@ public class VersionDetails
     public string Version;
     public string Default_BuildSpace;
     public string Default_PreviewOrLive;
-    public Details_1[] Details;
+    public DeviceDetails[] Details;
 }
 [Serializable]
-public class Details_1
+public class DeviceDetails
 {
     public string PointToSpace;
     public string PreviewOrLive;
@@ -643,7 +643,7 @@ public class SettingsMenuLinksDetails
 [Serializable]
 public class SystemUnderMaintenanceObject
 {
-    public SystemUnderMaintenance1 SystemUnderMaintenance;
+    public SystemUnderMaintenancePlatform SystemUnderMaintenance;
 }
 
 [Serializable]

@@ -5,7 +5,7 @@ using System;
 /// platform; only the Android entry is read.
 /// </summary>
 [Serializable]
-public class SystemUnderMaintenance1
+public class SystemUnderMaintenancePlatform
 {
     public SystemUnderMaintenanceData Android;
 }
