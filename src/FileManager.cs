@@ -173,18 +173,18 @@ public class FileManager : MonoBehaviour
 
     public bool GetDownloadStatus(CMSUtility.FileDownloadCheckPoint aCheckPoint)
     {
-        bool aIsStatus = false;
+        bool isDownloaded = false;
         switch (aCheckPoint)
         {
             case CMSUtility.FileDownloadCheckPoint.eGameLaunchCheckPoint:
-                aIsStatus = mIsLaunchFileDownloaded;
+                isDownloaded = mIsLaunchFileDownloaded;
                 break;
             case CMSUtility.FileDownloadCheckPoint.ePetScreenCheckPoint:
-                aIsStatus = mIsPetDataFileDownloaded;
+                isDownloaded = mIsPetDataFileDownloaded;
                 break;
         }
 
-        return aIsStatus;
+        return isDownloaded;
     }
 
     private void SetDownloadStatus(CMSUtility.FileDownloadCheckPoint aCheckPoint, bool aIsStatus)
@@ -205,8 +205,7 @@ public class FileManager : MonoBehaviour
     {
         string decrypt = string.Empty;
 
-        string bFilePath = string.Empty;
-        bFilePath = _baseBalancingPath + filePath;
+        string bFilePath = _baseBalancingPath + filePath;
         bFilePath = Path.Combine(bFilePath, fileName);
         bool found = File.Exists(bFilePath);
 
@@ -216,10 +215,9 @@ public class FileManager : MonoBehaviour
         }
         else
         {
-            string temp = string.Empty;
-            temp = @"platform_android/balancingfiles";
+            string folder = @"platform_android/balancingfiles";
 
-            string path = Path.Combine(Application.streamingAssetsPath, temp + filePath + "/" + fileName);
+            string path = Path.Combine(Application.streamingAssetsPath, folder + filePath + "/" + fileName);
 
             WWW wwwReq = new WWW(path);
             yield return wwwReq;
@@ -267,9 +265,8 @@ public class FileManager : MonoBehaviour
         }
         else
         {
-            string temp = string.Empty;
-            temp = @"platform_android/balancingfiles";
-            string path = Path.Combine(Application.streamingAssetsPath, temp + filePath + "/" + fileName);
+            string folder = @"platform_android/balancingfiles";
+            string path = Path.Combine(Application.streamingAssetsPath, folder + filePath + "/" + fileName);
 
             WWW wwwReq = new WWW(path);
 
@@ -313,8 +310,8 @@ public class FileManager : MonoBehaviour
         }
         else
         {
-            string temp = @"platform_android/Asset";
-            string path = Path.Combine(Application.streamingAssetsPath, temp + filePath + "/nofile.png");
+            string folder = @"platform_android/Asset";
+            string path = Path.Combine(Application.streamingAssetsPath, folder + filePath + "/nofile.png");
 
             WWW wwwReq = new WWW(path);
             Debug.Log(path);
@@ -338,15 +335,15 @@ public class FileManager : MonoBehaviour
             yield break;
         }
 
-        string aFilePath = _baseAssetPath + aName;
+        string filePath = _baseAssetPath + aName;
 
-        if (File.Exists(aFilePath))
+        if (File.Exists(filePath))
         {
-            string str = File.ReadAllText(aFilePath);
+            string str = File.ReadAllText(filePath);
             byte[] imageData = System.Convert.FromBase64String(str);
             tex.LoadImage(imageData);
 
-            Debug.Log("<color=blue><b>Downloading from " + aFilePath + "</b></color>");
+            Debug.Log("<color=blue><b>Downloading from " + filePath + "</b></color>");
             tex.name = aName;
             responseCallBack.Invoke(tex);
 
@@ -360,7 +357,7 @@ public class FileManager : MonoBehaviour
             string downloadPath = _BaseURL + _GameName + "/" + mPlatform.ToString().ToLower() + "/ver" + _GameVersion + "/Assets/" + aName;
 
             Debug.Log("<color=blue><b>Downloading from " + downloadPath + "</b></color>");
-            StartCoroutine(CMSUtility.MonoBehaviourSingleton<CMSUtility.DownloadManager>.Instance._DownloadOnDemand(aName, downloadPath, saveLocally, aFilePath,
+            StartCoroutine(CMSUtility.MonoBehaviourSingleton<CMSUtility.DownloadManager>.Instance._DownloadOnDemand(aName, downloadPath, saveLocally, filePath,
                 delegate (byte[] bytes, string errorMessage)
                 {
                     if (string.IsNullOrEmpty(errorMessage))
@@ -392,13 +389,13 @@ public class FileManager : MonoBehaviour
     public IEnumerator GetDefaultImage(string name, Action<Texture> responseCallBack, string aPath = null)
     {
         Texture2D tex = new Texture2D(0, 0);
-        string temp = string.Empty;
+        string folder = string.Empty;
         if (string.IsNullOrEmpty(aPath))
-            temp = @"platform_android/Asset";
+            folder = @"platform_android/Asset";
         else
-            temp = aPath;
+            folder = aPath;
 
-        string path = Path.Combine(Application.streamingAssetsPath, temp + "/" + name);
+        string path = Path.Combine(Application.streamingAssetsPath, folder + "/" + name);
         Debug.Log("<color=blue>" + path + "</color>");
 
         WWW wwwReq = new WWW(path);
@@ -455,22 +452,22 @@ public class FileManager : MonoBehaviour
 
     void ReplaceOldFiles()
     {
-        int regionIndex = 0;
+        int fileIndex = 0;
         for (int i = CMSUtility.MonoBehaviourSingleton<CMSUtility.DownloadManager>.Instance.tempFilePaths.Count; i != 0; i--)
         {
-            string fileTobeReplaced = CMSUtility.MonoBehaviourSingleton<CMSUtility.DownloadManager>.Instance.tempFilePaths[regionIndex].Replace("@#$$@###", string.Empty);
+            string fileTobeReplaced = CMSUtility.MonoBehaviourSingleton<CMSUtility.DownloadManager>.Instance.tempFilePaths[fileIndex].Replace("@#$$@###", string.Empty);
 
             if (File.Exists(fileTobeReplaced))
             {
                 File.Delete(fileTobeReplaced);
             }
 
-            if (File.Exists(CMSUtility.MonoBehaviourSingleton<CMSUtility.DownloadManager>.Instance.tempFilePaths[regionIndex]))
+            if (File.Exists(CMSUtility.MonoBehaviourSingleton<CMSUtility.DownloadManager>.Instance.tempFilePaths[fileIndex]))
             {
-                File.Move(CMSUtility.MonoBehaviourSingleton<CMSUtility.DownloadManager>.Instance.tempFilePaths[regionIndex], fileTobeReplaced);
+                File.Move(CMSUtility.MonoBehaviourSingleton<CMSUtility.DownloadManager>.Instance.tempFilePaths[fileIndex], fileTobeReplaced);
             }
 
-            regionIndex++;
+            fileIndex++;
         }
 
         CMSUtility.MonoBehaviourSingleton<CMSUtility.DownloadManager>.Instance.tempFilePaths.Clear();

@@ -12,11 +12,9 @@ public class ForceUpdateCheck : MonoBehaviour
 
     public bool CheckVersion()
     {
-        float aVersion = PlayerPrefs.GetFloat("REQ_VERSION");
+        float requiredVersion = PlayerPrefs.GetFloat("REQ_VERSION");
 
-        float version = _Version;
-
-        if (aVersion > version)
+        if (requiredVersion > _Version)
         {
             StartCoroutine(ShowUpdatePopUp());
             return false;//popup ui

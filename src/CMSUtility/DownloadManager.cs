@@ -157,7 +157,7 @@ namespace CMSUtility
 
                     try
                     {
-                        FileData[] fileData = JsonHelper.FromJson<FileData>(json);
+                        JsonHelper.FromJson<FileData>(json);
                     }
                     catch (Exception aEx)
                     {
@@ -167,11 +167,11 @@ namespace CMSUtility
                 }
             }
 
-            Instance._mStartSync(json);
+            Instance.StartSync(json);
             yield return new WaitForSeconds(0);
         }
 
-        public void _mStartSync(string json)
+        public void StartSync(string json)
         {
             FillFileNameHolderList();
             mStatus = "Veryfing files..";
