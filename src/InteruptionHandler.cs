@@ -55,7 +55,7 @@ public class InteruptionHandler : MonoBehaviour
     {
         mIsPopupShown = true;
         GenericPopup lPopup = PopupManager.Instance.ShowPopup("GenericPopup", "NO INTERNET",
-            "No internet connection. Please check your connection and try again.", OnPopupResult) as GenericPopup;
+            "No internet connection. Please check your connection and try again.", OnPopupResult);
         lPopup.SetButtonText(type == IntreputionTYPE.NONE ? "OK" : "RETRY");
     }
 

@@ -20,7 +20,7 @@ public class LoggedNewUser : MonoBehaviour
             I2Utility.Instance.GetTermValue("DES_SESSION_TERMINATED"), (aResult)=>{
 
                 Application.Quit();
-            }, true) as GenericPopup;
+            }, true);
 
             gp.SetButtonText("QUIT");
 

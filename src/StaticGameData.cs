@@ -101,9 +101,9 @@ public class StaticGameData : MonoBehaviour
     {
         StartCoroutine(FileManager.Instance.GetFileData(string.Empty, _GlobalDBURL + ".json", _Encrypted, (string str) =>
         {
-            GlobalData[] sSlotCardList = JsonHelper.FromJson<GlobalData>(str);
+            GlobalData[] globalDataRows = JsonHelper.FromJson<GlobalData>(str);
             // Only the first row of the global file is used.
-            mGlobalDataInstance = sSlotCardList[0];
+            mGlobalDataInstance = globalDataRows[0];
         }));
     }
 
@@ -159,8 +159,8 @@ public class StaticGameData : MonoBehaviour
 
         StartCoroutine(FileManager.Instance.GetFileData(string.Empty, aThemeName + ".json", _Encrypted, (string str) =>
         {
-            ThemeData[] sSlotCardList = JsonHelper.FromJson<ThemeData>(str);
-            td = sSlotCardList[0];
+            ThemeData[] themeDataRows = JsonHelper.FromJson<ThemeData>(str);
+            td = themeDataRows[0];
 
             // Two requests for the same theme made before it is cached can both finish, and this
             // check keeps the first one.
@@ -211,10 +211,10 @@ public class StaticGameData : MonoBehaviour
 
     public CardSetData GetCardSet(int aId)
     {
-        CardSetData aSetData = null;
-        if (_DictCardSetData.TryGetValue(aId, out aSetData))
+        CardSetData setData = null;
+        if (_DictCardSetData.TryGetValue(aId, out setData))
         {
-            return aSetData;
+            return setData;
         }
 
         return null;
@@ -226,16 +226,16 @@ public class StaticGameData : MonoBehaviour
     /// </summary>
     public CardsData GetCardData(int aSetId, int aCardId)
     {
-        CardSetData aSetData = GetCardSet(aSetId);
+        CardSetData setData = GetCardSet(aSetId);
 
-        if (null == aSetData)
+        if (null == setData)
             return null;
 
-        for (int i = 0; i < aSetData._ListCardsData.Count; i++)
+        for (int i = 0; i < setData._ListCardsData.Count; i++)
         {
-            if (aCardId == aSetData._ListCardsData[i]._CardId)
+            if (aCardId == setData._ListCardsData[i]._CardId)
             {
-                return aSetData._ListCardsData[i];
+                return setData._ListCardsData[i];
             }
         }
 

@@ -153,32 +153,32 @@ namespace Mango
 			for(int i = 0; i < aData.Count; ++i)
 			{
 				String lJson = aData[i].JSON;
-				ATTACK_DETAILS _BotLevelData = (ATTACK_DETAILS)JsonUtility.FromJson(lJson, typeof(ATTACK_DETAILS));
+				ATTACK_DETAILS lAttackDetails = (ATTACK_DETAILS)JsonUtility.FromJson(lJson, typeof(ATTACK_DETAILS));
 				// Result and reward are overwritten on each pass, so the last entry in aData wins.
-				_AttackResult = _BotLevelData.ATTACK_RESULT;
-				_AttackReward = _BotLevelData.ATTACK_REWARD;
+				_AttackResult = lAttackDetails.ATTACK_RESULT;
+				_AttackReward = lAttackDetails.ATTACK_REWARD;
 				// A bot id replaces the server name and id on every entry, letting a chosen bot be
 				// shown under its own identity.
 				if(aBotId != string.Empty)
 				{
-					_BotLevelData.NAME = aName;
-					_BotLevelData.ID = aBotId;
+					lAttackDetails.NAME = aName;
+					lAttackDetails.ID = aBotId;
 				}
-				_EnemiesAttackData.Add(_BotLevelData);
+				_EnemiesAttackData.Add(lAttackDetails);
 			}
 			// Slot 0 of _AttackOnlyData is reserved for the current attack target, so the old one
 			// is dropped before the new one is put there.
 			if(_AttackOnlyData != null && _AttackOnlyData.Count > 0)
 			_AttackOnlyData.RemoveAt(0);
-			AttackRaidData _AttackRaidData = new AttackRaidData();
-			_AttackRaidData.BotID = _EnemiesAttackData[0].ID;
-            _AttackRaidData.DP = _EnemiesAttackData[0].DP;
-            _AttackRaidData.ID = "ATTACK";
-		 	_AttackRaidData.UID = -1;
-			_AttackRaidData.RaiderName = _EnemiesAttackData[0].NAME;
+			AttackRaidData lAttackTarget = new AttackRaidData();
+			lAttackTarget.BotID = _EnemiesAttackData[0].ID;
+            lAttackTarget.DP = _EnemiesAttackData[0].DP;
+            lAttackTarget.ID = "ATTACK";
+		 	lAttackTarget.UID = -1;
+			lAttackTarget.RaiderName = _EnemiesAttackData[0].NAME;
 			// Every attack target entry gets a fixed star count of 25.
-			_AttackRaidData.StarCount = 25;
-			_AttackOnlyData.Insert(0, _AttackRaidData);
+			lAttackTarget.StarCount = 25;
+			_AttackOnlyData.Insert(0, lAttackTarget);
 			 // _EnemySelectedIndex must be a valid index into the freshly rebuilt list, or this
 			 // throws.
 			 ProfileManager.Instance.AssignEnemyThemeData(ProfileManager.ScreenType.EnemyAttack, _EnemiesAttackData[_EnemySelectedIndex].LEVEL);
