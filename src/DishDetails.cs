@@ -346,11 +346,11 @@ public class DishDetails : MonoBehaviour {
                     ProfileManager.Instance._UserProfile._UserScriptData._EnemiesAttackData[0].DISH_STATUS, (isStatusChange) => {
                     if (isStatusChange) {
                         Debug.Log ("Status Change");
-                        GenericPopup gp = PopupManager.Instance.ShowPopup ("GenericPopup", I2Utility.Instance.GetTermValue ("TITLE_DISH_STATUS_INFO"), I2Utility.Instance.GetTermValue ("DES_DISH_STATUS"), (int aResult) => {
+                        PopupManager.Instance.ShowPopup ("GenericPopup", I2Utility.Instance.GetTermValue ("TITLE_DISH_STATUS_INFO"), I2Utility.Instance.GetTermValue ("DES_DISH_STATUS"), (int aResult) => {
                             RestaurantManager.Instance.BuildRestaurent ();
                             PopupManager.Instance.Hide (true);
 
-                        }, true) as GenericPopup;
+                        }, true);
 
                     } else {
                         UpgradeManager._DamageTapped (_Index);

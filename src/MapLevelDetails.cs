@@ -29,8 +29,7 @@ public class MapLevelDetails : MonoBehaviour
 		}
 
 		// Season label and theme name are both looked up in the current language.
-		LocalizeKey themeKey = (LocalizeKey)System.Enum.Parse(typeof(LocalizeKey), LocalizeKey.K_Season.ToString());
-		string themeValue = I2Utility.Instance.GetTermValue(themeKey.ToString());
+		string themeValue = I2Utility.Instance.GetTermValue(LocalizeKey.K_Season.ToString());
 		// levelNo is zero-based and must index _ThemeOrderDataList. Parse throws if no LocalizeKey
 		// member matches "K_" plus the theme.
 		string postfix     = "K_" + StaticGameData.Instance._ThemeOrderDataList[levelNo].ToString();

@@ -340,7 +340,7 @@ public class Raider : MonoBehaviour
         {
             GenericPopup popup = PopupManager.Instance.ShowPopup("PfConnectFBPopup",
                                                           I2Utility.Instance.GetTermValue(LocalizeKey.K_FB_CONNECT_BRAG_TITLE.ToString()),
-                                                            I2Utility.Instance.GetTermValue(LocalizeKey.K_FB_CONNECT_BRAG_INFO.ToString()), ResultConnectFBPopup, false) as GenericPopup;
+                                                            I2Utility.Instance.GetTermValue(LocalizeKey.K_FB_CONNECT_BRAG_INFO.ToString()), ResultConnectFBPopup, false);
             popup.SetButtonText(I2Utility.Instance.GetTermValue(LocalizeKey.K_LOGIN_WITH_FACEBOOK.ToString()), null, null, null);
         }
         else if (aResult == 2)

@@ -375,7 +375,6 @@ public class RestaurantManager : MonoBehaviour
 
     IEnumerator LoadItems()
     {
-        string restaurantText = null;
         // LeaderBoardRestaurant is caught by this first branch, so the leaderboard branch below
         // never runs; a leaderboard view shows the top bar, the avatar and leaves dish points as
         // they were.
@@ -385,7 +384,6 @@ public class RestaurantManager : MonoBehaviour
             _RestaurantItems.SetActive(true);
             _AttackItems.SetActive(true);
             _UserAvatar.SetActive(true);
-            restaurantText = "GameItemLevel";
 
             
             for (int i = 0; i < mTempThemeData._RestaurantDishDetail.Count; i++)
@@ -400,7 +398,6 @@ public class RestaurantManager : MonoBehaviour
             _AttackItems.SetActive(true);
             _UserAvatar.SetActive(false);
             _DishPoints.SetActive(false);
-            restaurantText = "GameItemLevel";
             
             for (int i = 0; i < mTempThemeData._RestaurantDishDetail.Count; i++)
             {
@@ -748,12 +745,12 @@ public class RestaurantManager : MonoBehaviour
     {
         if (isSuccessfull)
         {
-            GenericPopup aPopup = PopupManager.Instance.ShowPopup("GenericPopup", "SUCCESS", "You have recieved " + IronSourceVideoAdsWrapper.Instance.iCoinReward + " coins.", PopUpSuccessResponse, true) as GenericPopup;
+            GenericPopup aPopup = PopupManager.Instance.ShowPopup("GenericPopup", "SUCCESS", "You have recieved " + IronSourceVideoAdsWrapper.Instance.iCoinReward + " coins.", PopUpSuccessResponse, true);
             aPopup.SetButtonText(I2Utility.Instance.GetTermValue("BUTTON_COLLECT"));
         }
         else
         {
-            GenericPopup aPopup = PopupManager.Instance.ShowPopup("GenericPopup", "FAILED", "Something went wrong.", PopUpFailedResponse, true) as GenericPopup;
+            GenericPopup aPopup = PopupManager.Instance.ShowPopup("GenericPopup", "FAILED", "Something went wrong.", PopUpFailedResponse, true);
             aPopup.SetButtonText(I2Utility.Instance.GetTermValue("BUTTON_OKAY"));
         }
     }
@@ -811,7 +808,7 @@ public class RestaurantManager : MonoBehaviour
         GenericPopup aPopup = PopupManager.Instance.ShowPopup("GenericPopup", titleText, desText, (int result) =>
         {
             PopupManager.Instance.HideAll(false);
-        }, true) as GenericPopup;
+        }, true);
         aPopup.SetButtonText(I2Utility.Instance.GetTermValue("BUTTON_OKAY"));
     }
 }

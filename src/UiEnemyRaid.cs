@@ -72,7 +72,7 @@ public class UiEnemyRaid : UIScreen
 	{
 		// Replaces the prefab reference with a scene instance under the raid items, so later
 		// SetActive calls act on the copy. Start runs once, so only one copy is made.
-		_PfCoinEffect = GameObject.Instantiate(_PfCoinEffect, _2DRaidItems.transform) as GameObject;
+		_PfCoinEffect = GameObject.Instantiate(_PfCoinEffect, _2DRaidItems.transform);
 		_PfCoinEffect.SetActive(false);
 	}
 	

@@ -148,7 +148,7 @@ public class UpgradeManager : MonoBehaviour
                 string lTitle = I2Utility.Instance.GetTermValue("TITLE_NO_ENOUGH_COINS");
                 string lDesc = I2Utility.Instance.GetTermValue("DES_NO_ENOUGH_COINS");
 
-                var popup = PopupManager.Instance.ShowPopup("GenericPopup", lTitle, lDesc, ResultOnNotEnough, true) as GenericPopup;
+                var popup = PopupManager.Instance.ShowPopup("GenericPopup", lTitle, lDesc, ResultOnNotEnough, true);
                 popup.SetButtonText(I2Utility.Instance.GetTermValue("BUTTON_WATCH_AD"));
             }
         }
@@ -182,7 +182,7 @@ public class UpgradeManager : MonoBehaviour
             string lTitle = I2Utility.Instance.GetTermValue("TITLE_GENERAL_SUCCESS");
             string lDesc = I2Utility.Instance.InsertValueInString(I2Utility.Instance.GetTermValue("DES_REWARD_COINS"), IronSourceVideoAdsWrapper.Instance.iCoinReward.ToString());
 
-            var popup = PopupManager.Instance.ShowPopup("GenericPopup", lTitle, lDesc, PopUpSuccessResponse, true) as GenericPopup;
+            var popup = PopupManager.Instance.ShowPopup("GenericPopup", lTitle, lDesc, PopUpSuccessResponse, true);
             popup.SetButtonText(I2Utility.Instance.GetTermValue("BUTTON_COLLECT"));
 
         }
@@ -191,7 +191,7 @@ public class UpgradeManager : MonoBehaviour
             string lTitle = I2Utility.Instance.GetTermValue("TITLE_GENERAL_FAIL");
             string lDesc = I2Utility.Instance.GetTermValue("DES_GENERAL_ERROR");
 
-            var popup = PopupManager.Instance.ShowPopup("GenericPopup", lTitle, lDesc, PopUpFailedResponse, true) as GenericPopup;
+            var popup = PopupManager.Instance.ShowPopup("GenericPopup", lTitle, lDesc, PopUpFailedResponse, true);
             popup.SetButtonText(I2Utility.Instance.GetTermValue("BUTTON_OKAY"));
         }
 
@@ -247,7 +247,7 @@ public class UpgradeManager : MonoBehaviour
 
         // A failed ad closes every popup, which also takes down the store popup left open
         // underneath.
-        var popup = PopupManager.Instance.ShowPopup("GenericPopup", lTitle, lDesc, (result) => { PopupManager.Instance.HideAll(false); return; }, true) as GenericPopup;
+        var popup = PopupManager.Instance.ShowPopup("GenericPopup", lTitle, lDesc, (result) => { PopupManager.Instance.HideAll(false); return; }, true);
         popup.SetButtonText(I2Utility.Instance.GetTermValue("BUTTON_OKAY"));
     }
 
@@ -329,13 +329,13 @@ public class UpgradeManager : MonoBehaviour
                 {
                     isUpdateSuccess = false;
                     Debug.Log("DISH STATUS CHANGE  WHILE UPDATING");
-                    var popup = PopupManager.Instance.ShowPopup("GenericPopup",
+                    PopupManager.Instance.ShowPopup("GenericPopup",
                         I2Utility.Instance.GetTermValue("TITLE_DISH_STATUS_INFO"),
                         I2Utility.Instance.GetTermValue("DES_DISH_STATUS"),
                         aResult =>
                         {
                             PopupManager.Instance.Hide(false);
-                        }, true) as GenericPopup;
+                        }, true);
                 }
 
                 if (ProfileManager._CoinUpdate != null)
@@ -668,8 +668,6 @@ public class UpgradeManager : MonoBehaviour
 
             yield return new WaitUntil(() => RatBackJump._IsThrowCompleted == true);
 
-            int currDishLevel = ProfileManager.Instance._UserProfile._UserScriptData.DishLevel(aIndex);
-
             // DamageDone lowers the enemy dish level by one and marks it damaged. The spoiled
             // sprite above is only for display.
             DamageDone(aIndex);
@@ -924,7 +922,6 @@ public class UpgradeManager : MonoBehaviour
     private bool IsShieldPetActive()
     {
         bool petShield = PlayerPrefsPlus.GetBool("ENEMY_SHIELDPET", false);
-        int petShieldLevel = PlayerPrefsPlus.GetInt("ENEMY_SHIELDPET_LEVEL", 1);
         if (petShield)
         {
             return true;
@@ -965,7 +962,7 @@ public class UpgradeManager : MonoBehaviour
             var popUp = PopupManager.Instance.ShowPopup("PfConnectFBPopup",
                 I2Utility.Instance.GetTermValue(LocalizeKey.K_FB_CONNECT_BRAG_TITLE.ToString()),
                 I2Utility.Instance.GetTermValue(LocalizeKey.K_FB_CONNECT_BRAG_INFO.ToString()),
-                ResultConnectFBPopup, false) as GenericPopup;
+                ResultConnectFBPopup, false);
             popUp.SetButtonText(I2Utility.Instance.GetTermValue(LocalizeKey.K_LOGIN_WITH_FACEBOOK.ToString()));
 
         }
