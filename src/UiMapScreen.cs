@@ -160,36 +160,34 @@ public class UiMapScreen : MonoBehaviour
         }
     }
 
-    private void CreateObject(Vector3 tempPos)
+    private void CreateObject(Vector3 position)
     {
-        GameObject TempIcon = Instantiate(m_iconPrefab);
-        TempIcon.transform.SetParent(m_IconParent);
-        TempIcon.transform.localPosition = tempPos;
-        TempIcon.transform.localScale = Vector3.one;
+        GameObject icon = Instantiate(m_iconPrefab);
+        icon.transform.SetParent(m_IconParent);
+        icon.transform.localPosition = position;
+        icon.transform.localScale = Vector3.one;
         // Random.Range with int bounds excludes 4, so m_iconSprite needs at least four sprites.
-        TempIcon.GetComponent<Image>().sprite = m_iconSprite[Random.Range(0, 4)];
+        icon.GetComponent<Image>().sprite = m_iconSprite[Random.Range(0, 4)];
 
     }
 
     private void CreateLevel()
     {
-        SpriteAtlas mapIconAtlas = null;
         // Levels exist only after the atlas callback runs, and with no atlas none are created.
         // SetPositionWithLevel and ResetLevel rely on child order under m_LevelParent matching the
         // level index.
-        StartCoroutine(ResourceManager.Instance.GetAtlas(_assetBundleName, _atlasName, (SpriteAtlas t) =>
+        StartCoroutine(ResourceManager.Instance.GetAtlas(_assetBundleName, _atlasName, (SpriteAtlas mapIconAtlas) =>
         {
-            if (t != null)
+            if (mapIconAtlas != null)
             {
-                mapIconAtlas = t;
                 Vector3 postion = Vector3.zero;
                 postion.y = 450;
                 for (int i = 0; i < _TotalNoOfLevel; i++)
                 {
-                    GameObject Temp = Instantiate(m_LevelPrefab);
-                    Temp.transform.SetParent(m_LevelParent);
-                    Temp.transform.localPosition = postion;
-                    Temp.transform.localScale = Vector3.one;
+                    GameObject levelObject = Instantiate(m_LevelPrefab);
+                    levelObject.transform.SetParent(m_LevelParent);
+                    levelObject.transform.localPosition = postion;
+                    levelObject.transform.localScale = Vector3.one;
 
                     Sprite mapIcon = null;
 
@@ -201,11 +199,11 @@ public class UiMapScreen : MonoBehaviour
                     // Indices below the player's level get false, which is the same set ResetLevel
                     // unlocks.
                     if (i < ProfileManager.Instance._UserProfile._UserScriptData._PlayerLevel)
-                        Temp.GetComponent<MapLevelDetails>().SetLevelDetails(i, mapIcon, false);
+                        levelObject.GetComponent<MapLevelDetails>().SetLevelDetails(i, mapIcon, false);
                     else
-                        Temp.GetComponent<MapLevelDetails>().SetLevelDetails(i, mapIcon, true);
+                        levelObject.GetComponent<MapLevelDetails>().SetLevelDetails(i, mapIcon, true);
 
-                    postion.y += 1000;
+                    postion.y += posGap;
                 }
             }
             else
@@ -236,15 +234,15 @@ public class UiMapScreen : MonoBehaviour
         m_rTransform.localPosition = new Vector3(0, (_TotalNoOfLevel - level) * posGap, 0);
 
         yield return new WaitForEndOfFrame();
-        Vector3 tempPos = Vector3.zero;
-        tempPos.y = 30;
+        Vector3 scrollStep = Vector3.zero;
+        scrollStep.y = 30;
 
         // Scrolls 30 units per frame until 1000 units are covered. That takes 34 frames and ends
         // 1020 below the start.
-        float maxMove = m_rTransform.localPosition.y - 1000;
+        float maxMove = m_rTransform.localPosition.y - posGap;
         while (maxMove < m_rTransform.localPosition.y)
         {
-            m_rTransform.localPosition = m_rTransform.localPosition - tempPos;
+            m_rTransform.localPosition = m_rTransform.localPosition - scrollStep;
             yield return null;
         }
 
