@@ -86,9 +86,9 @@ public class MapLevelDetails : MonoBehaviour
 	/// <summary>
 	/// Only false acts; true leaves the current look and m_IsLock unchanged.
 	/// </summary>
-	public void SetLock(bool b)
+	public void SetLock(bool isLock)
 	{
-		if (b == false)
+		if (isLock == false)
         {
 		    m_RestroIcon.material = null;
 		    m_IsLock = false;

@@ -91,27 +91,27 @@ public class UiUpgradeScreens : UIScreen
 
     private void ChangeUpgradeTilesStatus()
     {
-        var _count = _Tiles.Count;
+        var tileCount = _Tiles.Count;
 
-        for (int k = 0; k < _count; k++)
+        for (int k = 0; k < tileCount; k++)
         {
-            int maxStarIndex = ProfileManager.Instance._UserProfile._UserLoginData._DishInfo[k].UpgradeCosts.Length;
+            int starCount = ProfileManager.Instance._UserProfile._UserLoginData._DishInfo[k].UpgradeCosts.Length;
             
-            int _CurrentStar = ProfileManager.Instance._UserProfile._UserScriptData.DishLevel(k);
+            int currentStar = ProfileManager.Instance._UserProfile._UserScriptData.DishLevel(k);
             // Level 0 shows the target image and cost without a button. Levels at or past the cost
             // count show "Completed!" without a button.
-            if (_CurrentStar == 0)
+            if (currentStar == 0)
             {
-                _Tiles[k].ChangeUIStatus(k, _CurrentStar, maxStarIndex, false, true, false, true, true);
+                _Tiles[k].ChangeUIStatus(k, currentStar, starCount, false, true, false, true, true);
             }
-            else if (_CurrentStar >= ProfileManager.Instance._UserProfile._UserLoginData._DishInfo[k].UpgradeCosts.Length)
+            else if (currentStar >= ProfileManager.Instance._UserProfile._UserLoginData._DishInfo[k].UpgradeCosts.Length)
             {
-                _Tiles[k].ChangeUIStatus(k, _CurrentStar, maxStarIndex, false, true, false, false, true);
+                _Tiles[k].ChangeUIStatus(k, currentStar, starCount, false, true, false, false, true);
                 _Tiles[k]._Cost.text = "Completed!";
             }
             else
             {
-                _Tiles[k].ChangeUIStatus(k, _CurrentStar, maxStarIndex);
+                _Tiles[k].ChangeUIStatus(k, currentStar, starCount);
             }
 
             if (!ProfileManager.Instance._IsFTUEComplete)
@@ -150,9 +150,9 @@ public class UiUpgradeScreens : UIScreen
         }
     }
     
-    private void OnDishUpgrade(bool b, int i)
+    private void OnDishUpgrade(bool interactable, int index)
     {
-        _Tiles[i].ChangeButtonStatus(b);
+        _Tiles[index].ChangeButtonStatus(interactable);
         // Re-evaluating every tile can override the single toggle just made.
         ChangeUpgradeTilesStatus();
         if (RestaurantManager.Instance._IsLevelComplete)

@@ -127,8 +127,8 @@ public class UiUpgradeTile : MonoBehaviour
         }
     }
 
-    public void ChangeButtonStatus(bool b)
+    public void ChangeButtonStatus(bool aInteractable)
     {
-        _BuyButton.interactable = b;
+        _BuyButton.interactable = aInteractable;
     }
 }
