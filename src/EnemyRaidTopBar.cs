@@ -18,13 +18,13 @@ public class EnemyRaidTopBar : MonoBehaviour
 
 
 
-    int value;
+    int raidedTotal;
     public void SetInfo(string aRaiderName, int aRaiderAmount, string imageString)
     {
         _RaiderName.text = aRaiderName + "'s Cooking Station";
         _RaiderAmount.text = GameUtility.GetTextInInterantionalNumberSystem(aRaiderAmount);
         _RaidedAmount.text = "0";
-        value = 0;
+        raidedTotal = 0;
 
         // Names that contain "Image" or "image" are loaded as bot profile sprites. Any other
         // string is decoded as image bytes.
@@ -51,7 +51,7 @@ public class EnemyRaidTopBar : MonoBehaviour
     /// </summary>
     public void AddAmount(int amount)
     {
-        GameUtility.ScoreIncrementor(_RaidedAmount, value, (value + amount), 0.5f, true);
-        value += amount;
+        GameUtility.ScoreIncrementor(_RaidedAmount, raidedTotal, (raidedTotal + amount), 0.5f, true);
+        raidedTotal += amount;
     }
 }

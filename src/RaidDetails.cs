@@ -282,8 +282,8 @@ public class RaidDetails : MonoBehaviour
             if (ProfileManager.Instance._UserProfile._UserScriptData._SpinPayoutCardsRewardData != null
                 && ProfileManager.Instance._UserProfile._UserScriptData._SpinPayoutCardsRewardData.Count > 0)
             {
-                GachaDropPopup obj = PopupManager.Instance.ShowPopup("PfGachaDropPopup", string.Empty, string.Empty, GachaDropButtonTap, false) as GachaDropPopup;
-                obj.ShowFX(ProfileManager.Instance._UserProfile._UserScriptData._SpinPayoutCardsRewardData[0].EnvelopeType);
+                GachaDropPopup gachaDropPopup = PopupManager.Instance.ShowPopup("PfGachaDropPopup", string.Empty, string.Empty, GachaDropButtonTap, false) as GachaDropPopup;
+                gachaDropPopup.ShowFX(ProfileManager.Instance._UserProfile._UserScriptData._SpinPayoutCardsRewardData[0].EnvelopeType);
                 UiSlot._SpinHadCard = true;
                 SpinController.Instance.ResetSpinButton();
             }

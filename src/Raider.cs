@@ -279,13 +279,13 @@ public class Raider : MonoBehaviour
             Debug.Log("NEXT SLOT OUTPUT : " + ProfileManager.Instance._UserProfile._UserScriptData._SlotOutput);
             InteruptionHandler.Instance.type = IntreputionTYPE.NONE;
             #region FIREBASE SPIN SLOT
-            Dictionary<string, string> dic = FireBaseAnalytics.Instance.DefaultParams();
-            dic.Add("outcome_combination", SlotSpinningHandler.Instance._PrevSlotOutput);
-            dic.Add("earning", "" + (_CoinsCollected + (int)PetReward));
-            dic.Add("chef_star_name", ProfileManager.Instance._UserProfile._UserScriptData._BotRaidDetails[0].NAME);
-            dic.Add("chef_star_balance", "" + ProfileManager.Instance._UserProfile._UserScriptData._BotRaidDetails[0].TOTAL_RAID_COIN_COUNT);
-            dic.Add("type", "source");
-            FireBaseAnalytics.Instance.SendEvent("spin_slot", dic);
+            Dictionary<string, string> spinSlotParams = FireBaseAnalytics.Instance.DefaultParams();
+            spinSlotParams.Add("outcome_combination", SlotSpinningHandler.Instance._PrevSlotOutput);
+            spinSlotParams.Add("earning", "" + (_CoinsCollected + (int)PetReward));
+            spinSlotParams.Add("chef_star_name", ProfileManager.Instance._UserProfile._UserScriptData._BotRaidDetails[0].NAME);
+            spinSlotParams.Add("chef_star_balance", "" + ProfileManager.Instance._UserProfile._UserScriptData._BotRaidDetails[0].TOTAL_RAID_COIN_COUNT);
+            spinSlotParams.Add("type", "source");
+            FireBaseAnalytics.Instance.SendEvent("spin_slot", spinSlotParams);
             #endregion
 
 
@@ -306,17 +306,17 @@ public class Raider : MonoBehaviour
             {
                 isCrew = 1;
             }
-            Dictionary<string, string> dic1 = FireBaseAnalytics.Instance.DefaultParams();
-            dic1.Add("oppenent_name", ProfileManager.Instance._UserProfile._UserScriptData._BotRaidDetails[0].NAME);
-            dic1.Add("is_FBFriend", "" + isFBfriend);
-            dic1.Add("is_successful", "" + isSuccessful);
-            dic1.Add("earning", "" + (ProfileManager.Instance._UserProfile._UserScriptData._AttackReward)*(ProfileManager.Instance.pBetMultiplier));
-            dic1.Add("successful_attempts", "" + ProfileManager.Instance._UserProfile._UserScriptData._BotRaidDetails[0].RAID_SUCCESS_COUNT);
-            dic1.Add("is_Crew", "" + isCrew);
-            dic1.Add("crew_food", "" + ProfileManager.Instance.pPetFood);
-            dic1.Add("crew_xp", "" + ProfileManager.Instance.pPetXp);
-            dic1.Add("type", "source");
-            FireBaseAnalytics.Instance.SendEvent("advantage_round_result", dic1);
+            Dictionary<string, string> advantageRoundParams = FireBaseAnalytics.Instance.DefaultParams();
+            advantageRoundParams.Add("oppenent_name", ProfileManager.Instance._UserProfile._UserScriptData._BotRaidDetails[0].NAME);
+            advantageRoundParams.Add("is_FBFriend", "" + isFBfriend);
+            advantageRoundParams.Add("is_successful", "" + isSuccessful);
+            advantageRoundParams.Add("earning", "" + (ProfileManager.Instance._UserProfile._UserScriptData._AttackReward)*(ProfileManager.Instance.pBetMultiplier));
+            advantageRoundParams.Add("successful_attempts", "" + ProfileManager.Instance._UserProfile._UserScriptData._BotRaidDetails[0].RAID_SUCCESS_COUNT);
+            advantageRoundParams.Add("is_Crew", "" + isCrew);
+            advantageRoundParams.Add("crew_food", "" + ProfileManager.Instance.pPetFood);
+            advantageRoundParams.Add("crew_xp", "" + ProfileManager.Instance.pPetXp);
+            advantageRoundParams.Add("type", "source");
+            FireBaseAnalytics.Instance.SendEvent("advantage_round_result", advantageRoundParams);
             #endregion
         });
 
@@ -345,8 +345,8 @@ public class Raider : MonoBehaviour
         }
         else if (aResult == 2)
         {
-            Fx_Coin _FxCoin = FxManager.Instance.GetFxInstance("FxCoin") as Fx_Coin;
-            _FxCoin.ShowCoinFx(350, () =>
+            Fx_Coin fxCoin = FxManager.Instance.GetFxInstance("FxCoin") as Fx_Coin;
+            fxCoin.ShowCoinFx(350, () =>
             {
                 PopupManager.Instance.Hide(true);
                 UiEnemyRaid refUiEnemyRaid = FindObjectOfType<UiEnemyRaid>();

@@ -226,10 +226,10 @@ public class UiEnemyRaid : UIScreen
 		int imgListCount = ProfileManager.Instance._CurrThemeData._ListRestoCustomImgaes.Count;
 		for (int i = mListCustomImg.Count; i < imgListCount; i++)
 		{
-			GameObject temp = new GameObject();
-			SpriteRenderer _tempImg = temp.GetOrAddComponent<SpriteRenderer>();
-			_tempImg.transform.SetParent(_2DRaidItems.transform);
-			mListCustomImg.Add(_tempImg);
+			GameObject customImgObject = new GameObject();
+			SpriteRenderer customImg = customImgObject.GetOrAddComponent<SpriteRenderer>();
+			customImg.transform.SetParent(_2DRaidItems.transform);
+			mListCustomImg.Add(customImg);
 		}
 		
 		if (mListCustomImg.Count > imgListCount)
