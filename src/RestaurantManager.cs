@@ -584,11 +584,11 @@ public class RestaurantManager : MonoBehaviour
     {       
         for (int iCustomImg = mListCustomImg.Count; iCustomImg < mTempThemeData._ListRestoCustomImgaes.Count; iCustomImg++)
         {
-            SpriteRenderer aCustomImgGO = new GameObject("CustomImg"+ iCustomImg, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
-            aCustomImgGO.transform.parent = _RestaurantItems.transform;
-            aCustomImgGO.gameObject.layer = 24;
-            aCustomImgGO.gameObject.SetActive(false);
-            mListCustomImg.Add(aCustomImgGO);
+            SpriteRenderer aCustomImg = new GameObject("CustomImg"+ iCustomImg, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+            aCustomImg.transform.parent = _RestaurantItems.transform;
+            aCustomImg.gameObject.layer = 24;
+            aCustomImg.gameObject.SetActive(false);
+            mListCustomImg.Add(aCustomImg);
         }
         for (int iCustomImg = mTempThemeData._ListRestoCustomImgaes.Count; iCustomImg < mListCustomImg.Count; iCustomImg++)
         {
@@ -662,10 +662,10 @@ public class RestaurantManager : MonoBehaviour
     {
         // Picks a random sprite other than the current one; if every entry equals the current
         // sprite the filtered list is empty and indexing it throws.
-        List<Sprite> iLists = list.FindAll(x => x != sComparer);
+        List<Sprite> otherSprites = list.FindAll(x => x != sComparer);
 
-        int ri = Random.Range(0, iLists.Count);
-        return iLists[ri];
+        int randomIndex = Random.Range(0, otherSprites.Count);
+        return otherSprites[randomIndex];
     }
 
     public void PlayAttackPetAnimation()
@@ -767,18 +767,18 @@ public class RestaurantManager : MonoBehaviour
             ProfileManager.Instance._UserProfile._UserWallet.UpdateCoins(ProfileManager.Instance._UserProfile._UserWallet._Coins + IronSourceVideoAdsWrapper.Instance.iCoinReward);
         }, IronSourceVideoAdsWrapper.Instance.iCoinReward);
 
-        Dictionary<string, string> eventParams2 = FireBaseAnalytics.Instance.DefaultParams();
-        eventParams2.Add("requested/served", "requested");
-        eventParams2.Add("placement_name", IronSourceVideoAdsWrapper.Instance.GetCoinPlacementName(ProfileManager.Instance._UserProfile._UserScriptData._PlayerLevel, false));
-        eventParams2.Add("currency_name", "Coins");
-        eventParams2.Add("quantity", IronSourceVideoAdsWrapper.Instance.iCoinReward.ToString());
-        FireBaseAnalytics.Instance.SendEvent("ad_watch", eventParams2);
+        Dictionary<string, string> adWatchParams = FireBaseAnalytics.Instance.DefaultParams();
+        adWatchParams.Add("requested/served", "requested");
+        adWatchParams.Add("placement_name", IronSourceVideoAdsWrapper.Instance.GetCoinPlacementName(ProfileManager.Instance._UserProfile._UserScriptData._PlayerLevel, false));
+        adWatchParams.Add("currency_name", "Coins");
+        adWatchParams.Add("quantity", IronSourceVideoAdsWrapper.Instance.iCoinReward.ToString());
+        FireBaseAnalytics.Instance.SendEvent("ad_watch", adWatchParams);
 
-        Dictionary<string, string> eventParams3 = FireBaseAnalytics.Instance.DefaultParams();
-        eventParams3.Add("currency_name", "Coins");
-        eventParams3.Add("quantity", IronSourceVideoAdsWrapper.Instance.iCoinReward.ToString());
-        eventParams3.Add("source_name", "Ad");
-        FireBaseAnalytics.Instance.SendEvent("earn_virtual_currency", eventParams3);
+        Dictionary<string, string> earnCurrencyParams = FireBaseAnalytics.Instance.DefaultParams();
+        earnCurrencyParams.Add("currency_name", "Coins");
+        earnCurrencyParams.Add("quantity", IronSourceVideoAdsWrapper.Instance.iCoinReward.ToString());
+        earnCurrencyParams.Add("source_name", "Ad");
+        FireBaseAnalytics.Instance.SendEvent("earn_virtual_currency", earnCurrencyParams);
 
         // The coin effect is always shown with 350, separate from the reward amount.
         Fx_Coin aFxCoin = FxManager.Instance.GetFxInstance("FxCoin") as Fx_Coin;

@@ -25,8 +25,8 @@ public class UpgradeManager : MonoBehaviour
     int iUpgradeIndex = 0;
 
     int lastDishStatus = 0;
-    Fx_DishUpgrade SelecteddishFx;
-    int aDishSelectedIndex;
+    Fx_DishUpgrade selectedDishFx;
+    int selectedDishIndex;
 
     int lastRank = 0;
 
@@ -209,18 +209,18 @@ public class UpgradeManager : MonoBehaviour
             ProfileManager.Instance._UserProfile._UserWallet.UpdateCoins(ProfileManager.Instance._UserProfile._UserWallet._Coins + IronSourceVideoAdsWrapper.Instance.iCoinReward);
         }, IronSourceVideoAdsWrapper.Instance.iCoinReward);
 
-        Dictionary<string, string> dict3 = FireBaseAnalytics.Instance.DefaultParams();
-        dict3.Add("requested/served", "requested");
-        dict3.Add("placement_name", IronSourceVideoAdsWrapper.Instance.GetCoinPlacementName(ProfileManager.Instance._UserProfile._UserScriptData._PlayerLevel, true));
-        dict3.Add("currency_name", "Coins");
-        dict3.Add("quantity", IronSourceVideoAdsWrapper.Instance.iCoinReward.ToString());
-        FireBaseAnalytics.Instance.SendEvent("ad_watch", dict3);
+        Dictionary<string, string> adWatchParams = FireBaseAnalytics.Instance.DefaultParams();
+        adWatchParams.Add("requested/served", "requested");
+        adWatchParams.Add("placement_name", IronSourceVideoAdsWrapper.Instance.GetCoinPlacementName(ProfileManager.Instance._UserProfile._UserScriptData._PlayerLevel, true));
+        adWatchParams.Add("currency_name", "Coins");
+        adWatchParams.Add("quantity", IronSourceVideoAdsWrapper.Instance.iCoinReward.ToString());
+        FireBaseAnalytics.Instance.SendEvent("ad_watch", adWatchParams);
 
-        Dictionary<string, string> dict4 = FireBaseAnalytics.Instance.DefaultParams();
-        dict4.Add("currency_name", "coins");
-        dict4.Add("quantity", IronSourceVideoAdsWrapper.Instance.iCoinReward.ToString());
-        dict4.Add("source_name", "Ad");
-        FireBaseAnalytics.Instance.SendEvent("earn_virtual_currency", dict4);
+        Dictionary<string, string> earnCurrencyParams = FireBaseAnalytics.Instance.DefaultParams();
+        earnCurrencyParams.Add("currency_name", "coins");
+        earnCurrencyParams.Add("quantity", IronSourceVideoAdsWrapper.Instance.iCoinReward.ToString());
+        earnCurrencyParams.Add("source_name", "Ad");
+        FireBaseAnalytics.Instance.SendEvent("earn_virtual_currency", earnCurrencyParams);
 
         Fx_Coin fxCoin = (Fx_Coin)FxManager.Instance.GetFxInstance("FxCoin");
         // 350 is the amount handed to the coin effect here, independent of iCoinReward.
@@ -295,8 +295,8 @@ public class UpgradeManager : MonoBehaviour
 
             // The index and effect are stored so UpgradeDishOnInterupt can resend the same upgrade
             // after an interruption.
-            aDishSelectedIndex = aIndex;
-            SelecteddishFx = dishFx;
+            selectedDishIndex = aIndex;
+            selectedDishFx = dishFx;
 
             // A fresh random id tags this request for the interruption handler.
             InteruptionHandler.UID = UnityEngine.Random.Range(0, 10000);
@@ -402,27 +402,27 @@ public class UpgradeManager : MonoBehaviour
         }
 
 
-        Dictionary<string, string> dict = FireBaseAnalytics.Instance.DefaultParams();
-        dict.Add("dish_name", ProfileManager.Instance._CurrThemeData._RestaurantDishDetail[aIndex]._DishName);
-        dict.Add("dish_stage", ProfileManager.Instance._UserProfile._UserScriptData.DishLevel(aIndex).ToString());
+        Dictionary<string, string> upgradeDishParams = FireBaseAnalytics.Instance.DefaultParams();
+        upgradeDishParams.Add("dish_name", ProfileManager.Instance._CurrThemeData._RestaurantDishDetail[aIndex]._DishName);
+        upgradeDishParams.Add("dish_stage", ProfileManager.Instance._UserProfile._UserScriptData.DishLevel(aIndex).ToString());
         // fixOrUpgradeCost is a shared field. A second tap before this runs overwrites it, so the
         // logged cost can belong to the later tap.
-        dict.Add("cost", fixOrUpgradeCost.ToString());
-        dict.Add("type", "source");
-        FireBaseAnalytics.Instance.SendEvent("upgrade_dish", dict);
+        upgradeDishParams.Add("cost", fixOrUpgradeCost.ToString());
+        upgradeDishParams.Add("type", "source");
+        FireBaseAnalytics.Instance.SendEvent("upgrade_dish", upgradeDishParams);
 
-        Dictionary<string, string> dict1 = FireBaseAnalytics.Instance.DefaultParams();
-        dict1.Add("source_name", "Upgrade");
-        dict1.Add("quantity", "1");
-        FireBaseAnalytics.Instance.SendEvent("earn_stars", dict1);
+        Dictionary<string, string> earnStarsParams = FireBaseAnalytics.Instance.DefaultParams();
+        earnStarsParams.Add("source_name", "Upgrade");
+        earnStarsParams.Add("quantity", "1");
+        FireBaseAnalytics.Instance.SendEvent("earn_stars", earnStarsParams);
 
 
-        Dictionary<string, string> dict2 = FireBaseAnalytics.Instance.DefaultParams();
-        dict2.Add("currency_name", "Coins");
-        dict2.Add("quantity", fixOrUpgradeCost.ToString());
-        dict2.Add("type", "sink");
-        dict2.Add("source_name", "dish upgrade");
-        FireBaseAnalytics.Instance.SendEvent("spend_virtual_currency", dict2);
+        Dictionary<string, string> spendCurrencyParams = FireBaseAnalytics.Instance.DefaultParams();
+        spendCurrencyParams.Add("currency_name", "Coins");
+        spendCurrencyParams.Add("quantity", fixOrUpgradeCost.ToString());
+        spendCurrencyParams.Add("type", "sink");
+        spendCurrencyParams.Add("source_name", "dish upgrade");
+        FireBaseAnalytics.Instance.SendEvent("spend_virtual_currency", spendCurrencyParams);
 
         int currValue = ProfileManager.Instance._UserProfile._UserScriptData.DishLevel(aIndex);
         RestaurantManager.Instance._DishDetails[aIndex].UpdateInfo(aIndex, _CurrThemeData, currValue, true);
@@ -433,18 +433,18 @@ public class UpgradeManager : MonoBehaviour
             _OnDishUpgrade(true, aIndex);
         }
 
-        Fx_Star _StarEffect = null;
+        Fx_Star starEffect = null;
 
         // The star effect plays only when the server did not report a status change.
         if (isUpdateSuccess)
         {
             Vector3 pos = RestaurantManager.Instance._DishDetails[aIndex].transform.localPosition;
             pos.y += 2;
-            _StarEffect = (Fx_Star)FxManager.Instance.GetFxInstance("FxStar");
-            _StarEffect.transform.SetParent(RestaurantManager.Instance._2DUiTheme.transform);
-            _StarEffect.transform.localScale = Vector3.one;
-            _StarEffect.transform.localPosition = pos;
-            _StarEffect.gameObject.SetActive(true);
+            starEffect = (Fx_Star)FxManager.Instance.GetFxInstance("FxStar");
+            starEffect.transform.SetParent(RestaurantManager.Instance._2DUiTheme.transform);
+            starEffect.transform.localScale = Vector3.one;
+            starEffect.transform.localPosition = pos;
+            starEffect.gameObject.SetActive(true);
         }
         yield return new WaitForSeconds(1f);
 
@@ -453,9 +453,9 @@ public class UpgradeManager : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         isUpgrading -= 1;
 
-        if (_StarEffect != null)
+        if (starEffect != null)
         {
-            _StarEffect.Hide();
+            starEffect.Hide();
         }
 
         // The fully-upgraded event fires only when the last in-flight build finishes. With two
@@ -500,7 +500,7 @@ public class UpgradeManager : MonoBehaviour
 
     public void UpgradeDishOnInterupt()
     {
-        UpgradeDish(aDishSelectedIndex, SelecteddishFx);
+        UpgradeDish(selectedDishIndex, selectedDishFx);
         // After resending, every dish index 0 to 4 is unlocked, since the interrupted dish may not
         // be the only listener left locked.
         for (int i = 0; i < 5; i++)
@@ -766,12 +766,12 @@ public class UpgradeManager : MonoBehaviour
         // mAttackDonePopup must exist by this point.
         if (ProfileManager.Instance.pBetMultiplier > 1)
         {
-            var BetPanelCurPos = mAttackDonePopup.BetPanel.transform.position;
+            var betPanelPos = mAttackDonePopup.BetPanel.transform.position;
             LeanTween.move(mAttackDonePopup.BetPanel.gameObject, mAttackDonePopup._AmountText.transform.position, 0.3f).setEaseInOutBack();
             LeanTween.scale(mAttackDonePopup.BetPanel.gameObject, new Vector3(0.3f, 0.3f, 0.3f), 0.3f).setEaseInOutBack();
             yield return new WaitForSeconds(0.3f);
             mAttackDonePopup.BetPanel.transform.localScale = Vector3.one;
-            mAttackDonePopup.BetPanel.transform.position = BetPanelCurPos;
+            mAttackDonePopup.BetPanel.transform.position = betPanelPos;
             rewardCoin = rewardCoin * ProfileManager.Instance.pBetMultiplier;
             ShowAttackDonePopup(aIndex, isSuccessful, rewardCoin, true);
             mAttackDonePopup.BetPanel.gameObject.SetActive(false);
@@ -822,7 +822,7 @@ public class UpgradeManager : MonoBehaviour
         ShowAttackDonePopup(attackIndex, attackSuccess, attackRewardCoin, attackGradual);
     }
     
-    void ShowAttackDonePopup(int aIndex, bool aIsSucccess, int aRewardValue, bool aIsGradual)
+    void ShowAttackDonePopup(int aIndex, bool aIsSuccess, int aRewardValue, bool aIsGradual)
     {
         // The popup is created once per raid. Creating it also removes the enemy from the
         // attack-only list and sends the follow-up spin, so later calls only refresh its numbers.
@@ -841,7 +841,7 @@ public class UpgradeManager : MonoBehaviour
 
             GetNextSpinAfterAttack();
         }
-        mAttackDonePopup.SetInfo(aIsSucccess, ProfileManager.Instance.pBetMultiplier, ProfileManager.Instance._UserProfile._UserScriptData._EnemiesAttackData[ProfileManager.Instance._UserProfile._UserScriptData._EnemySelectedIndex].NAME, aRewardValue, aIsGradual);
+        mAttackDonePopup.SetInfo(aIsSuccess, ProfileManager.Instance.pBetMultiplier, ProfileManager.Instance._UserProfile._UserScriptData._EnemiesAttackData[ProfileManager.Instance._UserProfile._UserScriptData._EnemySelectedIndex].NAME, aRewardValue, aIsGradual);
     }
 
     void HideFTUEPopupOnAttack1Result(int aResult)
@@ -889,15 +889,15 @@ public class UpgradeManager : MonoBehaviour
                                               RestaurantManager.Instance._UiResaurant._AttackLeaderBoard.SetActive(true);
                                           }
                                           RestaurantManager.Instance._SelectedEnemyIndex = -1;
-                                          Dictionary<string, string> dict = FireBaseAnalytics.Instance.DefaultParams();
-                                          dict.Add("outcome_combination", SlotSpinningHandler.Instance._PrevSlotOutput);
+                                          Dictionary<string, string> spinSlotParams = FireBaseAnalytics.Instance.DefaultParams();
+                                          spinSlotParams.Add("outcome_combination", SlotSpinningHandler.Instance._PrevSlotOutput);
                                           // Earnings are computed as the base attack reward times
                                           // the bet multiplier, without the pet bonus.
-                                          dict.Add("earning", "" + ProfileManager.Instance._UserProfile._UserScriptData._AttackReward * (ProfileManager.Instance.pBetMultiplier));
-                                          dict.Add("chef_star_name", ProfileManager.Instance._UserProfile._UserScriptData._BotRaidDetails[0].NAME);
-                                          dict.Add("chef_star_balance", ProfileManager.Instance._UserProfile._UserScriptData._BotRaidDetails[0].TOTAL_RAID_COIN_COUNT.ToString());
-                                          dict.Add("type", "source");
-                                          FireBaseAnalytics.Instance.SendEvent("spin_slot", dict);
+                                          spinSlotParams.Add("earning", "" + ProfileManager.Instance._UserProfile._UserScriptData._AttackReward * (ProfileManager.Instance.pBetMultiplier));
+                                          spinSlotParams.Add("chef_star_name", ProfileManager.Instance._UserProfile._UserScriptData._BotRaidDetails[0].NAME);
+                                          spinSlotParams.Add("chef_star_balance", ProfileManager.Instance._UserProfile._UserScriptData._BotRaidDetails[0].TOTAL_RAID_COIN_COUNT.ToString());
+                                          spinSlotParams.Add("type", "source");
+                                          FireBaseAnalytics.Instance.SendEvent("spin_slot", spinSlotParams);
 
                                           string dp = ProfileManager.Instance._UserProfile._UserScriptData._EnemiesAttackData[ProfileManager.Instance._UserProfile._UserScriptData._EnemySelectedIndex].DP;
                                           int isFacebookFriend = 1;//Friend
@@ -908,14 +908,14 @@ public class UpgradeManager : MonoBehaviour
                                               isFacebookFriend = 0; //Not a friend
                                           }
 
-                                          Dictionary<string, string> dict2 = FireBaseAnalytics.Instance.DefaultParams();
-                                          dict2.Add("oppenent_name", ProfileManager.Instance._UserProfile._UserScriptData._EnemiesAttackData[ProfileManager.Instance._UserProfile._UserScriptData._EnemySelectedIndex].NAME);
-                                          dict2.Add("is_FBFriend", string.Empty + isFacebookFriend);
-                                          dict2.Add("is_successful", string.Empty + ProfileManager.Instance._UserProfile._UserScriptData._EnemiesAttackData[ProfileManager.Instance._UserProfile._UserScriptData._EnemySelectedIndex].ATTACK_RESULT);
-                                          dict2.Add("successful_attempts", ProfileManager.Instance._UserProfile._UserScriptData._BotRaidDetails[0].TOTAL_RAID_COIN_COUNT.ToString());
-                                          dict2.Add("earnings", SlotSpinningHandler.Instance._PrevSlotOutput);
-                                          dict2.Add("type", "source");
-                                          FireBaseAnalytics.Instance.SendEvent("swap_the_dish", dict2);
+                                          Dictionary<string, string> swapDishParams = FireBaseAnalytics.Instance.DefaultParams();
+                                          swapDishParams.Add("oppenent_name", ProfileManager.Instance._UserProfile._UserScriptData._EnemiesAttackData[ProfileManager.Instance._UserProfile._UserScriptData._EnemySelectedIndex].NAME);
+                                          swapDishParams.Add("is_FBFriend", string.Empty + isFacebookFriend);
+                                          swapDishParams.Add("is_successful", string.Empty + ProfileManager.Instance._UserProfile._UserScriptData._EnemiesAttackData[ProfileManager.Instance._UserProfile._UserScriptData._EnemySelectedIndex].ATTACK_RESULT);
+                                          swapDishParams.Add("successful_attempts", ProfileManager.Instance._UserProfile._UserScriptData._BotRaidDetails[0].TOTAL_RAID_COIN_COUNT.ToString());
+                                          swapDishParams.Add("earnings", SlotSpinningHandler.Instance._PrevSlotOutput);
+                                          swapDishParams.Add("type", "source");
+                                          FireBaseAnalytics.Instance.SendEvent("swap_the_dish", swapDishParams);
                                       });
     }
 
