@@ -48,9 +48,9 @@ public class ConveyorBelt : MonoBehaviour
     {
         // At most one dish is handed over per frame, and only while the table is idle.
         if (_CookingTable.IsIdle()) {
-            MenuDish d = PopDish();
-			if (d != null) {
-				_CookingTable.SetDishForCooking (d);
+            MenuDish dish = PopDish();
+			if (dish != null) {
+				_CookingTable.SetDishForCooking (dish);
 			}
         }
     }

@@ -137,10 +137,10 @@ public class DishDetails : MonoBehaviour {
     /// <summary>
     /// Builds the damage marker once, on the first call, and reuses it after that. The damage state
     /// and level are taken from the data source of the current screen: an enemy being attacked, a
-    /// leaderboard entry, or the user's own restaurant. aIsUpate hides the attack point on the
+    /// leaderboard entry, or the user's own restaurant. aIsUpdate hides the attack point on the
     /// enemy screen.
     /// </summary>
-    void SetDamageAnimation(bool aIsUpate) {
+    void SetDamageAnimation(bool aIsUpdate) {
         if(_DamageAnimation == null){
 	        // The marker is parented under the shared attack-items object, not under the dish, so
 	        // its position is set on its own through SetPositionOfAnimation.
@@ -172,7 +172,7 @@ public class DishDetails : MonoBehaviour {
                 dishLevel = ProfileManager.Instance._UserProfile._UserScriptData._EnemiesAttackData[mEnemySelectedIndex].DISH_DEITAILS[_Index].LEVEL;
             }
            
-            _AttackPoint.SetActive(!aIsUpate);
+            _AttackPoint.SetActive(!aIsUpdate);
         }
         else if(ProfileManager.Instance.pScreenType == ProfileManager.ScreenType.LeaderBoardRestaurant)
         {
@@ -441,11 +441,11 @@ public class DishDetails : MonoBehaviour {
         
     }
 
-    public void ShowHideFxOnDish(bool b)
+    public void ShowHideFxOnDish(bool aShow)
     {
         if(mDishFx != null)
         {
-            if (b)
+            if (aShow)
             {
                 mDishFx.SetActive(true);
             }

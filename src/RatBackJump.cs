@@ -102,16 +102,16 @@ public class RatBackJump : MonoBehaviour
         tSwapped.transform.localScale = bShouldBeMirrored ? GetMirroredScale(tSwapped) : GetOriginalScale(tSwapped);
         tSwappedMask.transform.localScale = bShouldBeMirrored ? GetMirroredScale(tSwappedMask) : GetOriginalScale(tSwappedMask);
     }
-    Vector3 GetOriginalScale(Transform mTransform)
+    Vector3 GetOriginalScale(Transform aTransform)
     {
         // Only the sign of x changes; y and z stay as they are, and calling this again leaves the
         // result unchanged. For example, x = -1.5 becomes 1.5.
-        return new Vector3(Mathf.Abs(mTransform.localScale.x), mTransform.localScale.y, mTransform.localScale.z);
+        return new Vector3(Mathf.Abs(aTransform.localScale.x), aTransform.localScale.y, aTransform.localScale.z);
     }
-    Vector3 GetMirroredScale(Transform mTransform)
+    Vector3 GetMirroredScale(Transform aTransform)
     {
         // Forces x negative whatever its current sign, so 1.5 and -1.5 both become -1.5.
-        return new Vector3((Mathf.Abs(mTransform.localScale.x) * -1), mTransform.localScale.y, mTransform.localScale.z);
+        return new Vector3((Mathf.Abs(aTransform.localScale.x) * -1), aTransform.localScale.y, aTransform.localScale.z);
     }
 
     public void PlayShieldBellAnimation()

@@ -156,8 +156,8 @@ public class UiResaurant : UIScreen
     {
         // Delays the hint by one second after the attack view opens.
         yield return new WaitForSeconds(1);
-        FTUEPopup FtuePopup = PopupManager.Instance.ShowPopup("PfFTUEPopup", string.Empty, string.Empty, HideFTUEPopupOnAttack1Info) as FTUEPopup;
-        FtuePopup._TextPopup.text = GameUtility.GetEscapeSequenceFormattedText(I2Utility.Instance.GetTermValue(LocalizeKey.K_FTUE_ATTACK_INFO.ToString()));
+        FTUEPopup ftuePopup = PopupManager.Instance.ShowPopup("PfFTUEPopup", string.Empty, string.Empty, HideFTUEPopupOnAttack1Info) as FTUEPopup;
+        ftuePopup._TextPopup.text = GameUtility.GetEscapeSequenceFormattedText(I2Utility.Instance.GetTermValue(LocalizeKey.K_FTUE_ATTACK_INFO.ToString()));
     }
 
     public void LeaderboardRestoScreen()
